@@ -127,7 +127,7 @@ public class ArchiveManager
         {
             // The UI refresh runs before the write, so anything these calls read from Coin still
             // sees the old value.
-            MainUIForm.Current?.StartPlayCoinAnimation();
+            MainUIForm.Current?.StartPlayCoinAnimation(true);
             // Unlike the line above this call has no null check, so setting Coin before
             // MainUIForm.Current exists throws and the new value is never stored.
             MainUIForm.Current.UpdateBuyCarUI();

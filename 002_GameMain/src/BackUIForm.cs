@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
+using SUIFW;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -57,7 +58,7 @@ public class BackUIForm : BaseUIForm
             isfirst = true;
         }
 
-        this.transform.SetAllComponentItem<Canvas>(canvas =>
+        TransformUtils.SetAllComponentItem<Canvas>(this.transform, canvas =>
         {
             int order = 0;
             if (isfirst)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
+using SUIFW;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -500,8 +500,8 @@ public class BaseSystem : Singleton<BaseSystem>
         // from props[0].
         if (GameMain.GameEntry.OtherData.DoubleSpeedCountDownTime <= 0)
         {
-            GameMain.GameEntry.OtherData.DoubleSpeedCountDownTime = GameControl.Instance.props[0].time;
-            GameMain.GameEntry.OtherData.DoubleSpeedCountTotalDownTime = GameControl.Instance.props[0].time;
+            GameMain.GameEntry.OtherData.DoubleSpeedCountDownTime = (float)GameControl.Instance.props[0].time;
+            GameMain.GameEntry.OtherData.DoubleSpeedCountTotalDownTime = (float)GameControl.Instance.props[0].time;
         }
 
         StopCoroutine("ExcuteDoubleSpeedCountdown");
@@ -548,8 +548,8 @@ public class BaseSystem : Singleton<BaseSystem>
         if (GameMain.GameEntry.OtherData.DoubleIncomeCountDownTime <= 0)
         {
             // Same rule as the speed boost, using props[1] for the income duration.
-            GameMain.GameEntry.OtherData.DoubleIncomeCountDownTime = GameControl.Instance.props[1].time;
-            GameMain.GameEntry.OtherData.DoubleIncomeTotalCountDownTime = GameControl.Instance.props[1].time;
+            GameMain.GameEntry.OtherData.DoubleIncomeCountDownTime = (float)GameControl.Instance.props[1].time;
+            GameMain.GameEntry.OtherData.DoubleIncomeTotalCountDownTime = (float)GameControl.Instance.props[1].time;
         }
 
         StopCoroutine("ExcuteDoubleIncomeCountdown");

@@ -845,7 +845,7 @@ public class BaseViewUIForm : BaseUIForm
         {
             if (BaseLvUIForm.Current != null && BaseLvUIForm.Current.isActiveAndEnabled)
             {
-                BaseLvUIForm.Current?.Cloce();
+                BaseLvUIForm.Current?.Cloce(null);
             }
           
             m_goBaselv.SetActive(false);

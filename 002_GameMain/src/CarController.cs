@@ -59,7 +59,7 @@ public class CarController : MonoBehaviour {
                         // Maps this car level's speed onto 0..1 between cars[0] and cars[59], so
                         // cars must hold at least 60 entries; e.g. speeds 1, 5 and 3 give 0.5.
                         // Move and turn damping share that value.
-                        MoveSpeedDamp = Mathf.InverseLerp(GameControl.Instance.cars[0].Speed, GameControl.Instance.cars[59].Speed, car.Speed);
+                        MoveSpeedDamp = Mathf.InverseLerp((float)GameControl.Instance.cars[0].Speed, (float)GameControl.Instance.cars[59].Speed, (float)car.Speed);
                         TurnSpeedDamp =MoveSpeedDamp;
                     }
                 }
@@ -461,7 +461,7 @@ public class CarController : MonoBehaviour {
         // Offset 42 selects the super-mine rows of the tech table; tech level 1 reads row 42. Buff
         // is in units of 1/10000, so 500 gives 0.05.
         float techIncrement = (float)Singleton<TechnologySystem>.Instance.TechDataConfigInfo[techGrade + 42 - 1].Buff / 10000f;
-        float superMineIncome = Singleton<BaseSystem>.Instance.BaseDataConfigInfo[Singleton<BaseSystem>.Instance.currentBaseLv - 1].SuperMineProfits + techIncrement;
+        float superMineIncome = (float)(Singleton<BaseSystem>.Instance.BaseDataConfigInfo[Singleton<BaseSystem>.Instance.currentBaseLv - 1].SuperMineProfits + techIncrement);
         if (!GameMain.GameEntry.OtherData.EnableSuperMine)
             superMineIncome = 0;
 

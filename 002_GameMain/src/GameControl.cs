@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using SUIFW;
 using DG.Tweening;
-using Protocol;
 using Newtonsoft.Json;
 
 /// <summary>

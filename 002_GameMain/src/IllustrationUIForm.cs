@@ -48,7 +48,7 @@ public class IllustrationUIForm : BaseUIForm
     void Start()
     {
         StartCoroutine(RollBACK());
-        closeBtn.gameObject.SetOnClick(Cloce);
+        UtilsUGUI.SetOnClick(closeBtn.gameObject, Cloce);
         closeEvent = Cloce;
     }
 

@@ -268,6 +268,7 @@ public class ItemRender : DynamicInfinityItem
     void Discoun()
     {
         ItemRender.Instance = this;
+        OtherFrameWorkDataComponent.CurrentClickedAdmobType = BaseUpgradeAdmob.Diamond;
         //观看广告功能
         GameMain.GameEntry.MyAdmobComponent.OnClickedRewardBasedVideoAdmobDiscountButton(this);
         if (Application.isEditor)
@@ -368,7 +369,7 @@ public class ItemRender : DynamicInfinityItem
 
         // Early game uses fixed layouts for max levels 1 to 4. Any other value in this range
         // matches no case and keeps the hidden state from Set.
-        if (ArchiveManager.CarCurrentMaxLv <= Mathf.Abs(GameControl.Instance.shopInfo.CoinBuyLv))
+        if (ArchiveManager.CarCurrentMaxLv <= Mathf.Abs((float)GameControl.Instance.shopInfo.CoinBuyLv))
         {
             switch (ArchiveManager.CarCurrentMaxLv)
             {
@@ -561,7 +562,7 @@ public class ItemRender : DynamicInfinityItem
         {
             if (string.IsNullOrEmpty(GameControl.Instance.cars[id].CoinUnit))
             {
-                GameControl.Instance.cars[id].CoinUnit = UnitType.K.ToString();
+                GameControl.Instance.cars[id].CoinUnit = UnitType.Thousand.ToString();
 
             }
             else

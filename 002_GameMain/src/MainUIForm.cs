@@ -561,7 +561,7 @@ public class MainUIForm : BaseUIForm
             StopCoroutine("ExcuteMask2");
             // Entering fades to black and loads the boss scene. Any other status only fades the
             // black overlay back out.
-            if (E.CurrentStatus == LoadBossSceneEventSets.Status.Enter)
+            if (E.CurrentStatus == LoadSceneStatus.BeginLoad)
             {
                 StartCoroutine("ExcuteMask0");
                 BlackUIForm.Instance.m_imageBlack.gameObject.SetActive(true);
@@ -769,7 +769,7 @@ public class MainUIForm : BaseUIForm
         {
             // The config table is indexed from zero while levels start at 1, so level 1 reads
             // entry 0. Level 0 gives no buff.
-            buff = Singleton<TechnologySystem>.Instance.TechDataConfigInfo[level - 1].Buff / 10000f;
+            buff = (float)(Singleton<TechnologySystem>.Instance.TechDataConfigInfo[level - 1].Buff / 10000f);
         }
         if (GameMain.GameEntry.OtherData.ThreeIncome)
         {

@@ -77,7 +77,7 @@ public class NewCarUIForm : BaseUIForm
         if (GameMain.GameEntry.OtherData.m_turntableLock)
         {
             GameMain.GameEntry.OtherData.m_turntableLock = false;
-            GameTipUIForm.Instance.ShowTip(Singleton<SUIFW.BaseSystem>.Instance.TipSettingList[5].type, Singleton<SUIFW.BaseSystem>.Instance.TipSettingList[5].display);
+            GameTipUIForm.Instance.ShowTip(Singleton<BaseSystem>.Instance.TipSettingList[5].type, Singleton<BaseSystem>.Instance.TipSettingList[5].display);
             // The guide tip appears only on the first unlock ever, tracked in PlayerPrefs.
             if (PlayerPrefs.GetInt("FirstEnterTurnTable", 0) == 0)
             {
@@ -89,7 +89,7 @@ public class NewCarUIForm : BaseUIForm
         if (GameMain.GameEntry.OtherData.m_timePropLock)
         {
             GameMain.GameEntry.OtherData.m_timePropLock = false;
-            GameTipUIForm.Instance.ShowTip(Singleton<SUIFW.BaseSystem>.Instance.TipSettingList[6].type, Singleton<SUIFW.BaseSystem>.Instance.TipSettingList[6].display);
+            GameTipUIForm.Instance.ShowTip(Singleton<BaseSystem>.Instance.TipSettingList[6].type, Singleton<BaseSystem>.Instance.TipSettingList[6].display);
         }
 
         if (UnlockManager.Task())
@@ -97,8 +97,8 @@ public class NewCarUIForm : BaseUIForm
             if (!GameMain.GameEntry.OtherData.IsUnlockTask)
             {
                 GameMain.GameEntry.OtherData.IsUnlockTask = true;
-                GameTipUIForm.Instance.ShowTip(Singleton<SUIFW.BaseSystem>.Instance.TipSettingList[4].type,
-                Singleton<SUIFW.BaseSystem>.Instance.TipSettingList[4].display);
+                GameTipUIForm.Instance.ShowTip(Singleton<BaseSystem>.Instance.TipSettingList[4].type,
+                Singleton<BaseSystem>.Instance.TipSettingList[4].display);
                 if (PlayerPrefs.GetInt("FirstEnterTask", 0) == 0)
                 {
                     PlayerPrefs.SetInt("FirstEnterTask", 1);

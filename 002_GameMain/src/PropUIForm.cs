@@ -172,7 +172,7 @@ public class PropUIForm : BaseUIForm
             // The balance drops before the boost is granted, then the money display updates.
             ArchiveManager.Diamonds -= (int)GameControl.Instance.buttonInfos[speedDId].diamonds;
             MainUIForm.Current.UpdateMoney();
-            GameMain.GameEntry.OtherData.AddX2SpeedeCountDonwTime(GameControl.Instance.props[0].time);
+            GameMain.GameEntry.OtherData.AddX2SpeedeCountDonwTime((float)GameControl.Instance.props[0].time);
             Debug.LogError("钱够");
             m_showEffect = true;
 
@@ -191,7 +191,7 @@ public class PropUIForm : BaseUIForm
         {
             ArchiveManager.Diamonds -= (int)GameControl.Instance.buttonInfos[incomeDId].diamonds;
             MainUIForm.Current.UpdateMoney();
-            GameMain.GameEntry.OtherData.AddX3IncomeCountDonwTime(GameControl.Instance.props[1].time);
+            GameMain.GameEntry.OtherData.AddX3IncomeCountDonwTime((float)GameControl.Instance.props[1].time);
 
             m_showEffect = true;
         }

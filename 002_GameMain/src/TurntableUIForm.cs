@@ -367,11 +367,11 @@ public class TurntableUIForm : BaseUIForm
             case TurntablrType.Speed_2:
                 // Only the two boost prizes start timers here, and they mark m_showSpeed so the
                 // effect plays when the form closes.
-                GameEntry.OtherData.AddX2SpeedeCountDonwTime(GameControl.Instance.props[0].time);
+                GameEntry.OtherData.AddX2SpeedeCountDonwTime((float)GameControl.Instance.props[0].time);
                 m_showSpeed = true;
                 break;
             case TurntablrType.Income_5:
-                GameEntry.OtherData.AddX3IncomeCountDonwTime(GameControl.Instance.props[1].time);
+                GameEntry.OtherData.AddX3IncomeCountDonwTime((float)GameControl.Instance.props[1].time);
                 m_showSpeed = true;
                 break;
         }

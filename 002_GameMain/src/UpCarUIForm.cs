@@ -111,12 +111,12 @@ public class UpCarUIForm : BaseUIForm
                 order = canvas.sortingOrder;
                 orders.Add(order);
 
-                canvas.sortingOrder = order + SUIFW.BaseUIForm.orderInLayer * 10;
+                canvas.sortingOrder = order + orderInLayer * 10;
             }
             else
             {
                 order = orders[_index];
-                canvas.sortingOrder = order + SUIFW.BaseUIForm.orderInLayer * 10;
+                canvas.sortingOrder = order + orderInLayer * 10;
                 _index++;
             }
         });
@@ -133,7 +133,7 @@ public class UpCarUIForm : BaseUIForm
         incomeBar.fillAmount = (float)box.carLv / GameControl.Instance.cars.Count;
         // The speed bar indexes the car list from the end. For level L it reads cars[Count - L]
         // relative to cars[0].
-        speedBar.fillAmount = (float)GameControl.Instance.cars[GameControl.Instance.cars.Count - box.carLv].Speed / GameControl.Instance.cars[0].Speed;
+        speedBar.fillAmount = (float)GameControl.Instance.cars[GameControl.Instance.cars.Count - box.carLv].Speed / (float)GameControl.Instance.cars[0].Speed;
         car.sprite = carSprite;
         // The gem price never goes below 10.
         diamond = GameControl.Instance.cars[box.carLv-1].Diamonds < 10 ? 10 : GameControl.Instance.cars[box.carLv-1].Diamonds;

@@ -133,9 +133,9 @@ public class UpgraderUIForm : BaseUIForm {
         diamondsCount = GameControl.Instance.cars[lv - 1].Diamonds < (int)GameControl.Instance.gameInfo.RareBoxMinDiamonds ? (int)GameControl.Instance.gameInfo.RareBoxMinDiamonds : GameControl.Instance.cars[lv - 1].Diamonds;
         diamonds.text = diamondsCount.ToString();
         upIncomeBar.fillAmount = (float)upCarLv / GameControl.Instance.cars.Count;
-        upspeedBar.fillAmount = (float)GameControl.Instance.cars[GameControl.Instance.cars.Count - upCarLv].Speed / GameControl.Instance.cars[0].Speed;
+        upspeedBar.fillAmount = (float)GameControl.Instance.cars[GameControl.Instance.cars.Count - upCarLv].Speed / (float)GameControl.Instance.cars[0].Speed;
         incomeBar.fillAmount = (float)lv / GameControl.Instance.cars.Count;
-        speedBar.fillAmount = (float)GameControl.Instance.cars[GameControl.Instance.cars.Count - lv].Speed / GameControl.Instance.cars[0].Speed;
+        speedBar.fillAmount = (float)GameControl.Instance.cars[GameControl.Instance.cars.Count - lv].Speed / (float)GameControl.Instance.cars[0].Speed;
 
         bg.DOLocalMove(target, 0.25f);
         // These fades loop forever and are never killed here, so every Init adds another pair of
@@ -157,12 +157,12 @@ public class UpgraderUIForm : BaseUIForm {
                 order = canvas.sortingOrder;
                 orders.Add(order);
 
-                canvas.sortingOrder = order + SUIFW.BaseUIForm.orderInLayer * 10;
+                canvas.sortingOrder = order + orderInLayer * 10;
             }
             else
             {
                 order = orders[_index];
-                canvas.sortingOrder = order + SUIFW.BaseUIForm.orderInLayer * 10;
+                canvas.sortingOrder = order + orderInLayer * 10;
                 _index++;
             }
         });

@@ -93,7 +93,7 @@ namespace HotFix
                                     // found there and no reward is granted.
                                     switch (HotFixEntry.m_admobType)
                                     {
-                                        case CurrentAdmobType.Google:
+                                        case CurrentAdmobType.GoogleAdmob:
                                             if (GoogleAdmobHotFix.RewardRequesrDict.ContainsKey(ta))
                                             {
                                                 // This cast throws if the stored sender for this key
@@ -105,7 +105,7 @@ namespace HotFix
                                                 }
                                             }
                                             break;
-                                        case CurrentAdmobType.Facebook:
+                                        case CurrentAdmobType.FaceBookAdmob:
                                             if (FaceBookAdmobHotFix.RewardRequesrDict.ContainsKey(ta))
                                             {
                                                 UpCarUIForm form = (UpCarUIForm)FaceBookAdmobHotFix.RewardRequesrDict[ta];
@@ -122,7 +122,7 @@ namespace HotFix
                                 {
                                     switch (HotFixEntry.m_admobType)
                                     {
-                                        case CurrentAdmobType.Google:
+                                        case CurrentAdmobType.GoogleAdmob:
                                             if (GoogleAdmobHotFix.RewardRequesrDict.ContainsKey(ta))
                                             {
                                                 UpCarUIForm form = (UpCarUIForm)GoogleAdmobHotFix.RewardRequesrDict[ta];
@@ -132,7 +132,7 @@ namespace HotFix
                                                 }
                                             }
                                             break;
-                                        case CurrentAdmobType.Facebook:
+                                        case CurrentAdmobType.FaceBookAdmob:
                                             if (FaceBookAdmobHotFix.RewardRequesrDict.ContainsKey(ta))
                                             {
                                                 UpCarUIForm form = (UpCarUIForm)FaceBookAdmobHotFix.RewardRequesrDict[ta];
@@ -152,13 +152,13 @@ namespace HotFix
                                 {
                                     switch (HotFixEntry.m_admobType)
                                     {
-                                        case CurrentAdmobType.Google:
+                                        case CurrentAdmobType.GoogleAdmob:
                                             if (GoogleAdmobHotFix.RewardRequesrDict.ContainsKey(ta))
                                             {
                                                 // Non-diamond discounts go to the base view using
                                                 // the last clicked type. Only the diamond discount
                                                 // uses the item stored for this request.
-                                                if (OtherFrameWorkDataComponent.CurrentClickedAdmobType != ClickedAdmobType.Diamond)
+                                                if (OtherFrameWorkDataComponent.CurrentClickedAdmobType != BaseUpgradeAdmob.Diamond)
                                                 {
                                                     BaseViewUIForm.Current.ExcuteClickedDiscountUpgradeButton(OtherFrameWorkDataComponent.CurrentClickedAdmobType);
                                                 }
@@ -174,10 +174,10 @@ namespace HotFix
                                                 }
                                             }
                                             break;
-                                        case CurrentAdmobType.Facebook:
+                                        case CurrentAdmobType.FaceBookAdmob:
                                             if (FaceBookAdmobHotFix.RewardRequesrDict.ContainsKey(ta))
                                             {
-                                                if (OtherFrameWorkDataComponent.CurrentClickedAdmobType != ClickedAdmobType.Diamond)
+                                                if (OtherFrameWorkDataComponent.CurrentClickedAdmobType != BaseUpgradeAdmob.Diamond)
                                                 {
                                                     BaseViewUIForm.Current.ExcuteClickedDiscountUpgradeButton(OtherFrameWorkDataComponent.CurrentClickedAdmobType);
                                                 }
@@ -245,7 +245,7 @@ namespace HotFix
                                 {
                                     switch (HotFixEntry.m_admobType)
                                     {
-                                        case CurrentAdmobType.Google:
+                                        case CurrentAdmobType.GoogleAdmob:
                                             if (GoogleAdmobHotFix.RewardRequesrDict.ContainsKey(ta))
                                             {
                                                 ItemRender itemRender = (ItemRender)GoogleAdmobHotFix.RewardRequesrDict[ta];
@@ -255,7 +255,7 @@ namespace HotFix
                                                 }
                                             }
                                             break;
-                                        case CurrentAdmobType.Facebook:
+                                        case CurrentAdmobType.FaceBookAdmob:
                                             if (FaceBookAdmobHotFix.RewardRequesrDict.ContainsKey(ta))
                                             {
                                                 ItemRender itemRender = (ItemRender)FaceBookAdmobHotFix.RewardRequesrDict[ta];

@@ -155,7 +155,7 @@ namespace GameMain
                         titleLocalekey, messageLocaleKey,
                         StartUpdateResources, null, (obj) =>
                         {
-                            UnityGameFramework.Runtime.GameEntry.Shutdown(ShutdownType.Quit);
+                            GameEntry.Shutdown(ShutdownType.Quit);
                         });
                 }
                 else
@@ -239,7 +239,7 @@ namespace GameMain
                 
                 MessageBoxUIForm.Instance.AddMessageBoxDataAndShow(MessageBoxType.Confirm,titleLocalekey,messageLocaleKey,(obj)=>
                     {
-                        UnityGameFramework.Runtime.GameEntry.Shutdown(ShutdownType.Quit);
+                        GameEntry.Shutdown(ShutdownType.Quit);
                     });
 
     

@@ -1,0 +1,15 @@
+namespace GameMain
+{
+    /// <summary>
+    /// The Audience Network interstitial callbacks that FaceBookComponent forwards.
+    /// </summary>
+    public enum FaceBookInterstitialEventType
+    {
+        InterstitialAdDidLoad,
+        InterstitialAdDidFailWithError,
+        InterstitialAdWillLogImpression,
+        InterstitialAdDidClick,
+        interstitialAdDidClose,
+        interstitialAdActivityDestroyed,
+    }
+}

@@ -1,0 +1,11 @@
+namespace GameMain
+{
+    /// <summary>
+    /// The two control schemes of the boss battle.
+    /// </summary>
+    public enum PlayType
+    {
+        One,
+        Two,
+    }
+}

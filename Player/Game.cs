@@ -1,0 +1,105 @@
+// The Player's game host: builds the launcher scene and the main scene as their scene files would, steps
+// frames of a fixed length and carries out the console commands (wait, click, drag, key, show, quit).
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using GameMain;
+using UnityEngine;
+using UnityGameFramework.Runtime;
+
+namespace Player
+{
+    public static class Game
+    {
+        /// <summary>The length of one frame in game time.</summary>
+        public const float FrameTime = 1f / 30f;
+
+        public static bool Quitted { get; private set; }
+
+        /// <summary>The folder that holds 002_GameMain (found upward from the program's or the current folder).</summary>
+        public static string ProjectRoot
+        {
+            get
+            {
+                return FindUp(AppContext.BaseDirectory) ?? FindUp(Directory.GetCurrentDirectory());
+            }
+        }
+
+        private static string FindUp(string dir)
+        {
+            while (dir != null && !Directory.Exists(Path.Combine(dir, "002_GameMain")))
+            {
+                dir = Path.GetDirectoryName(dir);
+            }
+            return dir;
+        }
+
+        /// <summary>
+        /// Starts the game on a data folder: engine paths, the scene builders, then the launcher scene.
+        /// </summary>
+        public static void Start(string dataFolder)
+        {
+            Quitted = false;
+            EngineHost.Reset();
+            Directory.CreateDirectory(dataFolder);
+            EngineHost.SetPaths(Path.Combine(ProjectRoot, "002_GameMain", "Assets"), dataFolder);
+            Scenes.Register();
+            Scenes.BuildLauncher();
+        }
+
+        /// <summary>Steps game time in frames of FrameTime.</summary>
+        public static void Wait(float seconds)
+        {
+            int frames = Math.Max(1, (int)Math.Round(seconds / FrameTime));
+            for (int i = 0; i < frames; i++)
+            {
+                EngineHost.Step(FrameTime);
+            }
+        }
+
+        /// <summary>
+        /// Carries out one console command and returns what it prints.
+        /// </summary>
+        public static string Run(string line)
+        {
+            string[] words = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
+            {
+                return "";
+            }
+            string arg = words.Length > 1 ? words[1].Trim() : null;
+            try
+            {
+                switch (words[0])
+                {
+                    case "wait":
+                        Wait(float.Parse(arg, CultureInfo.InvariantCulture));
+                        return "";
+                    case "click":
+                        HostInput.Click(arg);
+                        return "";
+                    case "drag":
+                        string[] paths = arg.Split(' ');
+                        HostInput.Drag(paths[0], paths[1]);
+                        return "";
+                    case "key":
+                        HostInput.Key((KeyCode)Enum.Parse(typeof(KeyCode), arg));
+                        return "";
+                    case "show":
+                        return HostInput.Show(arg);
+                    case "quit":
+                        EngineHost.ApplicationQuit();
+                        Quitted = true;
+                        return "";
+                    default:
+                        return "unknown command: " + words[0];
+                }
+            }
+            catch (Exception e)
+            {
+                return "error: " + e.Message;
+            }
+        }
+    }
+}

@@ -1,0 +1,94 @@
+// The Player's scenes: the launcher scene and the main scene, built as their Unity scene files would hold them
+// (the project ships no scene files; these hold only what the code finds).
+using System;
+using System.Linq;
+using GameMain;
+using UnityEngine;
+using UnityGameFramework.Runtime;
+
+namespace Player
+{
+    public static class Scenes
+    {
+        /// <summary>
+        /// Registers the builders of the scenes the code loads by name.
+        /// </summary>
+        public static void Register()
+        {
+            EngineHost.RegisterScene(ProcedurePreload.MainSceneName, BuildMain);
+        }
+
+        /// <summary>
+        /// The launcher scene: the framework root "GameFramework" with the framework components, the
+        /// project's components and GameEntry, plus the launcher UI. Built inactive and then activated,
+        /// so that every Awake runs once the whole scene is there, as in a loaded scene.
+        /// </summary>
+        public static void BuildLauncher()
+        {
+            GameObject root = new GameObject("GameFramework");
+            root.SetActive(false);
+            Add<BaseComponent>(root, "Base").EditorResourceMode = true;
+            Add<EventComponent>(root, "Event");
+            ProcedureComponent procedure = Add<ProcedureComponent>(root, "Procedure");
+            procedure.AvailableProcedureTypeNames = typeof(GameMain.ProcedureBase).Assembly.GetTypes()
+                .Where(t => t.IsSubclassOf(typeof(GameMain.ProcedureBase)) && !t.IsAbstract)
+                .Select(t => t.FullName).ToArray();
+            procedure.EntranceProcedureTypeName = typeof(ProcedureSplash).FullName;
+            Add<ResourceComponent>(root, "Resource");
+            Add<SoundComponent>(root, "Sound");
+            Add<EntityComponent>(root, "Entity");
+            Add<DataTableComponent>(root, "DataTable");
+            GameObject custom = new GameObject("Customs");
+            custom.transform.SetParent(root.transform);
+            Add<OtherFrameWorkDataComponent>(custom, "OtherData");
+            Add<HotFixComponent>(custom, "HotFix").Mode = HotFixMode.Release;
+            Add<AdmobComponent>(custom, "Admob");
+            Add<GoogleAdmobComponent>(custom, "GoogleAdmob");
+            Add<FaceBookComponent>(custom, "FaceBook");
+            Add<AppsFlyerComponent>(custom, "AppsFlyer");
+            Add<TapDBComponent>(custom, "TapDB");
+            Add<IAPComponent>(custom, "IAP");
+            Add<LocalPushComponent>(custom, "LocalPush");
+            Add<ILRuntimeComponent>(custom, "ILRuntime");
+            root.AddComponent<GameEntry>();
+            UnityEngine.Object.DontDestroyOnLoad(root);
+
+            GameObject ui = new GameObject("LauncherUI");
+            ui.transform.SetParent(root.transform);
+            foreach (string form in new[] { "PreloadResourcesUIForm", "UpdateResourcesUIForm", "MessageBoxUIForm" })
+            {
+                GameObject view = Resources.Load<GameObject>("UIForms/" + form);
+                if (view != null)
+                {
+                    GameObject.Instantiate(view, ui.transform).name = form;
+                }
+            }
+            root.SetActive(true);
+        }
+
+        /// <summary>
+        /// The main scene: ProjectEnter with its model root holding the "3DCamera", and the 3D UI camera.
+        /// </summary>
+        public static void BuildMain()
+        {
+            GameObject modelRoot = new GameObject("ModelRoot");
+            GameObject camera3D = new GameObject("3DCamera");
+            camera3D.transform.SetParent(modelRoot.transform);
+            camera3D.AddComponent<Camera>();
+            GameObject uiCamera = new GameObject("3DUICamera");
+            uiCamera.tag = "_3DUICamera";
+            uiCamera.AddComponent<Camera>();
+            GameObject enter = new GameObject("ProjectEnter");
+            enter.SetActive(false);
+            enter.AddComponent<ProjectEnter>().modelRoot = modelRoot.transform;
+            enter.SetActive(true);
+        }
+
+        private static T Add<T>(GameObject root, string name) where T : Component
+        {
+            GameObject go = new GameObject(name);
+            go.transform.SetParent(root.transform);
+            return go.AddComponent<T>();
+        }
+    }
+}

@@ -1,0 +1,272 @@
+// Stand-in for Facebook's Audience Network Unity SDK (AudienceNetwork): banner, interstitial and rewarded video ads that load and play on later frames; no network is used.
+using PluginStandIns;
+using UnityEngine;
+
+namespace AudienceNetwork
+{
+    public delegate void FBAdViewBridgeCallback();
+    public delegate void FBAdViewBridgeErrorCallback(string error);
+    public delegate void FBInterstitialAdBridgeCallback();
+    public delegate void FBInterstitialAdBridgeErrorCallback(string error);
+    public delegate void FBRewardedVideoAdBridgeCallback();
+    public delegate void FBRewardedVideoAdBridgeErrorCallback(string error);
+
+    /// <summary>Banner sizes.</summary>
+    public enum AdSize
+    {
+        BANNER_HEIGHT_50,
+        BANNER_HEIGHT_90,
+        RECTANGLE_HEIGHT_250
+    }
+
+    /// <summary>Where a banner sits.</summary>
+    public enum AdPosition
+    {
+        CUSTOM,
+        TOP,
+        BOTTOM
+    }
+
+    /// <summary>Server-side reward data of a rewarded video.</summary>
+    public class RewardData
+    {
+        public string UserId;
+        public string Currency;
+    }
+
+    /// <summary>Common to the ad kinds: placement, the registered GameObject, disposal.</summary>
+    public abstract class AudienceNetworkAd
+    {
+        protected AudienceNetworkAd(string placementId)
+        {
+            PlacementId = placementId;
+        }
+
+        public string PlacementId { get; private set; }
+
+        /// <summary>True after Dispose: the ad no longer loads, shows or calls back.</summary>
+        public bool IsDisposed { get; private set; }
+
+        /// <summary>The GameObject given to Register.</summary>
+        public GameObject RegisteredGameObject { get; private set; }
+
+        public void Register(GameObject gameObject)
+        {
+            RegisteredGameObject = gameObject;
+        }
+
+        public virtual void Dispose()
+        {
+            IsDisposed = true;
+        }
+
+        /// <summary>Calls a callback on a later frame unless the ad is disposed by then.</summary>
+        protected void Later(int frames, System.Action callback)
+        {
+            StandInScheduler.Later(frames, () =>
+            {
+                if (!IsDisposed && callback != null)
+                {
+                    callback();
+                }
+            });
+        }
+    }
+
+    /// <summary>A banner: LoadAd calls AdViewDidLoad on the next frame; Show records where it is.</summary>
+    public class AdView : AudienceNetworkAd
+    {
+        public FBAdViewBridgeCallback AdViewDidLoad;
+        public FBAdViewBridgeErrorCallback AdViewDidFailWithError;
+        public FBAdViewBridgeCallback AdViewWillLogImpression;
+        public FBAdViewBridgeCallback AdViewDidClick;
+
+        public AdView(string placementId, AdSize size) : base(placementId)
+        {
+            Size = size;
+        }
+
+        public AdSize Size { get; private set; }
+
+        /// <summary>True once shown.</summary>
+        public bool IsShown { get; private set; }
+
+        /// <summary>The last position shown at (CUSTOM with ShownY for a y offset).</summary>
+        public AdPosition ShownPosition { get; private set; }
+
+        public double ShownY { get; private set; }
+
+        public void LoadAd()
+        {
+            Later(1, () =>
+            {
+                if (AdViewDidLoad != null)
+                {
+                    AdViewDidLoad();
+                }
+            });
+        }
+
+        public bool Show(double y)
+        {
+            IsShown = true;
+            ShownPosition = AdPosition.CUSTOM;
+            ShownY = y;
+            return true;
+        }
+
+        public bool Show(AdPosition position)
+        {
+            IsShown = true;
+            ShownPosition = position;
+            return true;
+        }
+
+        /// <summary>A banner tests true until disposed.</summary>
+        public static implicit operator bool(AdView adView)
+        {
+            return adView != null && !adView.IsDisposed;
+        }
+    }
+
+    /// <summary>
+    /// A full-screen ad: LoadAd calls InterstitialAdDidLoad on the next frame (IsValid then true);
+    /// Show on a valid ad calls WillLogImpression, then interstitialAdDidClose, one frame apart.
+    /// </summary>
+    public class InterstitialAd : AudienceNetworkAd
+    {
+        private bool m_Loaded;
+
+        public FBInterstitialAdBridgeCallback InterstitialAdDidLoad;
+        public FBInterstitialAdBridgeErrorCallback InterstitialAdDidFailWithError;
+        public FBInterstitialAdBridgeCallback InterstitialAdWillLogImpression;
+        public FBInterstitialAdBridgeCallback InterstitialAdDidClick;
+        public FBInterstitialAdBridgeCallback interstitialAdDidClose;
+        public FBInterstitialAdBridgeCallback interstitialAdActivityDestroyed;
+
+        public InterstitialAd(string placementId) : base(placementId)
+        {
+        }
+
+        public void LoadAd()
+        {
+            Later(1, () =>
+            {
+                m_Loaded = true;
+                if (InterstitialAdDidLoad != null)
+                {
+                    InterstitialAdDidLoad();
+                }
+            });
+        }
+
+        public bool IsValid()
+        {
+            return m_Loaded && !IsDisposed;
+        }
+
+        public bool Show()
+        {
+            if (!IsValid())
+            {
+                return false;
+            }
+            m_Loaded = false;
+            Debug.Log("[AudienceNetwork stand-in] InterstitialAd shown: " + PlacementId);
+            Later(1, () =>
+            {
+                if (InterstitialAdWillLogImpression != null)
+                {
+                    InterstitialAdWillLogImpression();
+                }
+            });
+            Later(2, () =>
+            {
+                if (interstitialAdDidClose != null)
+                {
+                    interstitialAdDidClose();
+                }
+            });
+            return true;
+        }
+    }
+
+    /// <summary>
+    /// A rewarded video: LoadAd calls RewardedVideoAdDidLoad on the next frame (IsValid then true);
+    /// Show on a valid ad calls, one frame apart, WillLogImpression, DidSucceed (the reward is
+    /// validated) and DidClose.
+    /// </summary>
+    public class RewardedVideoAd : AudienceNetworkAd
+    {
+        private bool m_Loaded;
+
+        public FBRewardedVideoAdBridgeCallback RewardedVideoAdDidLoad;
+        public FBRewardedVideoAdBridgeErrorCallback RewardedVideoAdDidFailWithError;
+        public FBRewardedVideoAdBridgeCallback RewardedVideoAdWillLogImpression;
+        public FBRewardedVideoAdBridgeCallback RewardedVideoAdDidClick;
+        public FBRewardedVideoAdBridgeCallback RewardedVideoAdDidSucceed;
+        public FBRewardedVideoAdBridgeCallback RewardedVideoAdDidFail;
+        public FBRewardedVideoAdBridgeCallback RewardedVideoAdDidClose;
+        public FBRewardedVideoAdBridgeCallback rewardedVideoAdActivityDestroyed;
+
+        public RewardedVideoAd(string placementId) : base(placementId)
+        {
+        }
+
+        public RewardedVideoAd(string placementId, RewardData rewardData) : base(placementId)
+        {
+            RewardData = rewardData;
+        }
+
+        public RewardData RewardData { get; private set; }
+
+        public void LoadAd()
+        {
+            Later(1, () =>
+            {
+                m_Loaded = true;
+                if (RewardedVideoAdDidLoad != null)
+                {
+                    RewardedVideoAdDidLoad();
+                }
+            });
+        }
+
+        public bool IsValid()
+        {
+            return m_Loaded && !IsDisposed;
+        }
+
+        public bool Show()
+        {
+            if (!IsValid())
+            {
+                return false;
+            }
+            m_Loaded = false;
+            Debug.Log("[AudienceNetwork stand-in] RewardedVideoAd shown: " + PlacementId);
+            Later(1, () =>
+            {
+                if (RewardedVideoAdWillLogImpression != null)
+                {
+                    RewardedVideoAdWillLogImpression();
+                }
+            });
+            Later(2, () =>
+            {
+                if (RewardedVideoAdDidSucceed != null)
+                {
+                    RewardedVideoAdDidSucceed();
+                }
+            });
+            Later(3, () =>
+            {
+                if (RewardedVideoAdDidClose != null)
+                {
+                    RewardedVideoAdDidClose();
+                }
+            });
+            return true;
+        }
+    }
+}

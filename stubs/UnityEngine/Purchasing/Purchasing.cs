@@ -1,0 +1,427 @@
+// Stand-in for Unity IAP (UnityEngine.Purchasing, UnityEngine.Purchasing.Extension): a billing service that answers unpaid; only a test's own TestApproveNextPurchase call lets one purchase through.
+using System;
+using System.Collections.Generic;
+using UnityEngine.Purchasing.Extension;
+
+namespace UnityEngine.Purchasing.Extension
+{
+    /// <summary>A store module given to ConfigurationBuilder.Instance.</summary>
+    public interface IPurchasingModule
+    {
+    }
+}
+
+namespace UnityEngine.Purchasing
+{
+    public enum ProductType
+    {
+        Consumable,
+        NonConsumable,
+        Subscription
+    }
+
+    public enum FakeStoreUIMode
+    {
+        Default,
+        StandardUser,
+        DeveloperUser
+    }
+
+    public enum PurchaseProcessingResult
+    {
+        Complete,
+        Pending
+    }
+
+    public enum PurchaseFailureReason
+    {
+        PurchasingUnavailable,
+        ExistingPurchasePending,
+        ProductUnavailable,
+        SignatureInvalid,
+        UserCancelled,
+        PaymentDeclined,
+        DuplicateTransaction,
+        Unknown
+    }
+
+    public enum InitializationFailureReason
+    {
+        PurchasingUnavailable,
+        NoProductsAvailable,
+        AppNotKnown
+    }
+
+    /// <summary>
+    /// The store module. The stand-in store declines every payment; a test (never the game or
+    /// the Player) may call TestApproveNextPurchase to let the next InitiatePurchase succeed.
+    /// </summary>
+    public class StandardPurchasingModule : IPurchasingModule
+    {
+        private static readonly StandardPurchasingModule s_Instance = new StandardPurchasingModule();
+
+        private StandardPurchasingModule()
+        {
+        }
+
+        /// <summary>Set by TestApproveNextPurchase; the next InitiatePurchase takes it.</summary>
+        internal static bool ApproveNextPurchase;
+
+        public FakeStoreUIMode useFakeStoreUIMode { get; set; }
+
+        public static StandardPurchasingModule Instance()
+        {
+            return s_Instance;
+        }
+
+        /// <summary>Stand-in only, for tests: the next InitiatePurchase is paid and reaches ProcessPurchase.</summary>
+        public static void TestApproveNextPurchase()
+        {
+            ApproveNextPurchase = true;
+        }
+    }
+
+    /// <summary>The products to sell, gathered before UnityPurchasing.Initialize.</summary>
+    public class ConfigurationBuilder
+    {
+        private readonly List<ProductDefinition> m_Products = new List<ProductDefinition>();
+
+        private ConfigurationBuilder()
+        {
+        }
+
+        internal List<ProductDefinition> ProductList
+        {
+            get { return m_Products; }
+        }
+
+        public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest)
+        {
+            return new ConfigurationBuilder();
+        }
+
+        /// <summary>Adds a product; a second product with the same id replaces the first.</summary>
+        public ConfigurationBuilder AddProduct(string id, ProductType type)
+        {
+            m_Products.RemoveAll(p => p.id == id);
+            m_Products.Add(new ProductDefinition(id, id, type));
+            return this;
+        }
+    }
+
+    /// <summary>The catalog file of the IAP editor; the project ships none, so it is empty.</summary>
+    public class ProductCatalog
+    {
+        public static ProductCatalog LoadDefaultCatalog()
+        {
+            return new ProductCatalog();
+        }
+    }
+
+    public class ProductDefinition
+    {
+        public ProductDefinition(string id, string storeSpecificId, ProductType type)
+        {
+            this.id = id;
+            this.storeSpecificId = storeSpecificId;
+            this.type = type;
+            enabled = true;
+        }
+
+        public string id { get; private set; }
+
+        public string storeSpecificId { get; private set; }
+
+        public ProductType type { get; private set; }
+
+        public bool enabled { get; private set; }
+    }
+
+    /// <summary>Store texts of a product. The stand-in store knows no prices.</summary>
+    public class ProductMetadata
+    {
+        public ProductMetadata(string priceString, string title, string description, string currencyCode, decimal localizedPrice)
+        {
+            localizedPriceString = priceString;
+            localizedTitle = title;
+            localizedDescription = description;
+            isoCurrencyCode = currencyCode;
+            this.localizedPrice = localizedPrice;
+        }
+
+        public string localizedPriceString { get; private set; }
+
+        public string localizedTitle { get; private set; }
+
+        public string localizedDescription { get; private set; }
+
+        public string isoCurrencyCode { get; private set; }
+
+        public decimal localizedPrice { get; private set; }
+    }
+
+    /// <summary>A product of the store; receipt and transaction id exist only after a paid purchase.</summary>
+    public class Product
+    {
+        internal Product(ProductDefinition definition)
+        {
+            this.definition = definition;
+            metadata = new ProductMetadata("", definition.id, "", "", 0m);
+            availableToPurchase = true;
+        }
+
+        public ProductDefinition definition { get; private set; }
+
+        public ProductMetadata metadata { get; private set; }
+
+        public bool availableToPurchase { get; private set; }
+
+        public string transactionID { get; internal set; }
+
+        public string receipt { get; internal set; }
+
+        public bool hasReceipt
+        {
+            get { return !string.IsNullOrEmpty(receipt); }
+        }
+    }
+
+    public class ProductCollection
+    {
+        private readonly List<Product> m_Products;
+
+        internal ProductCollection(List<Product> products)
+        {
+            m_Products = products;
+        }
+
+        public Product[] all
+        {
+            get { return m_Products.ToArray(); }
+        }
+
+        /// <summary>The product with this id, or null.</summary>
+        public Product WithID(string id)
+        {
+            return m_Products.Find(p => p.definition.id == id);
+        }
+    }
+
+    public class PurchaseEventArgs
+    {
+        internal PurchaseEventArgs(Product purchasedProduct)
+        {
+            this.purchasedProduct = purchasedProduct;
+        }
+
+        public Product purchasedProduct { get; private set; }
+    }
+
+    /// <summary>What the game implements to hear from the store.</summary>
+    public interface IStoreListener
+    {
+        void OnInitializeFailed(InitializationFailureReason error);
+
+        PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e);
+
+        void OnPurchaseFailed(Product i, PurchaseFailureReason p);
+
+        void OnInitialized(IStoreController controller, IExtensionProvider extensions);
+    }
+
+    public interface IStoreController
+    {
+        ProductCollection products { get; }
+
+        void InitiatePurchase(Product product);
+
+        void InitiatePurchase(string productId);
+
+        void ConfirmPendingPurchase(Product product);
+    }
+
+    public interface IStoreExtension
+    {
+    }
+
+    public interface IExtensionProvider
+    {
+        T GetExtension<T>() where T : IStoreExtension;
+    }
+
+    public interface IAppleExtensions : IStoreExtension
+    {
+        void RestoreTransactions(Action<bool> callback);
+
+        void RegisterPurchaseDeferredListener(Action<Product> callback);
+    }
+
+    public interface IGooglePlayStoreExtensions : IStoreExtension
+    {
+        void RestoreTransactions(Action<bool> callback);
+    }
+
+    /// <summary>Starts the store: on a later frame the listener gets OnInitialized with the products added to the builder.</summary>
+    public static class UnityPurchasing
+    {
+        public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
+        {
+            List<ProductDefinition> definitions = new List<ProductDefinition>(builder.ProductList);
+            Debug.Log("[Unity IAP stand-in] Initialize with " + definitions.Count + " products");
+            PurchasingRunner.Later(1, () =>
+            {
+                if (definitions.Count == 0)
+                {
+                    listener.OnInitializeFailed(InitializationFailureReason.NoProductsAvailable);
+                    return;
+                }
+                StandInStore store = new StandInStore(listener, definitions);
+                listener.OnInitialized(store, store);
+            });
+        }
+    }
+
+    /// <summary>
+    /// The stand-in store: controller and extensions at once. A purchase is answered on a later
+    /// frame: declined (OnPurchaseFailed PaymentDeclined) unless a test approved it, then
+    /// ProcessPurchase with a receipt. Restoring finds nothing (false).
+    /// </summary>
+    internal sealed class StandInStore : IStoreController, IExtensionProvider, IAppleExtensions, IGooglePlayStoreExtensions
+    {
+        private readonly IStoreListener m_Listener;
+        private readonly ProductCollection m_Products;
+        private readonly List<Product> m_Pending = new List<Product>();
+        private bool m_Purchasing;
+        private int m_TransactionCount;
+        private Action<Product> m_DeferredListener;
+
+        internal StandInStore(IStoreListener listener, List<ProductDefinition> definitions)
+        {
+            m_Listener = listener;
+            m_Products = new ProductCollection(definitions.ConvertAll(d => new Product(d)));
+        }
+
+        public ProductCollection products
+        {
+            get { return m_Products; }
+        }
+
+        public void InitiatePurchase(string productId)
+        {
+            Product product = m_Products.WithID(productId);
+            if (product == null)
+            {
+                Product unknown = new Product(new ProductDefinition(productId, productId, ProductType.Consumable));
+                PurchasingRunner.Later(1, () => m_Listener.OnPurchaseFailed(unknown, PurchaseFailureReason.ProductUnavailable));
+                return;
+            }
+            InitiatePurchase(product);
+        }
+
+        public void InitiatePurchase(Product product)
+        {
+            bool approved = StandardPurchasingModule.ApproveNextPurchase;
+            StandardPurchasingModule.ApproveNextPurchase = false;
+            if (product == null || m_Products.WithID(product.definition.id) != product)
+            {
+                PurchasingRunner.Later(1, () => m_Listener.OnPurchaseFailed(product, PurchaseFailureReason.ProductUnavailable));
+                return;
+            }
+            if (m_Purchasing || m_Pending.Contains(product))
+            {
+                PurchasingRunner.Later(1, () => m_Listener.OnPurchaseFailed(product, PurchaseFailureReason.ExistingPurchasePending));
+                return;
+            }
+            m_Purchasing = true;
+            Debug.Log("[Unity IAP stand-in] InitiatePurchase " + product.definition.id + (approved ? " (approved by test)" : " (unpaid)"));
+            PurchasingRunner.Later(1, () =>
+            {
+                m_Purchasing = false;
+                if (!approved)
+                {
+                    m_Listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
+                    return;
+                }
+                m_TransactionCount++;
+                product.transactionID = "stand-in-transaction-" + m_TransactionCount;
+                product.receipt = "{\"Store\":\"StandIn\",\"TransactionID\":\"" + product.transactionID + "\",\"Payload\":\"\"}";
+                if (m_Listener.ProcessPurchase(new PurchaseEventArgs(product)) == PurchaseProcessingResult.Pending)
+                {
+                    m_Pending.Add(product);
+                }
+            });
+        }
+
+        public void ConfirmPendingPurchase(Product product)
+        {
+            m_Pending.Remove(product);
+        }
+
+        public T GetExtension<T>() where T : IStoreExtension
+        {
+            return this is T extension ? extension : default(T);
+        }
+
+        public void RestoreTransactions(Action<bool> callback)
+        {
+            PurchasingRunner.Later(1, () =>
+            {
+                if (callback != null)
+                {
+                    callback(false);
+                }
+            });
+        }
+
+        public void RegisterPurchaseDeferredListener(Action<Product> callback)
+        {
+            m_DeferredListener = callback;
+        }
+    }
+
+    /// <summary>
+    /// Hidden DontDestroyOnLoad runner ("[Unity IAP]") that answers store calls on later frames.
+    /// Its queue dies with it, so an engine reset drops pending answers.
+    /// </summary>
+    internal sealed class PurchasingRunner : MonoBehaviour
+    {
+        private sealed class Entry
+        {
+            public int Frame;
+            public Action Action;
+        }
+
+        private static PurchasingRunner s_Instance;
+        private readonly List<Entry> m_Queue = new List<Entry>();
+
+        internal static void Later(int frames, Action action)
+        {
+            if (s_Instance == null)
+            {
+                GameObject go = new GameObject("[Unity IAP]");
+                Object.DontDestroyOnLoad(go);
+                s_Instance = go.AddComponent<PurchasingRunner>();
+            }
+            s_Instance.m_Queue.Add(new Entry { Frame = Time.frameCount + Math.Max(1, frames), Action = action });
+        }
+
+        private void Update()
+        {
+            int frame = Time.frameCount;
+            List<Entry> due = m_Queue.FindAll(e => e.Frame <= frame);
+            m_Queue.RemoveAll(e => e.Frame <= frame);
+            foreach (Entry e in due)
+            {
+                try
+                {
+                    e.Action();
+                }
+                catch (Exception ex)
+                {
+                    // Logged as Unity logs an exception thrown by a store callback; the other answers still run.
+                    Debug.LogError(ex.ToString());
+                }
+            }
+        }
+    }
+}

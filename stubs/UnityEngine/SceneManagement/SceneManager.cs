@@ -1,0 +1,234 @@
+// Stand-in for Unity's SceneManager (engine stand-in): scenes are builders the host registers by name.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode
+    {
+        Single = 0,
+        Additive = 1
+    }
+
+    public struct Scene
+    {
+        private readonly string m_Name;
+
+        internal Scene(string name)
+        {
+            m_Name = name ?? "";
+        }
+
+        public string name
+        {
+            get { return m_Name ?? ""; }
+        }
+
+        public int buildIndex
+        {
+            get { return SceneManager.IndexOf(name); }
+        }
+
+        public bool isLoaded
+        {
+            get { return SceneManager.IsLoaded(name); }
+        }
+
+        public bool IsValid()
+        {
+            return !string.IsNullOrEmpty(m_Name);
+        }
+
+        public GameObject[] GetRootGameObjects()
+        {
+            List<GameObject> list = new List<GameObject>();
+            foreach (Transform t in EngineHost.Roots)
+            {
+                if ((t.m_GameObject.m_SceneName ?? "") == name)
+                {
+                    list.Add(t.m_GameObject);
+                }
+            }
+            return list.ToArray();
+        }
+
+        public static bool operator ==(Scene a, Scene b)
+        {
+            return a.name == b.name;
+        }
+
+        public static bool operator !=(Scene a, Scene b)
+        {
+            return a.name != b.name;
+        }
+
+        public override bool Equals(object other)
+        {
+            return other is Scene && ((Scene)other).name == name;
+        }
+
+        public override int GetHashCode()
+        {
+            return name.GetHashCode();
+        }
+    }
+
+    public static class SceneManager
+    {
+        private sealed class Pending
+        {
+            public string Name;
+            public LoadSceneMode Mode;
+            public AsyncOperation Operation;
+            public bool Unload;
+        }
+
+        private static readonly List<Pending> s_Pending = new List<Pending>();
+        private static readonly List<string> s_Loaded = new List<string>();
+        private static readonly List<string> s_BuildOrder = new List<string>();
+
+        public static event Action<Scene, LoadSceneMode> sceneLoaded;
+        public static event Action<Scene> sceneUnloaded;
+
+        public static int sceneCount
+        {
+            get { return s_Loaded.Count; }
+        }
+
+        internal static void Clear()
+        {
+            s_Pending.Clear();
+            s_Loaded.Clear();
+            s_BuildOrder.Clear();
+        }
+
+        /// <summary>Scenes get build indexes in the order the host registers them.</summary>
+        internal static void AddToBuild(string name)
+        {
+            if (!s_BuildOrder.Contains(name))
+            {
+                s_BuildOrder.Add(name);
+            }
+        }
+
+        internal static int IndexOf(string name)
+        {
+            return s_BuildOrder.IndexOf(name);
+        }
+
+        internal static bool IsLoaded(string name)
+        {
+            return s_Loaded.Contains(name);
+        }
+
+        public static Scene GetActiveScene()
+        {
+            return new Scene(EngineHost.s_ActiveScene);
+        }
+
+        public static Scene GetSceneByName(string name)
+        {
+            return new Scene(s_Loaded.Contains(name) ? name : "");
+        }
+
+        public static void LoadScene(string sceneName)
+        {
+            LoadScene(sceneName, LoadSceneMode.Single);
+        }
+
+        public static void LoadScene(string sceneName, LoadSceneMode mode)
+        {
+            Queue(sceneName, mode, false);
+        }
+
+        public static void LoadScene(int sceneBuildIndex)
+        {
+            LoadScene(sceneBuildIndex, LoadSceneMode.Single);
+        }
+
+        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode)
+        {
+            if (sceneBuildIndex >= 0 && sceneBuildIndex < s_BuildOrder.Count)
+            {
+                LoadScene(s_BuildOrder[sceneBuildIndex], mode);
+            }
+            else
+            {
+                Debug.LogError("Scene with build index " + sceneBuildIndex + " couldn't be loaded");
+            }
+        }
+
+        public static AsyncOperation LoadSceneAsync(string sceneName)
+        {
+            return LoadSceneAsync(sceneName, LoadSceneMode.Single);
+        }
+
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
+        {
+            return Queue(sceneName, mode, false);
+        }
+
+        public static AsyncOperation UnloadSceneAsync(string sceneName)
+        {
+            return Queue(sceneName, LoadSceneMode.Additive, true);
+        }
+
+        public static AsyncOperation UnloadSceneAsync(Scene scene)
+        {
+            return UnloadSceneAsync(scene.name);
+        }
+
+        private static AsyncOperation Queue(string name, LoadSceneMode mode, bool unload)
+        {
+            Pending p = new Pending();
+            p.Name = name;
+            p.Mode = mode;
+            p.Unload = unload;
+            p.Operation = new AsyncOperation();
+            s_Pending.Add(p);
+            return p.Operation;
+        }
+
+        /// <summary>Loads and unloads the scenes asked for during the frame (called at the end of each frame).</summary>
+        internal static void RunPendingLoads()
+        {
+            foreach (Pending p in s_Pending.ToArray())
+            {
+                if (!p.Operation.allowSceneActivation && !p.Unload)
+                {
+                    p.Operation.m_Progress = 0.9f;
+                    continue;
+                }
+                s_Pending.Remove(p);
+                if (p.Unload)
+                {
+                    EngineHost.DestroySceneRoots(p.Name);
+                    s_Loaded.Remove(p.Name);
+                    p.Operation.Finish();
+                    if (sceneUnloaded != null)
+                    {
+                        sceneUnloaded(new Scene(p.Name));
+                    }
+                    continue;
+                }
+                if (p.Mode == LoadSceneMode.Single)
+                {
+                    EngineHost.DestroySceneRoots(null);
+                    s_Loaded.Clear();
+                    EngineHost.s_ActiveScene = p.Name;
+                }
+                if (!EngineHost.HasScene(p.Name))
+                {
+                    Debug.LogWarning("Scene '" + p.Name + "' has no builder: it is empty.");
+                }
+                s_Loaded.Add(p.Name);
+                EngineHost.BuildScene(p.Name);
+                p.Operation.Finish();
+                if (sceneLoaded != null)
+                {
+                    sceneLoaded(new Scene(p.Name), p.Mode);
+                }
+            }
+        }
+    }
+}

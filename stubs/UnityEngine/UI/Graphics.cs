@@ -1,0 +1,173 @@
+// Stand-in for Unity's UnityEngine.UI graphics (Graphic, MaskableGraphic, Text, Image, RawImage): data holders that the screen dump reads.
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    /// <summary>Base of the drawn UI elements: colour, material, whether it takes pointer hits.</summary>
+    public abstract class Graphic : UIBehaviour
+    {
+        [SerializeField]
+        protected Color m_Color = Color.white;
+
+        [SerializeField]
+        protected Material m_Material;
+
+        [SerializeField]
+        private bool m_RaycastTarget = true;
+
+        public virtual Color color
+        {
+            get { return m_Color; }
+            set { m_Color = value; }
+        }
+
+        public virtual Material material
+        {
+            get { return m_Material; }
+            set { m_Material = value; }
+        }
+
+        public virtual bool raycastTarget
+        {
+            get { return m_RaycastTarget; }
+            set { m_RaycastTarget = value; }
+        }
+
+        public RectTransform rectTransform
+        {
+            get { return transform as RectTransform; }
+        }
+    }
+
+    public abstract class MaskableGraphic : Graphic
+    {
+    }
+
+    public class Text : MaskableGraphic
+    {
+        [SerializeField]
+        protected string m_Text = string.Empty;
+
+        [SerializeField]
+        private Font m_Font;
+
+        [SerializeField]
+        private int m_FontSize = 14;
+
+        public virtual string text
+        {
+            get { return m_Text; }
+            set { m_Text = value ?? string.Empty; }
+        }
+
+        public Font font
+        {
+            get { return m_Font; }
+            set { m_Font = value; }
+        }
+
+        public int fontSize
+        {
+            get { return m_FontSize; }
+            set { m_FontSize = value; }
+        }
+    }
+
+    public class Image : MaskableGraphic
+    {
+        public enum Type
+        {
+            Simple = 0,
+            Sliced = 1,
+            Tiled = 2,
+            Filled = 3
+        }
+
+        public enum FillMethod
+        {
+            Horizontal = 0,
+            Vertical = 1,
+            Radial90 = 2,
+            Radial180 = 3,
+            Radial360 = 4
+        }
+
+        [SerializeField]
+        private Sprite m_Sprite;
+
+        [System.NonSerialized]
+        private Sprite m_OverrideSprite;
+
+        [SerializeField]
+        private Type m_Type = Type.Simple;
+
+        [SerializeField]
+        private FillMethod m_FillMethod = FillMethod.Radial360;
+
+        [SerializeField]
+        private float m_FillAmount = 1f;
+
+        public Sprite sprite
+        {
+            get { return m_Sprite; }
+            set { m_Sprite = value; }
+        }
+
+        /// <summary>Shown instead of <see cref="sprite"/> while set.</summary>
+        public Sprite overrideSprite
+        {
+            get { return m_OverrideSprite != null ? m_OverrideSprite : m_Sprite; }
+            set { m_OverrideSprite = value; }
+        }
+
+        public Type type
+        {
+            get { return m_Type; }
+            set { m_Type = value; }
+        }
+
+        public FillMethod fillMethod
+        {
+            get { return m_FillMethod; }
+            set { m_FillMethod = value; }
+        }
+
+        /// <summary>Shown fraction of a Filled image, kept within 0..1.</summary>
+        public float fillAmount
+        {
+            get { return m_FillAmount; }
+            set { m_FillAmount = Mathf.Clamp01(value); }
+        }
+
+        /// <summary>Sizes the rect to the shown sprite's pixel size.</summary>
+        public void SetNativeSize()
+        {
+            Sprite shown = overrideSprite;
+            if (shown != null && rectTransform != null)
+            {
+                rectTransform.sizeDelta = new Vector2(shown.rect.width, shown.rect.height);
+            }
+        }
+    }
+
+    public class RawImage : MaskableGraphic
+    {
+        [SerializeField]
+        private Texture m_Texture;
+
+        [SerializeField]
+        private Rect m_UVRect = new Rect(0f, 0f, 1f, 1f);
+
+        public Texture texture
+        {
+            get { return m_Texture; }
+            set { m_Texture = value; }
+        }
+
+        public Rect uvRect
+        {
+            get { return m_UVRect; }
+            set { m_UVRect = value; }
+        }
+    }
+}
