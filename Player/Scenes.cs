@@ -11,10 +11,12 @@ namespace Player
     public static class Scenes
     {
         /// <summary>
-        /// Registers the builders of the scenes the code loads by name.
+        /// Registers the builders of the scenes in build order: the launcher is scene 0 (GameEntry.Shutdown
+        /// loads it again), the main scene is the one the code loads by name.
         /// </summary>
         public static void Register()
         {
+            EngineHost.RegisterScene("Launcher", BuildLauncher);
             EngineHost.RegisterScene(ProcedurePreload.MainSceneName, BuildMain);
         }
 

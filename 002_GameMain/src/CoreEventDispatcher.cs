@@ -2,7 +2,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Keeps handlers per int event id. A handler added twice runs twice; dispatch walks a copy of the
-/// list, so handlers may add or remove listeners while an event is being sent.
+/// list, so handlers may add or remove listeners while an event is being sent. A handler whose
+/// target object (a component) has been destroyed is dropped instead of called.
 /// </summary>
 public class CoreEventDispatcher
 {
@@ -44,9 +45,19 @@ public class CoreEventDispatcher
         {
             return;
         }
+        list.RemoveAll(IsDestroyed);
         foreach (EventHandler handler in list.ToArray())
         {
-            handler(evt);
+            if (!IsDestroyed(handler))
+            {
+                handler(evt);
+            }
         }
+    }
+
+    private static bool IsDestroyed(EventHandler handler)
+    {
+        UnityEngine.Object target = handler.Target as UnityEngine.Object;
+        return !ReferenceEquals(target, null) && target == null;
     }
 }

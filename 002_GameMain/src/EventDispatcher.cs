@@ -3,7 +3,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Global string-keyed events (guide triggers, language change). Every listener of a name gets
-/// the dispatched parameter; dispatch walks a copy, so listeners may be added while it runs.
+/// the dispatched parameter; dispatch walks a copy, so listeners may be added while it runs. A
+/// listener whose target object (a component) has been destroyed is dropped instead of called.
 /// </summary>
 public static class EventDispatcher
 {
@@ -31,9 +32,19 @@ public static class EventDispatcher
         {
             return;
         }
+        list.RemoveAll(IsDestroyed);
         foreach (Action<object> listener in list.ToArray())
         {
-            listener(param);
+            if (!IsDestroyed(listener))
+            {
+                listener(param);
+            }
         }
+    }
+
+    private static bool IsDestroyed(Action<object> listener)
+    {
+        UnityEngine.Object target = listener.Target as UnityEngine.Object;
+        return !ReferenceEquals(target, null) && target == null;
     }
 }

@@ -398,6 +398,10 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
+            if (!activeInHierarchy)
+            {
+                return;
+            }
             bool found = false;
             foreach (Component c in m_Components.ToArray())
             {

@@ -27,21 +27,81 @@ namespace UnityEngine
             m_Height = size.y;
         }
 
-        public static Rect zero { get { return new Rect(0f, 0f, 0f, 0f); } }
+        public static Rect zero
+        {
+            get { return new Rect(0f, 0f, 0f, 0f); }
+        }
 
-        public float x { get { return m_XMin; } set { m_XMin = value; } }
-        public float y { get { return m_YMin; } set { m_YMin = value; } }
-        public float width { get { return m_Width; } set { m_Width = value; } }
-        public float height { get { return m_Height; } set { m_Height = value; } }
-        public Vector2 position { get { return new Vector2(m_XMin, m_YMin); } set { m_XMin = value.x; m_YMin = value.y; } }
-        public Vector2 size { get { return new Vector2(m_Width, m_Height); } set { m_Width = value.x; m_Height = value.y; } }
-        public Vector2 center { get { return new Vector2(m_XMin + m_Width / 2f, m_YMin + m_Height / 2f); } }
-        public Vector2 min { get { return new Vector2(xMin, yMin); } }
-        public Vector2 max { get { return new Vector2(xMax, yMax); } }
-        public float xMin { get { return Math.Min(m_XMin, m_XMin + m_Width); } }
-        public float yMin { get { return Math.Min(m_YMin, m_YMin + m_Height); } }
-        public float xMax { get { return Math.Max(m_XMin, m_XMin + m_Width); } }
-        public float yMax { get { return Math.Max(m_YMin, m_YMin + m_Height); } }
+        public float x
+        {
+            get { return m_XMin; }
+            set { m_XMin = value; }
+        }
+
+        public float y
+        {
+            get { return m_YMin; }
+            set { m_YMin = value; }
+        }
+
+        public float width
+        {
+            get { return m_Width; }
+            set { m_Width = value; }
+        }
+
+        public float height
+        {
+            get { return m_Height; }
+            set { m_Height = value; }
+        }
+
+        public Vector2 position
+        {
+            get { return new Vector2(m_XMin, m_YMin); }
+            set { m_XMin = value.x; m_YMin = value.y; }
+        }
+
+        public Vector2 size
+        {
+            get { return new Vector2(m_Width, m_Height); }
+            set { m_Width = value.x; m_Height = value.y; }
+        }
+
+        public Vector2 center
+        {
+            get { return new Vector2(m_XMin + m_Width / 2f, m_YMin + m_Height / 2f); }
+        }
+
+        public Vector2 min
+        {
+            get { return new Vector2(xMin, yMin); }
+        }
+
+        public Vector2 max
+        {
+            get { return new Vector2(xMax, yMax); }
+        }
+
+        public float xMin
+        {
+            get { return Math.Min(m_XMin, m_XMin + m_Width); }
+        }
+
+        public float yMin
+        {
+            get { return Math.Min(m_YMin, m_YMin + m_Height); }
+        }
+
+        public float xMax
+        {
+            get { return Math.Max(m_XMin, m_XMin + m_Width); }
+        }
+
+        public float yMax
+        {
+            get { return Math.Max(m_YMin, m_YMin + m_Height); }
+        }
 
         public bool Contains(Vector2 point)
         {
@@ -58,12 +118,34 @@ namespace UnityEngine
             return other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax;
         }
 
-        public static bool operator ==(Rect a, Rect b) { return a.Equals(b); }
-        public static bool operator !=(Rect a, Rect b) { return !a.Equals(b); }
+        public static bool operator ==(Rect a, Rect b)
+        {
+            return a.Equals(b);
+        }
 
-        public bool Equals(Rect other) { return m_XMin == other.m_XMin && m_YMin == other.m_YMin && m_Width == other.m_Width && m_Height == other.m_Height; }
-        public override bool Equals(object other) { return other is Rect && Equals((Rect)other); }
-        public override int GetHashCode() { return m_XMin.GetHashCode() ^ (m_Width.GetHashCode() << 2) ^ (m_YMin.GetHashCode() >> 2) ^ (m_Height.GetHashCode() >> 1); }
-        public override string ToString() { return string.Format("(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height); }
+        public static bool operator !=(Rect a, Rect b)
+        {
+            return !a.Equals(b);
+        }
+
+        public bool Equals(Rect other)
+        {
+            return m_XMin == other.m_XMin && m_YMin == other.m_YMin && m_Width == other.m_Width && m_Height == other.m_Height;
+        }
+
+        public override bool Equals(object other)
+        {
+            return other is Rect && Equals((Rect)other);
+        }
+
+        public override int GetHashCode()
+        {
+            return m_XMin.GetHashCode() ^ (m_Width.GetHashCode() << 2) ^ (m_YMin.GetHashCode() >> 2) ^ (m_Height.GetHashCode() >> 1);
+        }
+
+        public override string ToString()
+        {
+            return string.Format("(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
+        }
     }
 }

@@ -221,21 +221,32 @@ namespace UnityEngine
             {
                 return null;
             }
-            string key = Path.GetFullPath(fullPath) + "|" + type.FullName;
-            Object cached;
-            if (s_Cache.TryGetValue(key, out cached) && cached != null)
+            bool sprite = type == typeof(Sprite);
+            string key = Path.GetFullPath(fullPath) + (sprite ? "|Sprite" : "");
+            Object o;
+            if (!s_Cache.TryGetValue(key, out o) || o == null)
             {
-                return cached;
-            }
-            Object o = Create(fullPath, type);
-            if (o != null)
-            {
+                o = Create(fullPath, sprite);
+                if (o == null)
+                {
+                    return null;
+                }
                 s_Cache[key] = o;
             }
-            return o;
+            if (type.IsInstanceOfType(o))
+            {
+                return o;
+            }
+            GameObject go = o as GameObject;
+            if (go != null && typeof(Component).IsAssignableFrom(type))
+            {
+                return go.GetComponent(type);
+            }
+            return null;
         }
 
-        private static Object Create(string file, Type type)
+        /// <summary>The asset a file holds, by extension (a Sprite over the whole texture when asked for one).</summary>
+        private static Object Create(string file, bool sprite)
         {
             string ext = Path.GetExtension(file).ToLowerInvariant();
             string name = Path.GetFileNameWithoutExtension(file);
@@ -246,33 +257,21 @@ namespace UnityEngine
             }
             else if (ext == ".prefab")
             {
-                if (!(type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)))
-                {
-                    return null;
-                }
-                GameObject go = LoadPrefab(file);
-                if (go == null)
-                {
-                    return null;
-                }
-                if (typeof(Component).IsAssignableFrom(type))
-                {
-                    return go.GetComponent(type);
-                }
-                return go;
+                return LoadPrefab(file);
             }
             else if (Is(ext, s_Image))
             {
-                if (type == typeof(Sprite))
+                if (sprite)
                 {
                     Texture2D tex = (Texture2D)Load(file, typeof(Texture2D));
-                    Sprite s = Sprite.Create(tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0.5f, 0.5f));
-                    s.m_Name = name;
-                    return s;
+                    o = Sprite.Create(tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0.5f, 0.5f));
                 }
-                Texture2D t = new Texture2D(2, 2);
-                t.LoadImage(File.ReadAllBytes(file));
-                o = t;
+                else
+                {
+                    Texture2D t = new Texture2D(2, 2);
+                    t.LoadImage(File.ReadAllBytes(file));
+                    o = t;
+                }
             }
             else if (Is(ext, s_Audio))
             {
@@ -300,12 +299,11 @@ namespace UnityEngine
             {
                 o = new RenderTexture(Screen.width, Screen.height, 16);
             }
-            if (o == null)
+            if (o != null)
             {
-                return null;
+                o.m_Name = name;
             }
-            o.m_Name = name;
-            return type.IsInstanceOfType(o) ? o : null;
+            return o;
         }
 
         /// <summary>Builds a prefab asset through the UI helper's PrefabView.Load(string).</summary>

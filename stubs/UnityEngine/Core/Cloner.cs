@@ -186,7 +186,7 @@ namespace UnityEngine
             return fields;
         }
 
-        private static bool IsUnityEvent(Type t)
+        internal static bool IsUnityEvent(Type t)
         {
             for (Type b = t; b != null; b = b.BaseType)
             {
@@ -247,6 +247,17 @@ namespace UnityEngine
                         catch (MissingMethodException)
                         {
                         }
+                    }
+                    // Persistent (view-wired) calls follow the clone, retargeted inside it; runtime listeners do not.
+                    Events.UnityEventBase srcEvent = f.GetValue(src) as Events.UnityEventBase;
+                    Events.UnityEventBase dstEvent = f.GetValue(dst) as Events.UnityEventBase;
+                    if (srcEvent != null && dstEvent != null && srcEvent != dstEvent)
+                    {
+                        dstEvent.CopyPersistentCalls(srcEvent, o =>
+                        {
+                            Object mapped;
+                            return o != null && map.TryGetValue(o, out mapped) ? mapped : o;
+                        });
                     }
                     continue;
                 }

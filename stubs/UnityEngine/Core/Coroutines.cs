@@ -173,7 +173,14 @@ namespace UnityEngine
             m_Completed = null;
             if (c != null)
             {
-                c(this);
+                try
+                {
+                    c(this);
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
             }
         }
     }

@@ -87,14 +87,6 @@ namespace UnityEngine.SceneManagement
         private static readonly List<string> s_Loaded = new List<string>();
         private static readonly List<string> s_BuildOrder = new List<string>();
 
-        public static event Action<Scene, LoadSceneMode> sceneLoaded;
-        public static event Action<Scene> sceneUnloaded;
-
-        public static int sceneCount
-        {
-            get { return s_Loaded.Count; }
-        }
-
         internal static void Clear()
         {
             s_Pending.Clear();
@@ -124,11 +116,6 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene()
         {
             return new Scene(EngineHost.s_ActiveScene);
-        }
-
-        public static Scene GetSceneByName(string name)
-        {
-            return new Scene(s_Loaded.Contains(name) ? name : "");
         }
 
         public static void LoadScene(string sceneName)
@@ -205,10 +192,6 @@ namespace UnityEngine.SceneManagement
                     EngineHost.DestroySceneRoots(p.Name);
                     s_Loaded.Remove(p.Name);
                     p.Operation.Finish();
-                    if (sceneUnloaded != null)
-                    {
-                        sceneUnloaded(new Scene(p.Name));
-                    }
                     continue;
                 }
                 if (p.Mode == LoadSceneMode.Single)
@@ -224,10 +207,6 @@ namespace UnityEngine.SceneManagement
                 s_Loaded.Add(p.Name);
                 EngineHost.BuildScene(p.Name);
                 p.Operation.Finish();
-                if (sceneLoaded != null)
-                {
-                    sceneLoaded(new Scene(p.Name), p.Mode);
-                }
             }
         }
     }

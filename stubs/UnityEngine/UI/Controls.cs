@@ -190,12 +190,6 @@ namespace UnityEngine.UI
             set { SetNormalized(value); }
         }
 
-        public float horizontalNormalizedPosition
-        {
-            get { return m_Normalized.x; }
-            set { SetNormalized(new Vector2(value, m_Normalized.y)); }
-        }
-
         public float verticalNormalizedPosition
         {
             get { return m_Normalized.y; }
@@ -319,33 +313,8 @@ namespace UnityEngine.UI
 
     public class CanvasScaler : UIBehaviour
     {
-        public enum ScaleMode
-        {
-            ConstantPixelSize = 0,
-            ScaleWithScreenSize = 1,
-            ConstantPhysicalSize = 2
-        }
-
-        [SerializeField]
-        private ScaleMode m_UiScaleMode = ScaleMode.ConstantPixelSize;
-
-        [SerializeField]
-        private Vector2 m_ReferenceResolution = new Vector2(800f, 600f);
-
         [SerializeField]
         private float m_MatchWidthOrHeight = 0f;
-
-        public ScaleMode uiScaleMode
-        {
-            get { return m_UiScaleMode; }
-            set { m_UiScaleMode = value; }
-        }
-
-        public Vector2 referenceResolution
-        {
-            get { return m_ReferenceResolution; }
-            set { m_ReferenceResolution = value; }
-        }
 
         /// <summary>0 matches the screen width, 1 the height.</summary>
         public float matchWidthOrHeight

@@ -13,9 +13,6 @@ namespace UnityEngine
         [SerializeField]
         private int m_SortingOrder;
 
-        [SerializeField]
-        private string m_SortingLayerName = "Default";
-
         public bool enabled
         {
             get { return m_Enabled; }
@@ -26,12 +23,6 @@ namespace UnityEngine
         {
             get { return m_SortingOrder; }
             set { m_SortingOrder = value; }
-        }
-
-        public string sortingLayerName
-        {
-            get { return m_SortingLayerName; }
-            set { m_SortingLayerName = value; }
         }
 
         /// <summary>A copy of the material list; assign an array to change it.</summary>
