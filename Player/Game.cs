@@ -77,12 +77,10 @@ namespace Player
                         Wait(float.Parse(arg, CultureInfo.InvariantCulture));
                         return "";
                     case "click":
-                        HostInput.Click(arg);
-                        return "";
+                        return HostInput.Click(arg) ? "" : "click: no active object at " + arg;
                     case "drag":
                         string[] paths = arg.Split(' ');
-                        HostInput.Drag(paths[0], paths[1]);
-                        return "";
+                        return HostInput.Drag(paths[0], paths[1]) ? "" : "drag: no active object at " + arg;
                     case "key":
                         HostInput.Key((KeyCode)Enum.Parse(typeof(KeyCode), arg));
                         return "";

@@ -49,7 +49,7 @@ namespace Tests
         }
 
         /// <summary>Plays the commands on a fresh save.</summary>
-        public static string Play(params string[] commands)
+        public static string PlayFresh(params string[] commands)
         {
             return Play(NewData(), commands);
         }

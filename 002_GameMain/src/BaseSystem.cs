@@ -397,10 +397,10 @@ public class BaseSystem : Singleton<BaseSystem>
         double _ConsumeProps = baseDataConfigInfo[index].Consume;
         string _ConsumePropsUnit = baseDataConfigInfo[index].CoinUnit;
 
-        // Both checks run before either result is used, so the payment attempt below runs even
-        // when the technology requirement fails.
+        // The coins are checked either way (for the tip below) but taken only when the technology
+        // requirement holds.
         bool dependOn = TechnologySystem.Instance.Requirement(_technologyStr); // 科技条件验证
-        bool ibuy = Helper.ConsumeMethod(_ConsumeProps, _ConsumePropsUnit);
+        bool ibuy = Helper.ConsumeMethod(_ConsumeProps, _ConsumePropsUnit, dependOn);
 
         if (dependOn && ibuy)
         {
@@ -597,8 +597,9 @@ public class BaseSystem : Singleton<BaseSystem>
     /// <param name="coreEvent"></param>
     private void SucceedUpgrade(CoreEvent coreEvent = null)
     {
-        // Raising the level first makes InitBaseSysConfiguration load the next config row.
-        this.baseSysData.BaseLevel += 1;
+        // Taking the next level's config row (rows are in level order) makes
+        // InitBaseSysConfiguration load it; the shared rows are left unchanged.
+        this.baseSysData = this.baseDataConfigInfo[(int)this.baseSysData.BaseLevel];
         this.InitBaseSysConfiguration();
 
         TotalPointNodes.Instance?.SetMarsLevel((int)this.baseSysData.BaseLevel);

@@ -78,10 +78,15 @@ public static class BossConfigs
 
 	/// <summary>
 	/// Maps BossType One, Two and Three to table types 1, 2 and 3; any other value maps to 0.
-	/// Returns null when no row matches, and CurrentData is then left unchanged.
+	/// Returns null when no row matches, and CurrentData is then left unchanged. The table is
+	/// loaded on the first call.
 	/// </summary>
 	public static BossConfigData GetBossConfig(GameWinUIForm.BossType boss_type)
 	{
+		if (BossConfigList.Count == 0)
+		{
+			LoadBossConfig();
+		}
 		var type = 0;
 		switch (boss_type)
 		{

@@ -213,14 +213,14 @@ public class BoxControl : MonoBehaviour
 
     /// <summary>
     /// Drops one Buy box per call and recurses until no slot is free or the GiveBox count reaches
-    /// 0. With 3 pending and 2 free slots, two boxes appear and 1 stays pending. This uses the row
-    /// at index CarCurrentMaxLv, one above the current max level's row, plus Box_5_Lv.
+    /// 0. With 3 pending and 2 free slots, two boxes appear and 1 stays pending. This uses the
+    /// current max level's row (index CarCurrentMaxLv - 1), plus Box_5_Lv.
     /// </summary>
     public void GiveBox()
     {
         if (Singleton<HarvesterManager>.Instance.FindPos() != -1 && ArchiveManager.GiveBox > 0)
         {
-            CreatBox(Boxtype.Buy, GameControl.Instance.cars[ArchiveManager.CarCurrentMaxLv].GiveLv + (int)GameControl.Instance.gameInfo.Box_5_Lv);
+            CreatBox(Boxtype.Buy, GameControl.Instance.cars[ArchiveManager.CarCurrentMaxLv - 1].GiveLv + (int)GameControl.Instance.gameInfo.Box_5_Lv);
             ArchiveManager.GiveBox--;
             GiveBox();
         }

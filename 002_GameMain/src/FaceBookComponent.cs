@@ -393,6 +393,7 @@ public class FaceBookComponent : GameFrameworkComponent
     public void LoadRewardedVideo(string id,string userid, string rewardid,string label)
     {
         rewardedVideoAd = new RewardedVideoAd(id);
+        RewardedVideoAd loadedRewardedVideoAd = rewardedVideoAd;
         // 加载激励视频时必须赋予一个RewardData，要不无法注册！！！！！
         RewardData rewardData = new RewardData();
         rewardData.UserId = userid;
@@ -462,9 +463,9 @@ public class FaceBookComponent : GameFrameworkComponent
 
             Debug.Log("Rewarded video ad did close.");
             didCloseRewardedVideoAd = true;
-            if (rewardedVideoAd != null)
+            if (loadedRewardedVideoAd != null)
             {
-                rewardedVideoAd.Dispose();
+                loadedRewardedVideoAd.Dispose();
                 // 释放掉旧的广告
             }
             
@@ -488,6 +489,7 @@ public class FaceBookComponent : GameFrameworkComponent
         RewardBasedVideoAdDict[label] = new FaceBookRewardVideoAdmobData()
         {
             Admob = rewardedVideoAd,
+            ID = id,
             UserID = userid,
             RewardID = rewardid,
             Label = label

@@ -904,7 +904,7 @@ public class GameControl : MonoBehaviour {
         {
             if (DateTime.Now.Month >= ArchiveManager.Month)
             {
-                if (DateTime.Now.Day > ArchiveManager.Day)
+                if (DateTime.Now.Year > ArchiveManager.Year || DateTime.Now.Month > ArchiveManager.Month || DateTime.Now.Day > ArchiveManager.Day)
                 {
                     return true;
                 }

@@ -140,24 +140,6 @@ public class GetUIForm : BaseUIForm
         }
 
 
-        // This second block overwrites the sprite and text set above, so the text shown is the raw
-        // count without unit formatting.
-        if (id == 0 || id == 2)
-        {
-            get.sprite = coinImage;
-            describeText.text = Get0() + count + " " + GetGlod();
-        }
-        else if (id == 1)
-        {
-            get.sprite = DImage;
-            describeText.text = Get0() + count + GetDiamond();
-        }
-        else if (id == 3)
-        {
-            get.sprite = carImage;
-            describeText.text = Get0() + count + GetCar();
-        }
-
         // Original canvas sort orders are recorded only on the first Init. Later calls rebase from
         // those values, so the offset never builds up across opens.
         bool isfirst = false;

@@ -222,7 +222,7 @@ public class SignUIForm : BaseUIForm
 
         // The claim date is saved with local time. The reward itself is only shown after the
         // delayed close in Close1.
-        ArchiveManager.Days++;
+        ArchiveManager.Days = ArchiveManager.Days % maskList.Count + 1;
         ArchiveManager.Year = System.DateTime.Now.Year;
         ArchiveManager.Month = System.DateTime.Now.Month;
         ArchiveManager.Day = System.DateTime.Now.Day;

@@ -128,7 +128,7 @@ public class TimePropManager : MonoBehaviour
             {
                 break;
             }
-            if (cars[i] >= GameControl.Instance.cars.Count)
+            if (cars[i] > GameControl.Instance.cars.Count)
             {
                 continue;
             }
@@ -159,7 +159,8 @@ public class TimePropManager : MonoBehaviour
             return "0";
         }
         // The income string is "value|unit". For example, a value of 2.5 and time 60 give 150 in
-        // the same unit.
+        // the same unit. StringToUnit names the unit by its position, three digits a step, so the
+        // zeros are put back as three per position.
         string[] ss = s.Split('|');
         double income = 0;
         if (ss.Length > 0)
@@ -169,7 +170,7 @@ public class TimePropManager : MonoBehaviour
 
         if (ss.Length > 1)
         {
-            s = Unit2String.UnitToString(income, Unit2String.UType(ss[1]));
+            s = Unit2String.UnitToString(income, (UnitType)(3 * Array.IndexOf(Enum.GetNames(typeof(UnitType)), ss[1])));
         }
         else
         {

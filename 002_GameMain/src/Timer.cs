@@ -35,7 +35,7 @@ public class Timer : MonoBehaviour
     void CountDowm()
     {
         interval = TimeUtils.GetCurrentSecond() - startTime;
-        _time = validity - interval;
+        _time = System.Math.Max(validity - interval, 0);
 
         // Format is hh:mm:ss; hours wrap at 60, so 3725 seconds shows "01:02:05".
         _text = string.Format(
@@ -64,8 +64,8 @@ public class Timer : MonoBehaviour
             {
                 text.text = _text;
             }
-            // At exactly zero it resets the bought boost time, clears the saved entry, removes
-            // itself, and then raises TimerEndEvent.
+            // At zero (a late tick that passes it counts as zero) it resets the bought boost time,
+            // clears the saved entry, removes itself, and then raises TimerEndEvent.
             if (_time == 0)
             {
                 if (income != null)

@@ -75,7 +75,7 @@ public class TimerCtrl : MonoBehaviour
         }
     }
 
-    public void CreateTimer(string name, long validity, Text text = null, Image image = null, bool flag = false, Transform tra = null, System.Action<Timer> endEvent = null)
+    public void CreateTimer(string name, long validity, Text text = null, Image image = null, bool flag = true, Transform tra = null, System.Action<Timer> endEvent = null)
     {
         // Timers are found by GameObject name, so the name must be unique; an existing timer only
         // gets its display targets and validity refreshed.
@@ -93,7 +93,7 @@ public class TimerCtrl : MonoBehaviour
             timer.validity = validity;
             timer.length = tra;
             timer.TimerEndEvent = endEvent;
-            // Only timers created with flag are started now and listed, so only they are saved and
+            // Timers are started now and listed unless flag is false; listed ones are saved and
             // drive the tick.
             if (flag)
             {

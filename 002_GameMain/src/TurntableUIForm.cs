@@ -152,6 +152,7 @@ public class TurntableUIForm : BaseUIForm
     private void ExcuteTurnTableGuide()
     {
         SetText();
+        flag = !flag;
         Turntable();
         freeText.gameObject.SetActive(true);
         SuperMineGuideTip.Instance.m_goTurnTableMasks[2].SetActive(false);

@@ -48,9 +48,7 @@ public class UFOUIForm : BaseUIForm
         {
             Instance = this;
         }
-        // The free button is wired to the close handler here, so a click grants the reward at
-        // once; OnClickedFreeGetAdmobButton runs only if it is also bound elsewhere.
-        m_btnFreeGetAdmob.onClick.AddListener(OnClickedCloseButton);
+        m_btnFreeGetAdmob.onClick.AddListener(OnClickedFreeGetAdmobButton);
         m_btnDiamond.onClick.AddListener(OnClickedDiamondButton);
         m_btnClose.onClick.AddListener(OnClickedCloseButton);
     }

@@ -158,6 +158,7 @@ namespace UnityEngine
             }
             Component c = (Component)Activator.CreateInstance(componentType, true);
             c.m_GameObject = this;
+            Cloner.FillSerializedDefaults(c);
             m_Components.Add(c);
             EngineHost.ComponentAdded(c);
             return c;

@@ -1,4 +1,4 @@
-// Stand-in for Unity's physics types (engine stand-in): no physics engine, so rays hit nothing and bodies stay inert.
+// Stand-in for Unity's physics types (engine stand-in): no physics engine; rays hit only sphere colliders and bodies stay inert.
 namespace UnityEngine
 {
     public struct Ray
@@ -139,42 +139,98 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>
+    /// Ray casts against the active sphere colliders (the only shape tested; there is no physics engine):
+    /// the nearest hit within the distance on the mask's layers. A ray starting inside a sphere does not hit it.
+    /// </summary>
     public static class Physics
     {
+        /// <summary>Every layer but "Ignore Raycast", as Unity's default mask.</summary>
+        private const int DefaultRaycastLayers = ~(1 << 2);
+
         public static bool Raycast(Ray ray, out RaycastHit hitInfo)
         {
-            hitInfo = new RaycastHit();
-            return false;
+            return Cast(ray.origin, ray.direction, out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
         }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
         {
-            hitInfo = new RaycastHit();
-            return false;
+            return Cast(ray.origin, ray.direction, out hitInfo, maxDistance, DefaultRaycastLayers);
         }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
-            hitInfo = new RaycastHit();
-            return false;
+            return Cast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
         }
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
         {
-            hitInfo = new RaycastHit();
-            return false;
+            return Cast(origin, direction, out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
         }
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
         {
-            hitInfo = new RaycastHit();
-            return false;
+            return Cast(origin, direction, out hitInfo, maxDistance, DefaultRaycastLayers);
         }
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
+            return Cast(origin, direction, out hitInfo, maxDistance, layerMask);
+        }
+
+        private static bool Cast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
+        {
             hitInfo = new RaycastHit();
-            return false;
+            float length = direction.magnitude;
+            if (length < 1e-6f || maxDistance <= 0f)
+            {
+                return false;
+            }
+            Vector3 d = direction / length;
+            bool found = false;
+            float nearest = maxDistance;
+            foreach (SphereCollider sphere in SphereCollider.s_All.ToArray())
+            {
+                if (sphere.m_Destroyed)
+                {
+                    SphereCollider.s_All.Remove(sphere);
+                    continue;
+                }
+                GameObject go = sphere.m_GameObject;
+                if (go == null || !go.m_Live || go.m_IsAsset || !sphere.enabled || !go.activeInHierarchy || (layerMask & (1 << go.m_Layer)) == 0)
+                {
+                    continue;
+                }
+                Transform t = go.m_Transform;
+                Vector3 scale = t.lossyScale;
+                float radius = sphere.radius * Mathf.Max(Mathf.Abs(scale.x), Mathf.Abs(scale.y), Mathf.Abs(scale.z));
+                Vector3 center = t.TransformPoint(sphere.center);
+                Vector3 m = origin - center;
+                float b = Vector3.Dot(m, d);
+                float c = Vector3.Dot(m, m) - radius * radius;
+                if (c <= 0f || b >= 0f)
+                {
+                    continue;
+                }
+                float disc = b * b - c;
+                if (disc < 0f)
+                {
+                    continue;
+                }
+                float distance = -b - Mathf.Sqrt(disc);
+                if (distance > nearest)
+                {
+                    continue;
+                }
+                Vector3 point = origin + d * distance;
+                nearest = distance;
+                found = true;
+                hitInfo.collider = sphere;
+                hitInfo.point = point;
+                hitInfo.normal = radius > 0f ? (point - center) / radius : -d;
+                hitInfo.distance = distance;
+            }
+            return found;
         }
     }
 
@@ -202,6 +258,14 @@ namespace UnityEngine
 
     public partial class SphereCollider : Collider
     {
+        /// <summary>Every sphere collider made (assets too), for the ray casts; destroyed ones drop out there.</summary>
+        internal static readonly System.Collections.Generic.List<SphereCollider> s_All = new System.Collections.Generic.List<SphereCollider>();
+
+        public SphereCollider()
+        {
+            s_All.Add(this);
+        }
+
         public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
     }

@@ -142,53 +142,53 @@ namespace HotFix
             const string OnClickedAdmobFreeCarFreeUpGraderButton = "YOUR_FACEBOOK_PLACEMENT_ID_01";
             // The fourth argument is the label later used as the dictionary key and the reward
             // switch case. It must match those strings exactly.
-            GameEntry.MyFaceBookComponent.LoadRewardedVideo(ID, UserID, OnClickedAdmobFreeCarFreeUpGraderButton, "OnClickedAdmobFreeCarFreeUpGraderButton");
+            GameEntry.MyFaceBookComponent.LoadRewardedVideo(OnClickedAdmobFreeCarFreeUpGraderButton, UserID, ID, "OnClickedAdmobFreeCarFreeUpGraderButton");
             //二级界面添加飞机
             const string OnClickedRewardBasedVideoAdmobBoxButton = "YOUR_FACEBOOK_PLACEMENT_ID_02";
-            GameEntry.MyFaceBookComponent.LoadRewardedVideo(ID, UserID, OnClickedRewardBasedVideoAdmobBoxButton, "OnClickedRewardBasedVideoAdmobBoxButton");
+            GameEntry.MyFaceBookComponent.LoadRewardedVideo(OnClickedRewardBasedVideoAdmobBoxButton, UserID, ID, "OnClickedRewardBasedVideoAdmobBoxButton");
             //购买UI界面免费获得 Item
             const string OnClickedAdmobFreeBuyButton = "YOUR_FACEBOOK_PLACEMENT_ID_03";
-            GameEntry.MyFaceBookComponent.LoadRewardedVideo(ID, UserID, OnClickedAdmobFreeBuyButton, "OnClickedAdmobFreeBuyButton");
+            GameEntry.MyFaceBookComponent.LoadRewardedVideo(OnClickedAdmobFreeBuyButton, UserID, ID, "OnClickedAdmobFreeBuyButton");
             //车库无限升级界面购入免费的飞机
             const string OnClickedAdmobBuyCarFreeUpGraderButton = "YOUR_FACEBOOK_PLACEMENT_ID_04";
-            GameEntry.MyFaceBookComponent.LoadRewardedVideo(ID, UserID, OnClickedAdmobBuyCarFreeUpGraderButton, "OnClickedAdmobBuyCarFreeUpGraderButton");
+            GameEntry.MyFaceBookComponent.LoadRewardedVideo(OnClickedAdmobBuyCarFreeUpGraderButton, UserID, ID, "OnClickedAdmobBuyCarFreeUpGraderButton");
             //双倍速度按钮按钮
             const string OnClickedAdmobSpeedButton = "YOUR_FACEBOOK_PLACEMENT_ID_05";
-            GameEntry.MyFaceBookComponent.LoadRewardedVideo(ID, UserID, OnClickedAdmobSpeedButton, "OnClickedAdmobSpeedButton");
+            GameEntry.MyFaceBookComponent.LoadRewardedVideo(OnClickedAdmobSpeedButton, UserID, ID, "OnClickedAdmobSpeedButton");
             //双倍收益界面按钮
             const string OnClickedAdmobIncomeButton = "YOUR_FACEBOOK_PLACEMENT_ID_06";
-            GameEntry.MyFaceBookComponent.LoadRewardedVideo(ID, UserID, OnClickedAdmobIncomeButton, "OnClickedAdmobIncomeButton");
+            GameEntry.MyFaceBookComponent.LoadRewardedVideo(OnClickedAdmobIncomeButton, UserID, ID, "OnClickedAdmobIncomeButton");
             //大转盘界面
             const string OnClickedTurntableAdmobButton = "YOUR_FACEBOOK_PLACEMENT_ID_07";
-            GameEntry.MyFaceBookComponent.LoadRewardedVideo(ID, UserID, OnClickedTurntableAdmobButton, "OnClickedTurntableAdmobButton");
+            GameEntry.MyFaceBookComponent.LoadRewardedVideo(OnClickedTurntableAdmobButton, UserID, ID, "OnClickedTurntableAdmobButton");
             //游戏欢迎UI
             const string OnClickedAdmobWelcomeDoubleIncomeButton = "YOUR_FACEBOOK_PLACEMENT_ID_08";
-            GameEntry.MyFaceBookComponent.LoadRewardedVideo(ID, UserID, OnClickedAdmobWelcomeDoubleIncomeButton, "OnClickedAdmobWelcomeDoubleIncomeButton");
+            GameEntry.MyFaceBookComponent.LoadRewardedVideo(OnClickedAdmobWelcomeDoubleIncomeButton, UserID, ID, "OnClickedAdmobWelcomeDoubleIncomeButton");
             //地图胜利界面三倍产出按钮
             const string OnClickedGameWinAdmobButton = "YOUR_FACEBOOK_PLACEMENT_ID_09";
-            GameEntry.MyFaceBookComponent.LoadRewardedVideo(ID, UserID, OnClickedGameWinAdmobButton, "OnClickedGameWinAdmobButton");
+            GameEntry.MyFaceBookComponent.LoadRewardedVideo(OnClickedGameWinAdmobButton, UserID, ID, "OnClickedGameWinAdmobButton");
             //地图失败界面按钮
             const string OnClickedGameFailAdmobButton = "YOUR_FACEBOOK_PLACEMENT_ID_10";
-            GameEntry.MyFaceBookComponent.LoadRewardedVideo(ID, UserID, OnClickedGameFailAdmobButton, "OnClickedGameFailAdmobButton");
+            GameEntry.MyFaceBookComponent.LoadRewardedVideo(OnClickedGameFailAdmobButton, UserID, ID, "OnClickedGameFailAdmobButton");
             //挖矿结算界面UFO
             const string OnClickedSuperMineResultAdmobButton = "YOUR_FACEBOOK_PLACEMENT_ID_11";
-            GameEntry.MyFaceBookComponent.LoadRewardedVideo(ID, UserID, OnClickedSuperMineResultAdmobButton, "OnClickedSuperMineResultAdmobButton");
+            GameEntry.MyFaceBookComponent.LoadRewardedVideo(OnClickedSuperMineResultAdmobButton, UserID, ID, "OnClickedSuperMineResultAdmobButton");
             //VIPUI免费获得金币
             const string OnClickedFreeGoldButton = "YOUR_FACEBOOK_PLACEMENT_ID_12";
-            GameEntry.MyFaceBookComponent.LoadRewardedVideo(ID, UserID, OnClickedFreeGoldButton, "OnClickedFreeGoldButton");
+            GameEntry.MyFaceBookComponent.LoadRewardedVideo(OnClickedFreeGoldButton, UserID, ID, "OnClickedFreeGoldButton");
             //VIPUI免费获得钻石
             const string OnClickedFreeDiamondButton = "YOUR_FACEBOOK_PLACEMENT_ID_13";
-            GameEntry.MyFaceBookComponent.LoadRewardedVideo(ID, UserID, OnClickedFreeDiamondButton, "OnClickedFreeDiamondButton");
+            GameEntry.MyFaceBookComponent.LoadRewardedVideo(OnClickedFreeDiamondButton, UserID, ID, "OnClickedFreeDiamondButton");
             //基地升级减少剩余时间
             const string OnClickedBaseUpgradeAdmobButton = "YOUR_FACEBOOK_PLACEMENT_ID_14";
-            GameEntry.MyFaceBookComponent.LoadRewardedVideo(ID, UserID, OnClickedBaseUpgradeAdmobButton, "OnClickedBaseUpgradeAdmobButton");
+            GameEntry.MyFaceBookComponent.LoadRewardedVideo(OnClickedBaseUpgradeAdmobButton, UserID, ID, "OnClickedBaseUpgradeAdmobButton");
             //道具类别的打折按钮（升级按钮打折）
             const string OnClickedRewardBasedVideoAdmobDiscountButton = "YOUR_FACEBOOK_PLACEMENT_ID_15";
-            GameEntry.MyFaceBookComponent.LoadRewardedVideo(ID, UserID, OnClickedRewardBasedVideoAdmobDiscountButton, "OnClickedRewardBasedVideoAdmobDiscountButton");
+            GameEntry.MyFaceBookComponent.LoadRewardedVideo(OnClickedRewardBasedVideoAdmobDiscountButton, UserID, ID, "OnClickedRewardBasedVideoAdmobDiscountButton");
             //UFO（转盘）
             //UFO和Discount是同一个 Key
             const string OnClickedRewardBasedVideoAdmobUFOButton = "YOUR_FACEBOOK_PLACEMENT_ID_15";
-            GameEntry.MyFaceBookComponent.LoadRewardedVideo(ID, UserID, OnClickedRewardBasedVideoAdmobUFOButton, "OnClickedRewardBasedVideoAdmobUFOButton");
+            GameEntry.MyFaceBookComponent.LoadRewardedVideo(OnClickedRewardBasedVideoAdmobUFOButton, UserID, ID, "OnClickedRewardBasedVideoAdmobUFOButton");
 
             /////////////////////插页式广告/////////////////////////
 

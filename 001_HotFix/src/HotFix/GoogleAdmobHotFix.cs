@@ -564,10 +564,7 @@ namespace HotFix
             }
             else
             {
-                // This branch runs when the label is missing from the dictionary, yet it indexes
-                // that same dictionary, so it throws a KeyNotFoundException.
-                GameMain.GameEntry.MyGoogleAdmobComponent.LoadInterstitial(GameMain.GameEntry.MyGoogleAdmobComponent.InterstitialAdAdDict[data].UintID, GameMain.GameEntry.MyGoogleAdmobComponent.InterstitialAdAdDict[data].Label);
-                Debug.LogError("Google UI触发插页广告为空，重新加载：" + data);
+                Debug.LogError("Google UI触发插页广告字典不包含：" + data);
                 return false;
             }
         }

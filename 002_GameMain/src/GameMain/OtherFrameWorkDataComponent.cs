@@ -1151,7 +1151,7 @@ namespace GameMain
             int ssValue = 0;
             // This formats seconds as hh:mm:ss with fractions dropped. 3725.4 gives "01:02:05",
             // and 75 gives "00:01:15".
-            if (second > 3600)
+            if (second >= 3600)
             {
                 hhValue = (int)(second / 60 / 60);
                 if (hhValue * 60 * 60 < second)
@@ -1164,7 +1164,7 @@ namespace GameMain
                     }
                 }
             }
-            else if (second > 60)
+            else if (second >= 60)
             {
                 mmValue = (int)(second / 60);
 

@@ -25,7 +25,7 @@ namespace GameMain
 
         /// <summary>
         /// Set once the player's health reaches zero or the last shell is fired; reset to false in
-        /// Awake, and it stops further damage in OnHit.
+        /// Awake and Replay, and it stops further damage in OnHit.
         /// </summary>
         public static bool BattleEnd { get; private set; }
 
@@ -271,6 +271,9 @@ namespace GameMain
         {
             // A replay brings health back to 1, not to full, and shows the boss-specific UI again.
             m_currentHP = 1;
+            // The lost fight goes on: hits count again and its new result can open a form.
+            BattleEnd = false;
+            HasBattleResult = false;
             if (m_bossType == BossType.One)
             {
                 m_txtShellCount.transform.parent.gameObject.SetActive(true);

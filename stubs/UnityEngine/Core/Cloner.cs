@@ -186,6 +186,34 @@ namespace UnityEngine
             return fields;
         }
 
+        /// <summary>
+        /// Gives a newly added component's null serialized UnityEvent fields (public or [SerializeField]) an empty
+        /// event, as Unity's AddComponent does (UIEvent.m_OnDown/m_OnUp). Plain [Serializable] class fields stay
+        /// null: the game relies on that (BaseSystem.baseSysData == null means "no save yet").
+        /// </summary>
+        internal static void FillSerializedDefaults(Component c)
+        {
+            for (Type t = c.GetType(); t != null && t.Assembly != s_Engine; t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false)
+                        || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true))
+                        || f.FieldType.IsAbstract || !IsUnityEvent(f.FieldType) || f.GetValue(c) != null)
+                    {
+                        continue;
+                    }
+                    try
+                    {
+                        f.SetValue(c, Activator.CreateInstance(f.FieldType, true));
+                    }
+                    catch (MissingMethodException)
+                    {
+                    }
+                }
+            }
+        }
+
         internal static bool IsUnityEvent(Type t)
         {
             for (Type b = t; b != null; b = b.BaseType)
@@ -256,7 +284,7 @@ namespace UnityEngine
                         dstEvent.CopyPersistentCalls(srcEvent, o =>
                         {
                             Object mapped;
-                            return o != null && map.TryGetValue(o, out mapped) ? mapped : o;
+                            return (object)o != null && map.TryGetValue(o, out mapped) ? mapped : o;
                         });
                     }
                     continue;

@@ -37,6 +37,7 @@ namespace UnityEngine
             Application.s_PersistentDataPath = persistentDataPath.Replace('\\', '/').TrimEnd('/');
             PlayerPrefs.Unload();
             AssetFiles.ClearCache();
+            SphereCollider.s_All.Clear();
         }
 
         /// <summary>Registers the builder that creates the root objects of a scene when it is loaded.</summary>
@@ -143,6 +144,7 @@ namespace UnityEngine
             Invokes.Clear();
             UnityEngine.SceneManagement.SceneManager.Clear();
             AssetFiles.ClearCache();
+            SphereCollider.s_All.Clear();
             PlayerPrefs.Unload();
             BuildingAsset = false;
             s_Frame = 0;

@@ -283,7 +283,7 @@ namespace UnityEngine.Purchasing
 
     /// <summary>
     /// The stand-in store: controller and extensions at once. A purchase is answered on a later
-    /// frame: declined (OnPurchaseFailed PaymentDeclined) unless a test approved it, then
+    /// frame: refused (OnPurchaseFailed PurchasingUnavailable: no store here) unless a test approved it, then
     /// ProcessPurchase with a receipt. Restoring finds nothing (false).
     /// </summary>
     internal sealed class StandInStore : IStoreController, IExtensionProvider, IAppleExtensions, IGooglePlayStoreExtensions
@@ -339,7 +339,7 @@ namespace UnityEngine.Purchasing
                 m_Purchasing = false;
                 if (!approved)
                 {
-                    m_Listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
+                    m_Listener.OnPurchaseFailed(product, PurchaseFailureReason.PurchasingUnavailable);
                     return;
                 }
                 m_TransactionCount++;

@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+
+namespace Tests
+{
+    /// <summary>
+    /// Writes a save (the stand-in engine's PlayerPrefs file) into a data folder before the game starts.
+    /// </summary>
+    public static class Seed
+    {
+        public static string Save(params (string key, object value)[] prefs)
+        {
+            string data = PlayerRun.NewData();
+            Dictionary<string, object> file = new Dictionary<string, object>();
+            foreach (var (key, value) in prefs)
+            {
+                string type = value is int ? "int" : value is float ? "float" : "string";
+                file[key] = new Dictionary<string, object> { { "type", type }, { "value", value } };
+            }
+            File.WriteAllText(Path.Combine(data, "PlayerPrefs.json"), JsonSerializer.Serialize(file));
+            return data;
+        }
+
+        /// <summary>A save with the tutorial off and a purse that pays for everything.</summary>
+        public static string Rich()
+        {
+            return Save(("OpenGuide", 0), ("coin", "100000000"), ("diamonds", 5000));
+        }
+    }
+}
