@@ -69,7 +69,8 @@ namespace Player
         }
 
         /// <summary>
-        /// The main scene: ProjectEnter with its model root holding the "3DCamera", and the 3D UI camera.
+        /// The main scene: ProjectEnter with its model root holding the "3DCamera", and the 3D UI camera under the
+        /// root that the forms' 3D previews are moved to.
         /// </summary>
         public static void BuildMain()
         {
@@ -77,7 +78,9 @@ namespace Player
             GameObject camera3D = new GameObject("3DCamera");
             camera3D.transform.SetParent(modelRoot.transform);
             camera3D.AddComponent<Camera>();
+            GameObject uiRoot = new GameObject("UIRoot3D");
             GameObject uiCamera = new GameObject("3DUICamera");
+            uiCamera.transform.SetParent(uiRoot.transform);
             uiCamera.tag = "_3DUICamera";
             uiCamera.AddComponent<Camera>();
             GameObject enter = new GameObject("ProjectEnter");

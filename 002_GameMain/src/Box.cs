@@ -61,13 +61,12 @@ public class Box : MonoBehaviour
         isHand = true;
         transform.localEulerAngles = Vector3.zero;
         // The event placed at the end of "dakai" calls OpenBoxOnClick. That call is what hands
-        // over the cart once the animation has played. The clip is shared by every box, so its
-        // events are set rather than added: a reused box still opens into one cart.
+        // over the cart once the animation has played.
         animationClip = _animation.GetClip("dakai");
         AnimationEvent _event = new AnimationEvent();
         _event.functionName = "OpenBoxOnClick";
         _event.time = animationClip.length;
-        animationClip.events = new AnimationEvent[] { _event };
+        animationClip.AddEvent(_event);
         InitAnimation();
         DoDaijiAnimation();
         TransformUtils.SetAllComponentItem<UIDepth>(transform, (uiDepth) =>

@@ -1042,8 +1042,8 @@ public class MainUIForm : BaseUIForm
     /// <param name="earnings"></param>
     private double TechnologyBuff(double earnings, UnitType unitType)
     {
-        // If technology data has not loaded yet, the raw earnings are cached in OfflineCache so
-        // that OnLoadTechnologyData can add them to rev later. They are returned without a buff.
+        // If technology data has not loaded yet, the raw earnings are cached in OfflineCache and
+        // returned without a buff.
         if (Singleton<TechnologySystem>.Instance.TechnologySets.Count == 0)
         {
             OfflineCache.number = earnings;
@@ -1727,8 +1727,7 @@ public class MainUIForm : BaseUIForm
 
     public void OnLoadTechnologyData(CoreEvent evt = null)
     {
-        // Add the earnings that TechnologyBuff cached while technology data was missing.
-        rev = CalculatorUtil.Addtion(rev, Unit2String.UnitToString(OfflineCache.number, OfflineCache.unitType));
+        // The earnings that TechnologyBuff cached while technology data was missing are in rev already.
         var test = Unit2String.StringToUnit(rev, false);
     }
 

@@ -47,7 +47,6 @@ namespace UnityEngine.UI
             {
                 return;
             }
-            Debug.Log("JTMP click " + name + " active=" + IsActive() + " inter=" + IsInteractable());
             if (IsActive() && IsInteractable())
             {
                 m_OnClick.Invoke();

@@ -27,7 +27,6 @@ namespace UnityEngine.Events
         /// <summary>Runs the method on the target (skipped when the target is destroyed).</summary>
         internal void Invoke(Type eventArgType, object eventArg)
         {
-            Debug.Log("JTMP persistent " + MethodName + " target null=" + (Target == null));
             if (Target == null)
             {
                 return;
@@ -39,7 +38,6 @@ namespace UnityEngine.Events
             }
             object[] args = m_PassesEventArgument ? new object[] { eventArg } : m_Args;
             m_Method.Invoke(Target, BindingFlags.DoNotWrapExceptions, null, args, null);
-            Debug.Log("JTMP invoked " + m_Method.DeclaringType.Name + "." + m_Method.Name + " on " + Target.GetInstanceID());
         }
 
         private bool Resolve(Type eventArgType)

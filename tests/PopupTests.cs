@@ -1,0 +1,92 @@
+using Xunit;
+using static Tests.MainScreenTests;
+
+namespace Tests
+{
+    /// <summary>
+    /// The pop-up forms opened from the main screen's buttons, each played in the Player on a rich save.
+    /// </summary>
+    public class PopupTests
+    {
+        private const string PopUp = "Canvas/PopUp/";
+        private const string Top = "show " + Main + "/Top";
+
+        private static string Rich(params string[] commands)
+        {
+            return PlayerRun.Play(Seed.Save(("OpenGuide", 0), ("coin", "100000000"), ("diamonds", 5000), ("current_car_lv", 10)), commands);
+        }
+
+        [Fact]
+        public void ShopBuysACarByCoinsAndByDiamonds()
+        {
+            string rows = PopUp + "ShopUIForm(Clone)/bg/ScrollView/Viewport/Content/";
+            string output = Rich("wait 5", "click " + Main + "/Bottom/Store", "wait 1", "click " + rows + "Item0/MineralBtn", "wait 1",
+                "click " + rows + "Item6/DiamondsBtn", "wait 1", Top);
+            Assert.Equal("99.9Ten_thousand", TextOf(output, "Text"));
+            Assert.Contains("4.9Thousand", output);
+        }
+
+        [Fact]
+        public void CatalogueShowsOwnedLevelsAndLocksTheRest()
+        {
+            string rows = PopUp + "IllustrationUIForm(Clone)/bg/ScrollView/Viewport/Content/";
+            string output = Rich("wait 5", "click " + Main + "/Top/Illustration", "wait 1", "show " + rows + "Item9", "show " + rows + "Item10");
+            Assert.Contains("Car [10]", output);
+            Assert.Contains("Lock", output);
+        }
+
+        [Fact]
+        public void SignInCreditsOncePerDay()
+        {
+            string data = Seed.Save(("OpenGuide", 0), ("current_car_lv", 10));
+            string output = PlayerRun.Play(data, "wait 5", "click " + Main + "/Right/Daily", "wait 1", "click " + PopUp + "SignUIForm(Clone)/bg/ClaimBtn",
+                "wait 2", "click " + PopUp + "GetUIForm(Clone)/bg/CloseBtn", "wait 2", "click " + Main + "/Right/Daily", "wait 1",
+                "click " + PopUp + "SignUIForm(Clone)/bg/ClaimBtn", "wait 2", Top);
+            Assert.Equal("1.5Thousand", TextOf(output, "Text"));
+        }
+
+        [Fact]
+        public void TurntableFreeSpinGivesAPrize()
+        {
+            string output = Rich("wait 5", "click " + Main + "/Right/Turntable", "wait 1", "click " + PopUp + "TurntableUIForm(Clone)/bg/FreeBtn",
+                "wait 5", "show Canvas/PopUp", "show " + PopUp + "TurntableUIForm(Clone)/bg/FreeBtn");
+            Assert.Contains("Get1UIForm(Clone)", output);
+            Assert.Contains("\"2/3\"", output);
+        }
+
+        [Fact]
+        public void TaskClaimCreditsDiamondsAndLeavesTheList()
+        {
+            string rows = PopUp + "TaskUIForm(Clone)/bg/ScrollView/Viewport/Content/";
+            string output = Rich("wait 5", "click " + Main + "/Bottom/Task", "wait 1", "click " + rows + "Item0/ClaimBtn", "wait 3", Top);
+            Assert.Contains("\"5Thousand\"", output.Substring(output.LastIndexOf("Diamonds\n")));
+        }
+
+        [Fact]
+        public void SpeedBoostBoughtWithDiamondsRuns()
+        {
+            string output = Rich("wait 5", "click " + Main + "/Bottom/Prop", "wait 1", "click " + PopUp + "PropUIForm(Clone)/bg/Speed/DBtn", "wait 2",
+                "show " + Main + "/Left/Speed", Top);
+            Assert.Equal("x2.00", TextOf(output, "Text"));
+            Assert.Contains("4.9Thousand", output);
+        }
+
+        [Fact]
+        public void SettingsMuteMusicAndKeepTheChoice()
+        {
+            string data = Seed.Save(("OpenGuide", 0));
+            PlayerRun.Play(data, "wait 5", "click " + Main + "/Top/Set", "wait 1", "click " + PopUp + "SetUIForm(Clone)/bg/Music", "wait 1");
+            Assert.Matches("\"music\":\\s*\\{[^}]*\"value\":\\s*0", System.IO.File.ReadAllText(System.IO.Path.Combine(data, "PlayerPrefs.json")));
+        }
+
+        [Fact]
+        public void DiamondPackPurchaseIsRefusedWithTheMessageBox()
+        {
+            string output = Rich("wait 5", "click " + Main + "/Top/Diamonds", "wait 1", "show " + PopUp + "VIPUIForm(Clone)",
+                "click " + PopUp + "VIPUIForm(Clone)/bg/Diamonds/Pack0", "wait 2", "show GameFramework/LauncherUI/MessageBoxUIForm", Top);
+            Assert.Contains("OnPurchaseFailed", output);
+            Assert.Contains("Error2! PurchasingUnavailable", output);
+            Assert.Contains("\"5Thousand\"", output.Substring(output.LastIndexOf("Diamonds\n")));
+        }
+    }
+}
