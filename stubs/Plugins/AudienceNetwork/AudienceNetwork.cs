@@ -1,5 +1,4 @@
 // Stand-in for Facebook's Audience Network Unity SDK (AudienceNetwork): banner, interstitial and rewarded video ads that load and play on later frames; no network is used.
-using PluginStandIns;
 using UnityEngine;
 
 namespace AudienceNetwork

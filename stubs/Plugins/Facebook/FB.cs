@@ -1,7 +1,6 @@
 // Stand-in for the Facebook Unity SDK (Facebook.Unity): initialises on a later frame, nobody is logged in, a share completes with a post id.
 using System;
 using System.Collections.Generic;
-using PluginStandIns;
 using UnityEngine;
 
 namespace Facebook.Unity

@@ -1,6 +1,5 @@
 // Stand-in for the Google Mobile Ads Unity plugin's ad plumbing (GoogleMobileAds): a load always succeeds one frame later; no network is used.
 using System;
-using PluginStandIns;
 using UnityEngine;
 
 namespace GoogleMobileAds

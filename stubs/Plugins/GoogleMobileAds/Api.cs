@@ -1,7 +1,6 @@
 // Stand-in for the Google Mobile Ads Unity plugin's API (GoogleMobileAds.Api): banners, interstitials and the rewarded video that load and play on later frames.
 using System;
 using System.Collections.Generic;
-using PluginStandIns;
 using UnityEngine;
 
 namespace GoogleMobileAds.Api

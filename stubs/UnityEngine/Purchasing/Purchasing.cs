@@ -268,7 +268,7 @@ namespace UnityEngine.Purchasing
         {
             List<ProductDefinition> definitions = new List<ProductDefinition>(builder.ProductList);
             Debug.Log("[Unity IAP stand-in] Initialize with " + definitions.Count + " products");
-            PurchasingRunner.Later(1, () =>
+            StandInScheduler.Later(1, () =>
             {
                 if (definitions.Count == 0)
                 {
@@ -312,7 +312,7 @@ namespace UnityEngine.Purchasing
             if (product == null)
             {
                 Product unknown = new Product(new ProductDefinition(productId, productId, ProductType.Consumable));
-                PurchasingRunner.Later(1, () => m_Listener.OnPurchaseFailed(unknown, PurchaseFailureReason.ProductUnavailable));
+                StandInScheduler.Later(1, () => m_Listener.OnPurchaseFailed(unknown, PurchaseFailureReason.ProductUnavailable));
                 return;
             }
             InitiatePurchase(product);
@@ -324,17 +324,17 @@ namespace UnityEngine.Purchasing
             StandardPurchasingModule.ApproveNextPurchase = false;
             if (product == null || m_Products.WithID(product.definition.id) != product)
             {
-                PurchasingRunner.Later(1, () => m_Listener.OnPurchaseFailed(product, PurchaseFailureReason.ProductUnavailable));
+                StandInScheduler.Later(1, () => m_Listener.OnPurchaseFailed(product, PurchaseFailureReason.ProductUnavailable));
                 return;
             }
             if (m_Purchasing || m_Pending.Contains(product))
             {
-                PurchasingRunner.Later(1, () => m_Listener.OnPurchaseFailed(product, PurchaseFailureReason.ExistingPurchasePending));
+                StandInScheduler.Later(1, () => m_Listener.OnPurchaseFailed(product, PurchaseFailureReason.ExistingPurchasePending));
                 return;
             }
             m_Purchasing = true;
             Debug.Log("[Unity IAP stand-in] InitiatePurchase " + product.definition.id + (approved ? " (approved by test)" : " (unpaid)"));
-            PurchasingRunner.Later(1, () =>
+            StandInScheduler.Later(1, () =>
             {
                 m_Purchasing = false;
                 if (!approved)
@@ -364,7 +364,7 @@ namespace UnityEngine.Purchasing
 
         public void RestoreTransactions(Action<bool> callback)
         {
-            PurchasingRunner.Later(1, () =>
+            StandInScheduler.Later(1, () =>
             {
                 if (callback != null)
                 {
@@ -376,52 +376,6 @@ namespace UnityEngine.Purchasing
         public void RegisterPurchaseDeferredListener(Action<Product> callback)
         {
             m_DeferredListener = callback;
-        }
-    }
-
-    /// <summary>
-    /// Hidden DontDestroyOnLoad runner ("[Unity IAP]") that answers store calls on later frames.
-    /// Its queue dies with it, so an engine reset drops pending answers.
-    /// </summary>
-    internal sealed class PurchasingRunner : MonoBehaviour
-    {
-        private sealed class Entry
-        {
-            public int Frame;
-            public Action Action;
-        }
-
-        private static PurchasingRunner s_Instance;
-        private readonly List<Entry> m_Queue = new List<Entry>();
-
-        internal static void Later(int frames, Action action)
-        {
-            if (s_Instance == null)
-            {
-                GameObject go = new GameObject("[Unity IAP]");
-                Object.DontDestroyOnLoad(go);
-                s_Instance = go.AddComponent<PurchasingRunner>();
-            }
-            s_Instance.m_Queue.Add(new Entry { Frame = Time.frameCount + Math.Max(1, frames), Action = action });
-        }
-
-        private void Update()
-        {
-            int frame = Time.frameCount;
-            List<Entry> due = m_Queue.FindAll(e => e.Frame <= frame);
-            m_Queue.RemoveAll(e => e.Frame <= frame);
-            foreach (Entry e in due)
-            {
-                try
-                {
-                    e.Action();
-                }
-                catch (Exception ex)
-                {
-                    // Logged as Unity logs an exception thrown by a store callback; the other answers still run.
-                    Debug.LogError(ex.ToString());
-                }
-            }
         }
     }
 }

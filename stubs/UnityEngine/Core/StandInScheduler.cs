@@ -1,15 +1,14 @@
-// Stand-in helper for the SDK stand-ins (ads, Facebook): one hidden DontDestroyOnLoad runner that raises SDK callbacks on later frames, as the real SDKs answer asynchronously.
+// Stand-in helper for the SDK and store stand-ins (ads, Facebook, Unity IAP): one hidden DontDestroyOnLoad runner that raises their callbacks on later frames, as the real services answer asynchronously.
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 
-namespace PluginStandIns
+namespace UnityEngine
 {
     /// <summary>
     /// Lives on the "[SDK stand-ins]" object made on first use. Its queue dies with it, so an
     /// engine reset (which destroys every object) also drops every pending callback.
     /// </summary>
-    internal sealed class StandInScheduler : MonoBehaviour
+    public sealed class StandInScheduler : MonoBehaviour
     {
         private sealed class Entry
         {
@@ -27,7 +26,7 @@ namespace PluginStandIns
                 if (s_Instance == null)
                 {
                     GameObject go = new GameObject("[SDK stand-ins]");
-                    UnityEngine.Object.DontDestroyOnLoad(go);
+                    Object.DontDestroyOnLoad(go);
                     s_Instance = go.AddComponent<StandInScheduler>();
                 }
                 return s_Instance;
@@ -35,7 +34,7 @@ namespace PluginStandIns
         }
 
         /// <summary>Runs the action in the Update of the frame that comes frames frames after this one (at least one).</summary>
-        internal static void Later(int frames, Action action)
+        public static void Later(int frames, Action action)
         {
             Instance.m_Queue.Add(new Entry { Frame = Time.frameCount + Math.Max(1, frames), Action = action });
         }
@@ -53,7 +52,7 @@ namespace PluginStandIns
                 }
                 catch (Exception ex)
                 {
-                    // Logged as Unity logs an exception thrown by an SDK callback; the other callbacks still run.
+                    // Logged as Unity logs an exception thrown by an SDK or store callback; the other callbacks still run.
                     Debug.LogError(ex.ToString());
                 }
             }
