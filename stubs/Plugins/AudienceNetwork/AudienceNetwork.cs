@@ -70,6 +70,36 @@ namespace AudienceNetwork
                 }
             });
         }
+
+        private bool m_Loaded;
+
+        /// <summary>True from the frame a load finishes until the ad is shown or disposed.</summary>
+        public bool IsValid()
+        {
+            return m_Loaded && !IsDisposed;
+        }
+
+        /// <summary>Loads: on the next frame the ad is valid and didLoad is called.</summary>
+        protected void LoadLater(System.Action didLoad)
+        {
+            Later(1, () =>
+            {
+                m_Loaded = true;
+                didLoad();
+            });
+        }
+
+        /// <summary>Uses up a loaded ad for a show; false when none is loaded.</summary>
+        protected bool TakeLoaded(string kind)
+        {
+            if (!IsValid())
+            {
+                return false;
+            }
+            m_Loaded = false;
+            Debug.Log("[AudienceNetwork stand-in] " + kind + " shown: " + PlacementId);
+            return true;
+        }
     }
 
     /// <summary>A banner: LoadAd calls AdViewDidLoad on the next frame; Show records where it is.</summary>
@@ -134,8 +164,6 @@ namespace AudienceNetwork
     /// </summary>
     public class InterstitialAd : AudienceNetworkAd
     {
-        private bool m_Loaded;
-
         public FBInterstitialAdBridgeCallback InterstitialAdDidLoad;
         public FBInterstitialAdBridgeErrorCallback InterstitialAdDidFailWithError;
         public FBInterstitialAdBridgeCallback InterstitialAdWillLogImpression;
@@ -149,43 +177,17 @@ namespace AudienceNetwork
 
         public void LoadAd()
         {
-            Later(1, () =>
-            {
-                m_Loaded = true;
-                if (InterstitialAdDidLoad != null)
-                {
-                    InterstitialAdDidLoad();
-                }
-            });
-        }
-
-        public bool IsValid()
-        {
-            return m_Loaded && !IsDisposed;
+            LoadLater(() => InterstitialAdDidLoad?.Invoke());
         }
 
         public bool Show()
         {
-            if (!IsValid())
+            if (!TakeLoaded("InterstitialAd"))
             {
                 return false;
             }
-            m_Loaded = false;
-            Debug.Log("[AudienceNetwork stand-in] InterstitialAd shown: " + PlacementId);
-            Later(1, () =>
-            {
-                if (InterstitialAdWillLogImpression != null)
-                {
-                    InterstitialAdWillLogImpression();
-                }
-            });
-            Later(2, () =>
-            {
-                if (interstitialAdDidClose != null)
-                {
-                    interstitialAdDidClose();
-                }
-            });
+            Later(1, () => InterstitialAdWillLogImpression?.Invoke());
+            Later(2, () => interstitialAdDidClose?.Invoke());
             return true;
         }
     }
@@ -197,8 +199,6 @@ namespace AudienceNetwork
     /// </summary>
     public class RewardedVideoAd : AudienceNetworkAd
     {
-        private bool m_Loaded;
-
         public FBRewardedVideoAdBridgeCallback RewardedVideoAdDidLoad;
         public FBRewardedVideoAdBridgeErrorCallback RewardedVideoAdDidFailWithError;
         public FBRewardedVideoAdBridgeCallback RewardedVideoAdWillLogImpression;
@@ -221,50 +221,18 @@ namespace AudienceNetwork
 
         public void LoadAd()
         {
-            Later(1, () =>
-            {
-                m_Loaded = true;
-                if (RewardedVideoAdDidLoad != null)
-                {
-                    RewardedVideoAdDidLoad();
-                }
-            });
-        }
-
-        public bool IsValid()
-        {
-            return m_Loaded && !IsDisposed;
+            LoadLater(() => RewardedVideoAdDidLoad?.Invoke());
         }
 
         public bool Show()
         {
-            if (!IsValid())
+            if (!TakeLoaded("RewardedVideoAd"))
             {
                 return false;
             }
-            m_Loaded = false;
-            Debug.Log("[AudienceNetwork stand-in] RewardedVideoAd shown: " + PlacementId);
-            Later(1, () =>
-            {
-                if (RewardedVideoAdWillLogImpression != null)
-                {
-                    RewardedVideoAdWillLogImpression();
-                }
-            });
-            Later(2, () =>
-            {
-                if (RewardedVideoAdDidSucceed != null)
-                {
-                    RewardedVideoAdDidSucceed();
-                }
-            });
-            Later(3, () =>
-            {
-                if (RewardedVideoAdDidClose != null)
-                {
-                    RewardedVideoAdDidClose();
-                }
-            });
+            Later(1, () => RewardedVideoAdWillLogImpression?.Invoke());
+            Later(2, () => RewardedVideoAdDidSucceed?.Invoke());
+            Later(3, () => RewardedVideoAdDidClose?.Invoke());
             return true;
         }
     }
