@@ -6,9 +6,8 @@ namespace GameMain
 {
     /// <summary>
     /// Entry to the framework and the game's own components. It sits on the launcher's framework
-    /// root ("GameFramework") and fills the static properties in Awake from the components on that
-    /// root and its children. A property still empty when read (read before this Awake, or its
-    /// component added later) is looked up then.
+    /// root ("GameFramework"); each static property is filled, when first read, from the component
+    /// on that root or its children, and looked up again once that component is gone.
     /// </summary>
     public class GameEntry : MonoBehaviour
     {
@@ -47,20 +46,6 @@ namespace GameMain
         void Awake()
         {
             s_Instance = this;
-            s_Base = GetComponentInChildren<BaseComponent>();
-            s_Event = GetComponentInChildren<EventComponent>();
-            s_Resource = GetComponentInChildren<ResourceComponent>();
-            s_Sound = GetComponentInChildren<SoundComponent>();
-            s_Entity = GetComponentInChildren<EntityComponent>();
-            s_DataTable = GetComponentInChildren<DataTableComponent>();
-            s_OtherData = GetComponentInChildren<OtherFrameWorkDataComponent>();
-            s_MyHotFixComponent = GetComponentInChildren<HotFixComponent>();
-            s_MyAdmobComponent = GetComponentInChildren<AdmobComponent>();
-            s_MyGoogleAdmobComponent = GetComponentInChildren<GoogleAdmobComponent>();
-            s_MyFaceBookComponent = GetComponentInChildren<FaceBookComponent>();
-            s_MyAppsFlyer = GetComponentInChildren<AppsFlyerComponent>();
-            s_MyTapDB = GetComponentInChildren<TapDBComponent>();
-            s_MyIAPComponent = GetComponentInChildren<IAPComponent>();
         }
 
         void OnDestroy()
