@@ -20,7 +20,8 @@ namespace Tests
         public void GiftBoxDropsAndOpensIntoACar()
         {
             string output = PlayerRun.Play(Seed.Save(("OpenGuide", 0)), "wait 70", "show " + Main + "/Fuse", "show " + Main + "/Top/Mineral");
-            Assert.Contains("LV:1", output);
+            // A gift box gives its GiveLv car (1), or one level more with the LvUp1 chance.
+            Assert.Matches("LV:[12]\"", output);
             Assert.Equal("500", TextOf(output.Substring(output.LastIndexOf("Mineral\n")), "Text"));
         }
 
