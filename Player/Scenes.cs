@@ -1,4 +1,4 @@
-// The Player's scenes: the launcher scene and the main scene, built as their Unity scene files would hold them
+// The Player's scenes: the launcher scene, the main scene and the boss scenes, built as their Unity scene files would hold them
 // (the project ships no scene files; these hold only what the code finds).
 using System;
 using System.Linq;
@@ -18,6 +18,9 @@ namespace Player
         {
             EngineHost.RegisterScene("Launcher", BuildLauncher);
             EngineHost.RegisterScene(ProcedurePreload.MainSceneName, BuildMain);
+            EngineHost.RegisterScene("Boss_0", () => BuildBoss(GameWinUIForm.BossType.One, 2, "Boss_0"));
+            EngineHost.RegisterScene("Boss_1", () => BuildBoss(GameWinUIForm.BossType.Two, 3, "Boss_1"));
+            EngineHost.RegisterScene("Boss_2", () => BuildBoss(GameWinUIForm.BossType.Three, 4, "Boss_2"));
         }
 
         /// <summary>
@@ -69,14 +72,15 @@ namespace Player
         }
 
         /// <summary>
-        /// The main scene: ProjectEnter with its model root holding the "3DCamera", and the 3D UI camera under the
-        /// root that the forms' 3D previews are moved to.
+        /// The main scene: ProjectEnter with its model root holding the "3DCamera" (the scene's main camera), and the
+        /// 3D UI camera under the root that the forms' 3D previews are moved to.
         /// </summary>
         public static void BuildMain()
         {
             GameObject modelRoot = new GameObject("ModelRoot");
             GameObject camera3D = new GameObject("3DCamera");
             camera3D.transform.SetParent(modelRoot.transform);
+            camera3D.tag = "MainCamera";
             camera3D.AddComponent<Camera>();
             GameObject uiRoot = new GameObject("UIRoot3D");
             GameObject uiCamera = new GameObject("3DUICamera");
@@ -87,6 +91,29 @@ namespace Player
             enter.SetActive(false);
             enter.AddComponent<ProjectEnter>().modelRoot = modelRoot.transform;
             enter.SetActive(true);
+        }
+
+        /// <summary>
+        /// A boss scene (loaded additively over the main scene): its camera, the battle UI made from its view,
+        /// and the PlayerController of that boss. The boss and its weapons are left out: their fight needs a
+        /// physics engine, which the stand-in does not have.
+        /// </summary>
+        public static void BuildBoss(GameWinUIForm.BossType boss, int index, string name)
+        {
+            GameObject camera = new GameObject("BossCamera");
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>();
+            camera.AddComponent<CameraMove>();
+            GameObject ui = GameObject.Instantiate(Resources.Load<GameObject>("UIForms/BossBattleUIForm"));
+            ui.name = "BossBattleUIForm";
+            GameObject player = new GameObject("Player");
+            player.SetActive(false);
+            PlayerController controller = player.AddComponent<PlayerController>();
+            controller.m_bossType = boss;
+            controller.SceneIndex = index;
+            controller.SceneName = name;
+            controller.m_txtShellCount = ui.transform.Find("Panel/Shell/Text").GetComponent<UnityEngine.UI.Text>();
+            player.SetActive(true);
         }
 
         private static T Add<T>(GameObject root, string name) where T : Component

@@ -1,10 +1,14 @@
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 using Xunit;
 using static Tests.MainScreenTests;
 
 namespace Tests
 {
     /// <summary>
-    /// Jobs that start by themselves or from a key: gift boxes, tutorial, base screen, boss results, push.
+    /// Jobs that start by themselves or from a key: gift boxes, tutorial, base screen, boss battle and its results.
     /// </summary>
     public class FeatureTests
     {
@@ -33,12 +37,41 @@ namespace Tests
             Assert.Contains("BaseViewUIForm(Clone)", output);
         }
 
+        private const string Boss = "BossBattleUIForm/Panel/Challenge/ChallengeButton";
+        private const string Result = "Canvas/Normal/BossBattleResultUIForm(Clone)/Panel/";
+
+        /// <summary>Enters boss One by its editor key, starts the fight and wins it by the editor key T.</summary>
+        private static string WinBoss(string data, params string[] afterChest)
+        {
+            string[] start = { "wait 5", "key Alpha1", "wait 8", "click " + Boss, "wait 1", "key T", "wait 2",
+                "click Canvas/PopUp/GameWinUIForm(Clone)/ChooseWindow/ChooseItem1", "wait 4" };
+            return PlayerRun.Play(data, start.Concat(afterChest).Append("wait 6").ToArray());
+        }
+
+        private static long Pref(string data, string key)
+        {
+            return long.Parse(JsonNode.Parse(File.ReadAllText(Path.Combine(data, "PlayerPrefs.json")))[key]["value"].ToString());
+        }
+
         [Fact]
-        public void EditorKeyTOpensTheBossWinWindow()
+        public void BossWinCreditsTheChosenChestAndAFragmentOnClose()
         {
             string data = Seed.Save(("OpenGuide", 0), ("current_car_lv", 10));
-            string output = PlayerRun.Play(data, "wait 5", "key T", "wait 2", "show Canvas/PopUp");
-            Assert.Contains("GameWinUIForm(Clone)", output);
+            string output = WinBoss(data, "click " + Result + "CloseButton");
+            Assert.Contains("加载场景：Boss_0", output);
+            Assert.Contains("卸载场景：Boss_0", output);
+            // The middle chest holds diamonds or coins of the top car's income; only that one is paid.
+            Assert.Single(Regex.Matches(output, "添加(金币|钻石)"));
+            Assert.True(Pref(data, "diamonds") > 50 || Pref(data, "coin") > 500);
+            Assert.Equal(1, Pref(data, "CurrentDebrisCount"));
+        }
+
+        [Fact]
+        public void BossWinAdCreditsAllThreeChests()
+        {
+            string data = Seed.Save(("OpenGuide", 0), ("current_car_lv", 10));
+            string output = WinBoss(data, "click " + Result + "AdmobButton", "wait 2", "click " + Result + "CloseButton");
+            Assert.Equal(3, Regex.Matches(output, "添加(金币|钻石)").Count);
         }
     }
 }

@@ -155,8 +155,13 @@ namespace UnityEngine.SceneManagement
             return Queue(sceneName, mode, false);
         }
 
+        /// <summary>A scene that is not loaded (or an empty name) is refused, as Unity refuses an invalid scene.</summary>
         public static AsyncOperation UnloadSceneAsync(string sceneName)
         {
+            if (!IsLoaded(sceneName))
+            {
+                throw new ArgumentException("Scene to unload is invalid");
+            }
             return Queue(sceneName, LoadSceneMode.Additive, true);
         }
 
