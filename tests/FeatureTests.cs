@@ -30,11 +30,17 @@ namespace Tests
         }
 
         [Fact]
-        public void BaseScreenUpgradesATechnology()
+        public void BaseScreenUpgradesTheTechnologiesAndThenTheBase()
         {
             string data = Seed.Save(("OpenGuide", 0), ("coin", "100000000"), ("diamonds", 5000), ("current_car_lv", 10));
-            string output = PlayerRun.Play(data, "wait 5", "click " + Main + "/Bottom/Skill", "wait 2", "show Canvas/PopUp");
-            Assert.Contains("BaseViewUIForm(Clone)", output);
+            const string Form = "Canvas/PopUp/BaseViewUIForm(Clone)/";
+            // The base needs each of the three technologies at level 5, then its upgrade time (60 s), then a landing.
+            string[] techs = Enumerable.Range(0, 15).SelectMany(i => new[] { "click " + Form + "SkillView/Skill" + i / 5 + "/UpBtn", "wait 0.5" }).ToArray();
+            string output = PlayerRun.Play(data, new[] { "wait 5", "click " + Main + "/Bottom/Skill", "wait 2" }.Concat(techs)
+                .Concat(new[] { "show " + Form + "SkillView", "click " + Form + "AllBtn/UpgradeBtn", "wait 61", "click " + Form + "LandingBtn", "wait 3" }).ToArray());
+            Assert.Equal(3, Regex.Matches(output, "Name \"5\"").Count);
+            // The base save written on quit.
+            Assert.Contains("\"BaseLevel\":2.0", output);
         }
 
         private const string Boss = "BossBattleUIForm/Panel/Challenge/ChallengeButton";

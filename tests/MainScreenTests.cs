@@ -48,7 +48,8 @@ namespace Tests
             PlayerRun.Play(data, "wait 5", "click " + Main + "/Bottom/Buy", "wait 12", "drag " + Main + "/Fuse/pos0 " + Main + "/pos", "wait 2");
             string output = PlayerRun.Play(data, "wait 5", "show " + Main + "/Top/Mineral", "show " + Main + "/Preview");
             Assert.Contains("car0", output);
-            Assert.StartsWith("40", TextOf(output, "Text"));
+            // 500 less the car's 100, plus what the deployed car earned since (more when the second start is late).
+            Assert.InRange(int.Parse(TextOf(output, "Text")), 400, 499);
         }
 
         [Fact]
