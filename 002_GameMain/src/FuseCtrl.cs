@@ -176,7 +176,7 @@ public class FuseCtrl : MonoBehaviour
 	                                //创建矿车模型
 	                                MainUIForm.Current.lockList[res].SetActive(true);
 	                                StartCoroutine(DelayUnlock(res));
-	                                HarvesterManager.Instance.Fuse(harvester, res);
+	                                HarvesterManager.Instance.Fuse(harvester, res, id);
 	                                BoxControl.Instance.GiveBox();
 	                                TaskManager.Instance.Synthesis();
 	                            }

@@ -202,7 +202,7 @@ public class HarvesterManager : Singleton<HarvesterManager>
     /// <param name="tramcar">停车场的收割车（进行融合的对象）</param>
     /// <param name="index">	
     /// 父容器的子物体位置下标</param>
-    public void Fuse(GameObject tramcar, int index)
+    public void Fuse(GameObject tramcar, int index, int from)
     {
         GameObject comingTramcar = tramcar;
         int comingLv = comingTramcar.GetComponent<HarvesterDowm>().lv;
@@ -211,12 +211,11 @@ public class HarvesterManager : Singleton<HarvesterManager>
         var putOneTramcar =MainUIForm.Current.fuseList[index].GetChild(GameControl.Instance.carIndex).gameObject ;
         int putLv = putOneTramcar.GetComponent<HarvesterDowm>().lv;
 
-        // Carts at or above the current base's level cap go back to a free slot with tip 11
-        // instead of merging.
+        // Carts at or above the current base's level cap go back to a free slot (their own slot
+        // from when none is free) with tip 11 instead of merging.
         if (Singleton<BaseSystem>.Instance.LevelCapRange[Singleton<BaseSystem>.Instance.currentBaseLv][1] <= comingLv)
         {
-            // FindPos can return -1 here, and fuseList[-1] would throw.
-            Singleton<HarvesterManager>.Instance.Reset(comingTramcar, FindPos());
+            Singleton<HarvesterManager>.Instance.Reset(comingTramcar, FindPos() != -1 ? FindPos() : from);
             GameTipUIForm.Instance.ShowTip(Singleton<BaseSystem>.Instance.TipSettingList[11].type, Singleton<BaseSystem>.Instance.TipSettingList[11].display);
         }
         else
