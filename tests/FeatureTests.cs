@@ -30,6 +30,17 @@ namespace Tests
         }
 
         [Fact]
+        public void RareBoxOpensForDiamondsIntoACarAboveTheTopLevel()
+        {
+            string data = Seed.Save(("OpenGuide", 0), ("current_car_lv", 10), ("coin", "500"), ("diamonds", 5000));
+            // The editor key S drops a rare box; a tap offers it in UpCarUIForm.
+            string output = PlayerRun.Play(data, "wait 5", "key S", "wait 3", "click " + Main + "/Fuse/pos0/BoxRare", "wait 1",
+                "click Canvas/PopUp/UpCarUIForm(Clone)/Bg/DiamondBtn", "wait 4", "show " + Main + "/Fuse/pos0");
+            Assert.Contains("harvester(Clone) [11]", output);
+            Assert.Equal(4960, Pref(data, "diamonds"));
+        }
+
+        [Fact]
         public void BaseScreenUpgradesTheTechnologiesAndThenTheBase()
         {
             string data = Seed.Save(("OpenGuide", 0), ("coin", "100000000"), ("diamonds", 5000), ("current_car_lv", 10));

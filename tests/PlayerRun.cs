@@ -49,21 +49,18 @@ namespace Tests
             }
         }
 
-        private static readonly List<object> s_Finished = new List<object>();
+        private static readonly List<object> s_Games = new List<object>();
 
         /// <summary>
         /// Starts the game in this process (for a test that sets a field the Player has no setting for) and runs
-        /// the commands. The last game's event component is kept alive: the hot-fix's ad helpers unsubscribe in
+        /// the commands. Each game's hot-fix component is kept alive: the hot-fix's ad helpers unsubscribe in
         /// their finalizers, which would otherwise run against the next game's events and throw on the finalizer
         /// thread, ending the test process (Unity's runtime only logs such an exception).
         /// </summary>
         public static void PlayHere(string data, params string[] commands)
         {
-            if (GameMain.GameEntry.Event != null)
-            {
-                s_Finished.Add(GameMain.GameEntry.Event);
-            }
             Player.Game.Start(data);
+            s_Games.Add(GameMain.GameEntry.MyHotFixComponent);
             foreach (string command in commands)
             {
                 Player.Game.Run(command);

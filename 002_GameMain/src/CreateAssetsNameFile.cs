@@ -76,16 +76,16 @@ public class CreateAssetsNameFile : MonoBehaviour
     private void CreateUISpritesListFiles()
     {
         // Paths are relative to the process working directory, which is the project root in the
-        // editor, and use Windows separators. Only direct subfolders are listed, not nested ones.
-        string[] arr1 = Directory.GetDirectories(Directory.GetCurrentDirectory() + "\\" + m_uiSpritePath);
+        // editor. Only direct subfolders are listed, not nested ones.
+        string[] arr1 = Directory.GetDirectories(Directory.GetCurrentDirectory() + "/" + m_uiSpritePath);
 
-        if (File.Exists(Directory.GetCurrentDirectory() + "\\Assets\\GameMain\\Configs\\TotalUISpriteSets.txt"))
+        if (File.Exists(Directory.GetCurrentDirectory() + "/Assets/GameMain/Configs/TotalUISpriteSets.txt"))
         {
-            File.Delete(Directory.GetCurrentDirectory() + "\\Assets\\GameMain\\Configs\\TotalUISpriteSets.txt");
+            File.Delete(Directory.GetCurrentDirectory() + "/Assets/GameMain/Configs/TotalUISpriteSets.txt");
         }
         // The index file holds one line per sprite folder name, and the per-folder files written
         // below use those same names.
-        using (StreamWriter sw = new StreamWriter(Directory.GetCurrentDirectory() + "\\Assets\\GameMain\\Configs\\TotalUISpriteSets.txt"))
+        using (StreamWriter sw = new StreamWriter(Directory.GetCurrentDirectory() + "/Assets/GameMain/Configs/TotalUISpriteSets.txt"))
         {
             for (int i = 0; i < arr1.Length; i++)
             {
@@ -131,12 +131,12 @@ public class CreateAssetsNameFile : MonoBehaviour
     /// </summary>
     private void CreateEntitiesListFiles()
     {
-        if (File.Exists(Directory.GetCurrentDirectory() + "\\" + m_entitiesListPath))
+        if (File.Exists(Directory.GetCurrentDirectory() + "/" + m_entitiesListPath))
         {
-            File.Delete(Directory.GetCurrentDirectory() + "\\" + m_entitiesListPath);
+            File.Delete(Directory.GetCurrentDirectory() + "/" + m_entitiesListPath);
         }
 
-        string[] arr = Directory.GetFiles(Directory.GetCurrentDirectory() + "\\" + m_entitiesPath);
+        string[] arr = Directory.GetFiles(Directory.GetCurrentDirectory() + "/" + m_entitiesPath);
         List<string> list = new List<string>();
         for (int i = 0; i < arr.Length; i++)
         {
@@ -146,7 +146,7 @@ public class CreateAssetsNameFile : MonoBehaviour
             }
         }
 
-        using (StreamWriter sw = new StreamWriter(Directory.GetCurrentDirectory() + "\\" + m_entitiesListPath))
+        using (StreamWriter sw = new StreamWriter(Directory.GetCurrentDirectory() + "/" + m_entitiesListPath))
         {
             for (int i = 0; i < list.Count; i++)
             {
@@ -162,12 +162,12 @@ public class CreateAssetsNameFile : MonoBehaviour
     /// </summary>
     private void CreateUIFormListFiles()
     {
-        if (File.Exists(Directory.GetCurrentDirectory() + "\\" + m_uiFormListPath))
+        if (File.Exists(Directory.GetCurrentDirectory() + "/" + m_uiFormListPath))
         {
-            File.Delete(Directory.GetCurrentDirectory() + "\\" + m_uiFormListPath);
+            File.Delete(Directory.GetCurrentDirectory() + "/" + m_uiFormListPath);
         }
 
-        string[] arr = Directory.GetFiles(Directory.GetCurrentDirectory() + "\\" + m_uiFormPath);
+        string[] arr = Directory.GetFiles(Directory.GetCurrentDirectory() + "/" + m_uiFormPath);
         List<string> list = new List<string>();
         for (int i = 0; i < arr.Length; i++)
         {
@@ -177,7 +177,7 @@ public class CreateAssetsNameFile : MonoBehaviour
             }
         }
 
-        using (StreamWriter sw = new StreamWriter(Directory.GetCurrentDirectory() + "\\" + m_uiFormListPath))
+        using (StreamWriter sw = new StreamWriter(Directory.GetCurrentDirectory() + "/" + m_uiFormListPath))
         {
             for (int i = 0; i < list.Count; i++)
             {
@@ -193,12 +193,12 @@ public class CreateAssetsNameFile : MonoBehaviour
     /// </summary>
     private void CreateShaderListFiles()
     {
-        if (File.Exists(Directory.GetCurrentDirectory() + "\\" + m_shaderListPath))
+        if (File.Exists(Directory.GetCurrentDirectory() + "/" + m_shaderListPath))
         {
-            File.Delete(Directory.GetCurrentDirectory() + "\\" + m_shaderListPath);
+            File.Delete(Directory.GetCurrentDirectory() + "/" + m_shaderListPath);
         }
 
-        string[] arr = Directory.GetFiles(Directory.GetCurrentDirectory() + "\\" + m_shaderPath);
+        string[] arr = Directory.GetFiles(Directory.GetCurrentDirectory() + "/" + m_shaderPath);
         List<string> list = new List<string>();
         for (int i = 0; i < arr.Length; i++)
         {
@@ -208,7 +208,7 @@ public class CreateAssetsNameFile : MonoBehaviour
             }
         }
 
-        using (StreamWriter sw = new StreamWriter(Directory.GetCurrentDirectory() + "\\" + m_shaderListPath))
+        using (StreamWriter sw = new StreamWriter(Directory.GetCurrentDirectory() + "/" + m_shaderListPath))
         {
             for (int i = 0; i < list.Count; i++)
             {
