@@ -82,10 +82,14 @@ namespace Tests
         [Fact]
         public void DiamondPackPurchaseIsRefusedWithTheMessageBox()
         {
+            const string Box = "GameFramework/LauncherUI/MessageBoxUIForm";
             string output = Rich("wait 5", "click " + Main + "/Top/Diamonds", "wait 1", "show " + PopUp + "VIPUIForm(Clone)",
-                "click " + PopUp + "VIPUIForm(Clone)/bg/Diamonds/Pack0", "wait 2", "show GameFramework/LauncherUI/MessageBoxUIForm", Top);
+                "click " + PopUp + "VIPUIForm(Clone)/bg/Diamonds/Pack0", "wait 2", "show " + Box, Top, "click " + Box + "/MaskMaster/Mask/Mode1/ConfigButton1",
+                "wait 1", "show " + Box);
             Assert.Contains("OnPurchaseFailed", output);
-            Assert.Contains("Error2! PurchasingUnavailable", output);
+            // The reason has no language key: it shows as it is, and the confirm button closes the box.
+            Assert.Equal("Error2! PurchasingUnavailable", TextOf(output, "Title"));
+            Assert.DoesNotContain("MaskMaster", output.Substring(output.LastIndexOf("MessageBoxUIForm\n")));
             Assert.Contains("\"5Thousand\"", output.Substring(output.LastIndexOf("Diamonds\n")));
         }
     }

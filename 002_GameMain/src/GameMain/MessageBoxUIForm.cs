@@ -55,6 +55,14 @@ namespace GameMain
             // case. The clamped value is what gets stored.
             mode = Mathf.Clamp(mode, 1, 2);
 
+            // Title and message are language keys only when useLocalLanguage is set; otherwise they
+            // are the text to show as it is (a purchase failure reason has no key).
+            if (useLocalLanguage)
+            {
+                title = CustomParseLanguage.GetLanguage(title);
+                message = CustomParseLanguage.GetLanguage(message);
+            }
+
             switch (mode)
             {
                 case 1:
@@ -77,8 +85,8 @@ namespace GameMain
                 CancleUserData = cancleUserData,
                 Mode = mode
             };
-            // The entry goes to the back of the queue, but the labels below show it straight away,
-            // even if older entries are still waiting.
+            // The entry goes to the back of the queue; the box shows the front entry, so an entry
+            // added while older ones wait is shown when its turn comes.
             MessageBoxStack.AddLast(CurrentMessageData);
 
             Debug.LogError($"添加消息盒子  {MessageBoxStack.Count}");
@@ -86,11 +94,7 @@ namespace GameMain
             m_txtConfigButton1.text = CustomParseLanguage.GetLanguage("MessageBox.Config");
             m_txtConfigButton2.text = CustomParseLanguage.GetLanguage("MessageBox.Config");
             m_txtCancleButton.text = CustomParseLanguage.GetLanguage("MessageBox.Cancle");
-            // Title and message are looked up as language keys here. ShowMessageBox later shows
-            // the stored strings as they are.
-            m_txtTitle.text = CustomParseLanguage.GetLanguage(title);
-            m_txtMesage.text = CustomParseLanguage.GetLanguage(message);
-            m_goMask.SetActive(true);
+            ShowMessageBox();
         }
 
 

@@ -156,7 +156,7 @@ namespace GameMain
                         StartUpdateResources, null, (obj) =>
                         {
                             GameEntry.Shutdown(ShutdownType.Quit);
-                        });
+                        }, null, true);
                 }
                 else
                 {
@@ -240,7 +240,7 @@ namespace GameMain
                 MessageBoxUIForm.Instance.AddMessageBoxDataAndShow(MessageBoxType.Confirm,titleLocalekey,messageLocaleKey,(obj)=>
                     {
                         GameEntry.Shutdown(ShutdownType.Quit);
-                    });
+                    }, useLocalLanguage: true);
 
     
                 // After returning, m_UpdateAllComplete stays false, so the procedure waits here
