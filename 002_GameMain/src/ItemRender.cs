@@ -127,6 +127,7 @@ public class ItemRender : DynamicInfinityItem
     /// and ShopDiscountCDDict.
     /// </summary>
     float m_admobCD = 180;
+    double m_coin = 0;
 
     void CoinBuy()
     {
@@ -137,7 +138,7 @@ public class ItemRender : DynamicInfinityItem
             if (id == ArchiveManager.CarCurrentMaxLv - 1 + GameControl.Instance.shopInfo.AdBuy1 && discount.activeSelf)
             {
                 discount.SetActive(false);
-                coin = (System.Numerics.BigInteger.Parse(coin) * (int)Math.Round((1 - GameControl.Instance.shopInfo.Discount) * 100) / 100).ToString();
+                coin = Unit2String.UnitToString(m_coin, Unit2String.UType(car.CoinUnit));
             }
             else
             {
