@@ -5,16 +5,11 @@ using GameFramework.Event;
 namespace UnityGameFramework.Runtime
 {
     /// <summary>
-    /// A resource starts to download.
+    /// A resource event whose id is its type's, so that each kind of event has its own.
     /// </summary>
-    public sealed class ResourceUpdateStartEventArgs : GameEventArgs
+    public abstract class ResourceEventArgsBase<T> : GameEventArgs where T : GameEventArgs
     {
-        public static readonly int EventId = typeof(ResourceUpdateStartEventArgs).GetHashCode();
-
-        public ResourceUpdateStartEventArgs(string name)
-        {
-            Name = name;
-        }
+        public static readonly int EventId = typeof(T).GetHashCode();
 
         public override int Id
         {
@@ -22,6 +17,17 @@ namespace UnityGameFramework.Runtime
             {
                 return EventId;
             }
+        }
+    }
+
+    /// <summary>
+    /// A resource starts to download.
+    /// </summary>
+    public sealed class ResourceUpdateStartEventArgs : ResourceEventArgsBase<ResourceUpdateStartEventArgs>
+    {
+        public ResourceUpdateStartEventArgs(string name)
+        {
+            Name = name;
         }
 
         /// <summary>
@@ -42,21 +48,11 @@ namespace UnityGameFramework.Runtime
     /// <summary>
     /// A resource's download progressed.
     /// </summary>
-    public sealed class ResourceUpdateChangedEventArgs : GameEventArgs
+    public sealed class ResourceUpdateChangedEventArgs : ResourceEventArgsBase<ResourceUpdateChangedEventArgs>
     {
-        public static readonly int EventId = typeof(ResourceUpdateChangedEventArgs).GetHashCode();
-
         public ResourceUpdateChangedEventArgs(string name)
         {
             Name = name;
-        }
-
-        public override int Id
-        {
-            get
-            {
-                return EventId;
-            }
         }
 
         /// <summary>
@@ -77,22 +73,12 @@ namespace UnityGameFramework.Runtime
     /// <summary>
     /// A resource was downloaded.
     /// </summary>
-    public sealed class ResourceUpdateSuccessEventArgs : GameEventArgs
+    public sealed class ResourceUpdateSuccessEventArgs : ResourceEventArgsBase<ResourceUpdateSuccessEventArgs>
     {
-        public static readonly int EventId = typeof(ResourceUpdateSuccessEventArgs).GetHashCode();
-
         public ResourceUpdateSuccessEventArgs(string name, int zipLength)
         {
             Name = name;
             ZipLength = zipLength;
-        }
-
-        public override int Id
-        {
-            get
-            {
-                return EventId;
-            }
         }
 
         /// <summary>
@@ -123,10 +109,8 @@ namespace UnityGameFramework.Runtime
     /// <summary>
     /// A resource's download failed.
     /// </summary>
-    public sealed class ResourceUpdateFailureEventArgs : GameEventArgs
+    public sealed class ResourceUpdateFailureEventArgs : ResourceEventArgsBase<ResourceUpdateFailureEventArgs>
     {
-        public static readonly int EventId = typeof(ResourceUpdateFailureEventArgs).GetHashCode();
-
         public ResourceUpdateFailureEventArgs(string name, string downloadUri, int retryCount, int totalRetryCount, string errorMessage)
         {
             Name = name;
@@ -134,14 +118,6 @@ namespace UnityGameFramework.Runtime
             RetryCount = retryCount;
             TotalRetryCount = totalRetryCount;
             ErrorMessage = errorMessage;
-        }
-
-        public override int Id
-        {
-            get
-            {
-                return EventId;
-            }
         }
 
         /// <summary>
@@ -202,18 +178,8 @@ namespace UnityGameFramework.Runtime
     /// <summary>
     /// A download started.
     /// </summary>
-    public sealed class DownloadStartEventArgs : GameEventArgs
+    public sealed class DownloadStartEventArgs : ResourceEventArgsBase<DownloadStartEventArgs>
     {
-        public static readonly int EventId = typeof(DownloadStartEventArgs).GetHashCode();
-
-        public override int Id
-        {
-            get
-            {
-                return EventId;
-            }
-        }
-
         public override void Clear()
         {
         }
@@ -222,18 +188,8 @@ namespace UnityGameFramework.Runtime
     /// <summary>
     /// A download progressed.
     /// </summary>
-    public sealed class DownloadUpdateEventArgs : GameEventArgs
+    public sealed class DownloadUpdateEventArgs : ResourceEventArgsBase<DownloadUpdateEventArgs>
     {
-        public static readonly int EventId = typeof(DownloadUpdateEventArgs).GetHashCode();
-
-        public override int Id
-        {
-            get
-            {
-                return EventId;
-            }
-        }
-
         public override void Clear()
         {
         }
@@ -242,18 +198,8 @@ namespace UnityGameFramework.Runtime
     /// <summary>
     /// A download finished.
     /// </summary>
-    public sealed class DownloadSuccessEventArgs : GameEventArgs
+    public sealed class DownloadSuccessEventArgs : ResourceEventArgsBase<DownloadSuccessEventArgs>
     {
-        public static readonly int EventId = typeof(DownloadSuccessEventArgs).GetHashCode();
-
-        public override int Id
-        {
-            get
-            {
-                return EventId;
-            }
-        }
-
         public override void Clear()
         {
         }
@@ -262,18 +208,8 @@ namespace UnityGameFramework.Runtime
     /// <summary>
     /// A download failed.
     /// </summary>
-    public sealed class DownloadFailureEventArgs : GameEventArgs
+    public sealed class DownloadFailureEventArgs : ResourceEventArgsBase<DownloadFailureEventArgs>
     {
-        public static readonly int EventId = typeof(DownloadFailureEventArgs).GetHashCode();
-
-        public override int Id
-        {
-            get
-            {
-                return EventId;
-            }
-        }
-
         public override void Clear()
         {
         }
