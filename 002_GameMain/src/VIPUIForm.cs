@@ -265,12 +265,7 @@ public class VIPUIForm : BaseUIForm
             return;
         }
         List<TimeCD> timeCDs = GameControl.Instance.timeCDs;
-        List<double> probabilities = new List<double>();
-        for (int i = 0; i < timeCDs.Count; i++)
-        {
-            probabilities.Add(timeCDs[i].probability);
-        }
-        GiveCoin((long)timeCDs[RandomIndex(probabilities)].Time);
+        GiveCoin((long)timeCDs[RandomIndex(timeCDs, row => row.probability)].Time);
         TimerCtrl.Instance.CreateTimer(TimeFreeTimer, (long)GameControl.Instance.gameInfo.TimeCD, timeFreeText, null, true);
         SetDown();
     }
@@ -287,39 +282,34 @@ public class VIPUIForm : BaseUIForm
             return;
         }
         List<DiamondsCD> diamondsCDs = GameControl.Instance.diamondsCDs;
-        List<double> probabilities = new List<double>();
-        for (int i = 0; i < diamondsCDs.Count; i++)
-        {
-            probabilities.Add(diamondsCDs[i].probability);
-        }
         // GetUIForm credits the diamonds of id 1 in Init.
-        MainUIForm.Current.OpenGetView(1, diamondsCDs[RandomIndex(probabilities)].Diamonds);
+        MainUIForm.Current.OpenGetView(1, diamondsCDs[RandomIndex(diamondsCDs, row => row.probability)].Diamonds);
         MainUIForm.Current.UpdateMoney();
         TimerCtrl.Instance.CreateTimer(DiamondsFreeTimer, (long)GameControl.Instance.gameInfo.DiamondsCD, diamondsFreeText, null, true);
         SetDown();
     }
 
     /// <summary>
-    /// The probabilities are weights: with 50, 35 and 15 a roll of 0 to 99 below 50 gives row 0,
-    /// below 85 row 1, else row 2.
+    /// The rows' probabilities are weights: with 50, 35 and 15 a roll of 0 to 99 below 50 gives row
+    /// 0, below 85 row 1, else row 2.
     /// </summary>
-    int RandomIndex(List<double> probabilities)
+    int RandomIndex<T>(List<T> rows, System.Func<T, double> probability)
     {
         double total = 0;
-        for (int i = 0; i < probabilities.Count; i++)
+        for (int i = 0; i < rows.Count; i++)
         {
-            total += probabilities[i];
+            total += probability(rows[i]);
         }
         double roll = Random.Range(0f, (float)total);
-        for (int i = 0; i < probabilities.Count; i++)
+        for (int i = 0; i < rows.Count; i++)
         {
-            if (roll < probabilities[i])
+            if (roll < probability(rows[i]))
             {
                 return i;
             }
-            roll -= probabilities[i];
+            roll -= probability(rows[i]);
         }
-        return probabilities.Count - 1;
+        return rows.Count - 1;
     }
 
     /// <summary>
