@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
-using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using GameMain;
 using Xunit;
@@ -13,11 +11,6 @@ namespace Tests
     /// </summary>
     public class BonusTests
     {
-        private static string SavedCoin(string data)
-        {
-            return (string)JsonNode.Parse(File.ReadAllText(Path.Combine(data, "PlayerPrefs.json")))["coin"]["value"];
-        }
-
         [Fact]
         public void SuperMineFromThreeFragmentsPaysNineTimesItsIncomeByAd()
         {
@@ -36,7 +29,7 @@ namespace Tests
             long income = long.Parse(TextOf(output, "Income"));
             long coins = long.Parse(TextOf(output.Substring(output.LastIndexOf("Mineral\n")), "Text"));
             Assert.True(income > 0, output);
-            Assert.Equal((coins + 9 * income).ToString(), SavedCoin(data));
+            Assert.Equal((coins + 9 * income).ToString(), Seed.Saved(data, "coin"));
         }
 
         [Fact]
@@ -55,7 +48,7 @@ namespace Tests
             // Car level 10 earns 2415 a second: 120 s give 289800 coins, once per UFO taken.
             int ufos = Regex.Matches(output, "MaxCarIncome \"289.8Thousand\"").Count;
             Assert.True(ufos > 0, output);
-            Assert.Equal((500 + 289800 * ufos).ToString(), SavedCoin(data));
+            Assert.Equal((500 + 289800 * ufos).ToString(), Seed.Saved(data, "coin"));
         }
 
         [Fact]

@@ -1,6 +1,4 @@
-using System.IO;
 using System.Linq;
-using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Xunit;
 using static Tests.MainScreenTests;
@@ -37,7 +35,7 @@ namespace Tests
             string output = PlayerRun.Play(data, "wait 5", "key S", "wait 3", "click " + Main + "/Fuse/pos0/BoxRare", "wait 1",
                 "click Canvas/PopUp/UpCarUIForm(Clone)/Bg/DiamondBtn", "wait 4", "show " + Main + "/Fuse/pos0");
             Assert.Contains("harvester(Clone) [11]", output);
-            Assert.Equal(4960, Pref(data, "diamonds"));
+            Assert.Equal("4960", Seed.Saved(data, "diamonds"));
         }
 
         [Fact]
@@ -65,11 +63,6 @@ namespace Tests
             return PlayerRun.Play(data, start.Concat(afterChest).Append("wait 6").ToArray());
         }
 
-        private static long Pref(string data, string key)
-        {
-            return long.Parse(JsonNode.Parse(File.ReadAllText(Path.Combine(data, "PlayerPrefs.json")))[key]["value"].ToString());
-        }
-
         [Fact]
         public void BossWinCreditsTheChosenChestAndAFragmentOnClose()
         {
@@ -79,8 +72,8 @@ namespace Tests
             Assert.Contains("卸载场景：Boss_0", output);
             // The middle chest holds diamonds or coins of the top car's income; only that one is paid.
             Assert.Single(Regex.Matches(output, "添加(金币|钻石)"));
-            Assert.True(Pref(data, "diamonds") > 50 || Pref(data, "coin") > 500);
-            Assert.Equal(1, Pref(data, "CurrentDebrisCount"));
+            Assert.True(long.Parse(Seed.Saved(data, "diamonds")) > 50 || long.Parse(Seed.Saved(data, "coin")) > 500);
+            Assert.Equal("1", Seed.Saved(data, "CurrentDebrisCount"));
         }
 
         [Fact]

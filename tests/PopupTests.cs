@@ -76,7 +76,7 @@ namespace Tests
         {
             string data = Seed.Save(("OpenGuide", 0));
             PlayerRun.Play(data, "wait 5", "click " + Main + "/Top/Set", "wait 1", "click " + PopUp + "SetUIForm(Clone)/bg/Music", "wait 1");
-            Assert.Matches("\"music\":\\s*\\{[^}]*\"value\":\\s*0", System.IO.File.ReadAllText(System.IO.Path.Combine(data, "PlayerPrefs.json")));
+            Assert.Equal("0", Seed.Saved(data, "music"));
         }
 
         [Fact]

@@ -1,11 +1,13 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
+using System.Text.Json.Nodes;
 
 namespace Tests
 {
     /// <summary>
-    /// Writes a save (the stand-in engine's PlayerPrefs file) into a data folder before the game starts.
+    /// Writes a save (the stand-in engine's PlayerPrefs file) into a data folder before the game starts, and reads
+    /// what the game saved there.
     /// </summary>
     public static class Seed
     {
@@ -20,6 +22,12 @@ namespace Tests
             }
             File.WriteAllText(Path.Combine(data, "PlayerPrefs.json"), JsonSerializer.Serialize(file));
             return data;
+        }
+
+        /// <summary>The value the game saved under the key, as text.</summary>
+        public static string Saved(string data, string key)
+        {
+            return JsonNode.Parse(File.ReadAllText(Path.Combine(data, "PlayerPrefs.json")))[key]["value"].ToString();
         }
 
         /// <summary>A save with the tutorial off and a purse that pays for everything.</summary>
