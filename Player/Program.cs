@@ -8,16 +8,22 @@ namespace Player
     {
         /// <summary>
         /// Starts the game on a data folder (--data DIR, default ./PlayerData) and runs the commands read
-        /// from standard input, one a line, printing what each shows.
+        /// from standard input, one a line, printing what each shows. The other options stand in for what the
+        /// build or the device would set: --admob NETWORK (the ad network the hot-fix build is made with).
         /// </summary>
         public static int Main(string[] args)
         {
             string data = "PlayerData";
             for (int i = 0; i + 1 < args.Length; i++)
             {
-                if (args[i] == "--data")
+                switch (args[i])
                 {
-                    data = args[i + 1];
+                    case "--data":
+                        data = args[i + 1];
+                        break;
+                    case "--admob":
+                        HotFix.HotFixEntry.m_admobType = (GameMain.CurrentAdmobType)Enum.Parse(typeof(GameMain.CurrentAdmobType), args[i + 1]);
+                        break;
                 }
             }
             Game.Start(Path.GetFullPath(data));

@@ -21,6 +21,12 @@ namespace Tests
 
         public static string Play(string data, params string[] commands)
         {
+            return Play(new string[0], data, commands);
+        }
+
+        /// <summary>Plays the commands with the Player started with these options (e.g. "--admob", "GoogleAdmob").</summary>
+        public static string Play(string[] options, string data, params string[] commands)
+        {
             ProcessStartInfo info = new ProcessStartInfo("dotnet")
             {
                 RedirectStandardInput = true,
@@ -31,6 +37,10 @@ namespace Tests
             info.ArgumentList.Add(typeof(Player.Program).Assembly.Location);
             info.ArgumentList.Add("--data");
             info.ArgumentList.Add(data);
+            foreach (string option in options)
+            {
+                info.ArgumentList.Add(option);
+            }
             using (Process process = Process.Start(info))
             {
                 var error = process.StandardError.ReadToEndAsync();
