@@ -1,36 +1,39 @@
-using GameMain;
 using Xunit;
 using static Tests.MainScreenTests;
 
 namespace Tests
 {
     /// <summary>
-    /// The rewarded-ad pipeline with the Google network chosen, as the hot-fix chooses it: played in this
-    /// process, since the network is a field of the hot-fix entry and not a setting of the Player.
+    /// The rewarded-ad pipeline with the Google network chosen, as the hot-fix build chooses it: played in the Player
+    /// started with --admob GoogleAdmob.
     /// </summary>
-    [Collection("Engine")]
     public class AdTests
     {
+        private static readonly string[] Google = { "--admob", "GoogleAdmob" };
+
         [Fact]
-        public void RewardedAdFromPropFormStartsTheSpeedBoost()
+        public void RewardedAdFromPropFormStartsTheSpeedBoostAndCountsAVideo()
         {
-            HotFix.HotFixEntry.m_admobType = CurrentAdmobType.GoogleAdmob;
-            PlayerRun.PlayHere(Seed.Save(("OpenGuide", 0), ("current_car_lv", 10)), "wait 8", "click " + Main + "/Bottom/Prop",
-                "wait 1", "click Canvas/PopUp/PropUIForm(Clone)/bg/Speed/FreeBtn", "wait 3");
-            Assert.True(GameEntry.OtherData.DoubleSpeedCountDownTime > 0);
+            string output = PlayerRun.Play(Google, Seed.Save(("OpenGuide", 0), ("current_car_lv", 10)), "wait 8", "click " + Main + "/Bottom/Prop",
+                "wait 1", "click Canvas/PopUp/PropUIForm(Clone)/bg/Speed/FreeBtn", "wait 3", "show " + Main + "/Left/Speed",
+                "click " + Main + "/Bottom/Task", "wait 1", "show Canvas/PopUp/TaskUIForm(Clone)/bg/ScrollView/Viewport/Content/Item3");
+            Assert.Equal("x2.00", TextOf(output, "Text"));
+            Assert.Contains("Watch 3 videos", output);
+            Assert.Contains("<color=#ffe65a>1</color>/3", output);
         }
 
         [Fact]
-        public void FailAdAfterALostBossRoundReplaysTheFight()
+        public void FailAdAfterALostBossRoundReplaysTheRoundUntilItsNextResult()
         {
-            HotFix.HotFixEntry.m_admobType = CurrentAdmobType.GoogleAdmob;
-            // Boss Two's round is lost when its 60 s run out below the score the win needs.
-            PlayerRun.PlayHere(Seed.Save(("OpenGuide", 0), ("current_car_lv", 10)), "wait 5", "key Alpha2", "wait 8",
+            // Boss Two's round is lost when its 60 s run out below the score the win needs; the replayed round runs its timer again.
+            string output = PlayerRun.Play(Google, Seed.Save(("OpenGuide", 0), ("current_car_lv", 10)), "wait 5", "key Alpha2", "wait 8",
                 "click BossBattleUIForm/Panel/Challenge/ChallengeButton", "wait 62",
-                "click Canvas/PopUp/GameFailUIForm(Clone)/Panel/AdsButton", "wait 3");
-            Assert.False(GameFailUIForm.Current.gameObject.activeSelf);
-            Assert.Equal(1, PlayerController.Instance.m_currentHP);
-            Assert.False(PlayerController.HasBattleResult);
+                "click Canvas/PopUp/GameFailUIForm(Clone)/Panel/AdsButton", "wait 3", "show Canvas/PopUp", "show BossBattleUIForm/Panel/TimeCountDown",
+                "wait 60", "show Canvas/PopUp");
+            int replayed = output.IndexOf("TimeCountDown\n");
+            Assert.DoesNotContain("GameFailUIForm", output.Substring(0, replayed).Substring(output.LastIndexOf("PopUp\n", replayed)));
+            Assert.Equal("00:57", TextOf(output.Substring(replayed), "Text"));
+            Assert.Contains("GameFailUIForm(Clone)", output.Substring(replayed));
         }
     }
 

@@ -313,8 +313,9 @@ public class GoogleAdmobComponent : GameFrameworkComponent
     }
 
     /// <summary>
-    /// Replays a lost boss fight after a rewarded video: the fail form closes and the player gets
-    /// another life through PlayerController.Replay.
+    /// Replays a lost boss fight after a rewarded video: the fail form closes, the player gets
+    /// another life through PlayerController.Replay, and the battle UI resets its bars and restarts
+    /// the round's timer (only boss Two has one).
     /// </summary>
     public void ReplayBossBattle()
     {
@@ -325,6 +326,8 @@ public class GoogleAdmobComponent : GameFrameworkComponent
         if (PlayerController.Instance != null)
         {
             PlayerController.Instance.Replay();
+            BossBattleUIForm.Current.Replay();
+            BossBattleUIForm.Current.StartTimeCountDown(true);
         }
         else
         {
