@@ -1,9 +1,10 @@
 // The Player's game host: builds the launcher scene and the main scene as their scene files would, steps
-// frames of a fixed length and carries out the console commands (wait, click, drag, key, show, quit).
+// frames of a fixed length and carries out the console commands (wait, click, drag, key, show, set, quit).
 using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using GameMain;
 using UnityEngine;
 using UnityGameFramework.Runtime;
@@ -36,12 +37,30 @@ namespace Player
         }
 
         /// <summary>
-        /// Starts the game on a data folder: engine paths, the scene builders, then the launcher scene.
+        /// Starts the game on a data folder: engine paths, the scene builders, then the launcher scene. The
+        /// options stand in for what the build or the device sets, each as it is without the option:
+        /// --admob NETWORK (the ad network the hot-fix build is made with; Normal), --screen WxH (the
+        /// device's screen; 1080x1920).
         /// </summary>
-        public static void Start(string dataFolder)
+        public static void Start(string dataFolder, params string[] options)
         {
             Quitted = false;
             EngineHost.Reset();
+            HotFix.HotFixEntry.m_admobType = CurrentAdmobType.Normal;
+            Screen.SetResolution(1080, 1920, true);
+            for (int i = 0; i + 1 < options.Length; i++)
+            {
+                switch (options[i])
+                {
+                    case "--admob":
+                        HotFix.HotFixEntry.m_admobType = (CurrentAdmobType)Enum.Parse(typeof(CurrentAdmobType), options[i + 1]);
+                        break;
+                    case "--screen":
+                        string[] size = options[i + 1].Split('x');
+                        Screen.SetResolution(int.Parse(size[0]), int.Parse(size[1]), true);
+                        break;
+                }
+            }
             Directory.CreateDirectory(dataFolder);
             EngineHost.SetPaths(Path.Combine(ProjectRoot, "002_GameMain", "Assets"), dataFolder);
             Scenes.Register();
@@ -56,6 +75,27 @@ namespace Player
             {
                 EngineHost.Step(FrameTime);
             }
+        }
+
+        /// <summary>
+        /// Sets a public field of a component on an active object, as Unity's inspector does in play mode:
+        /// "PATH Component.field VALUE" (bool, number, text or enum member).
+        /// </summary>
+        private static string Set(string arg)
+        {
+            string[] words = arg.Split(new[] { ' ' }, 3);
+            string[] member = words[1].Split('.');
+            GameObject go = GameObject.Find(words[0]);
+            Component component = go == null ? null : go.GetComponents<Component>().FirstOrDefault(c => c.GetType().Name == member[0]);
+            if (component == null)
+            {
+                return "set: no " + member[0] + " on an active object at " + words[0];
+            }
+            FieldInfo field = component.GetType().GetField(member[1]);
+            string value = words.Length > 2 ? words[2] : "";
+            field.SetValue(component, field.FieldType.IsEnum ? Enum.Parse(field.FieldType, value)
+                : Convert.ChangeType(value, field.FieldType, CultureInfo.InvariantCulture));
+            return "";
         }
 
         /// <summary>
@@ -86,6 +126,8 @@ namespace Player
                         return "";
                     case "show":
                         return HostInput.Show(arg);
+                    case "set":
+                        return Set(arg);
                     case "quit":
                         EngineHost.ApplicationQuit();
                         Quitted = true;

@@ -7,26 +7,20 @@ namespace Player
     public static class Program
     {
         /// <summary>
-        /// Starts the game on a data folder (--data DIR, default ./PlayerData) and runs the commands read
-        /// from standard input, one a line, printing what each shows. The other options stand in for what the
-        /// build or the device would set: --admob NETWORK (the ad network the hot-fix build is made with).
+        /// Starts the game on a data folder (--data DIR, default ./PlayerData) with the other options (see
+        /// Game.Start) and runs the commands read from standard input, one a line, printing what each shows.
         /// </summary>
         public static int Main(string[] args)
         {
             string data = "PlayerData";
             for (int i = 0; i + 1 < args.Length; i++)
             {
-                switch (args[i])
+                if (args[i] == "--data")
                 {
-                    case "--data":
-                        data = args[i + 1];
-                        break;
-                    case "--admob":
-                        HotFix.HotFixEntry.m_admobType = (GameMain.CurrentAdmobType)Enum.Parse(typeof(GameMain.CurrentAdmobType), args[i + 1]);
-                        break;
+                    data = args[i + 1];
                 }
             }
-            Game.Start(Path.GetFullPath(data));
+            Game.Start(Path.GetFullPath(data), args);
             string line;
             while ((line = Console.ReadLine()) != null)
             {

@@ -29,6 +29,7 @@ namespace Tests
         {
             ProcessStartInfo info = new ProcessStartInfo("dotnet")
             {
+                WorkingDirectory = Player.Game.ProjectRoot,
                 RedirectStandardInput = true,
                 RedirectStandardOutput = true,
                 RedirectStandardError = true,
@@ -69,7 +70,13 @@ namespace Tests
         /// </summary>
         public static void PlayHere(string data, params string[] commands)
         {
-            Player.Game.Start(data);
+            PlayHere(new string[0], data, commands);
+        }
+
+        /// <summary>Plays the commands in this process with the Player's start options.</summary>
+        public static void PlayHere(string[] options, string data, params string[] commands)
+        {
+            Player.Game.Start(data, options);
             s_Games.Add(GameMain.GameEntry.MyHotFixComponent);
             foreach (string command in commands)
             {

@@ -32,8 +32,7 @@ namespace Tests
 
     /// <summary>
     /// Jobs that the Player's scenes cannot start by themselves, played in this process: the resource update
-    /// outside editor resource mode, labels in a chosen language, the planet drag and screen fit, and the
-    /// asset name list tool.
+    /// outside editor resource mode, labels in a chosen language, the planet drag and screen fit.
     /// </summary>
     [Collection("Engine")]
     public class ServiceEngineTests
@@ -103,40 +102,29 @@ namespace Tests
             Quaternion before = TotalPointNodes.Instance.transform.rotation;
             Player.Game.Run("drag " + Main + "/MarPanel " + Main + "/Top");
             Assert.True(Quaternion.Angle(before, TotalPointNodes.Instance.transform.rotation) > 10f);
-
-            // No view holds the screen fit; it goes on the UI canvas, with that canvas's scaler, as in its scene.
-            GameObject canvas = GameObject.Find("Canvas");
-            ScreenAdaptation fit = canvas.AddComponent<ScreenAdaptation>();
-            fit.m_canvasS = canvas.GetComponent<CanvasScaler>();
-            Screen.SetResolution(1125, 2436, true);
-            try
-            {
-                Player.Game.Run("wait 0.1");
-                Assert.Equal(0f, fit.m_canvasS.matchWidthOrHeight);
-            }
-            finally
-            {
-                Screen.SetResolution(1080, 1920, true);
-            }
-            Player.Game.Run("wait 0.1");
-            Assert.Equal(1f, fit.m_canvasS.matchWidthOrHeight);
+            Assert.Equal(1f, GameObject.Find("Canvas").GetComponent<CanvasScaler>().matchWidthOrHeight);
+            // A screen narrower than 9:16 fits the canvas to its width.
+            PlayerRun.PlayHere(new[] { "--screen", "1125x2436" }, Seed.Save(("OpenGuide", 0)), "wait 1");
+            Assert.Equal(0f, GameObject.Find("Canvas").GetComponent<CanvasScaler>().matchWidthOrHeight);
         }
+    }
 
+    /// <summary>The editor tool that writes the asset name lists, set as its inspector would be in the Player.</summary>
+    public class AssetNameToolTests
+    {
         [Fact]
-        public void AssetNameToolWritesTheUIFormList()
+        public void AssetNameToolWritesTheUIFormAndEntityListsWhenItsTogglesAreSet()
         {
-            string data = Seed.Save(("OpenGuide", 0));
-            PlayerRun.PlayHere(data);
-            Player.Game.Run("wait 1");
-            string here = Directory.GetCurrentDirectory();
-            // The editor tool's paths are relative to the working folder, as its inspector fields are.
-            CreateAssetsNameFile tool = new GameObject("CreateAssetsNameFile").AddComponent<CreateAssetsNameFile>();
-            tool.m_uiFormPath = Path.GetRelativePath(here, Path.Combine(Player.Game.ProjectRoot, "002_GameMain", "Assets", "Resources", "UIForms"));
-            tool.m_uiFormListPath = Path.GetRelativePath(here, Path.Combine(data, "UIFormList.txt"));
-            tool.m_createUIFormList = true;
-            Player.Game.Run("wait 0.1");
-            Assert.Contains("MainUIForm", File.ReadAllLines(Path.Combine(data, "UIFormList.txt")));
-            Assert.False(tool.gameObject.activeSelf);
+            string data = PlayerRun.NewData();
+            // The tool's paths are relative to the project's folder, where the Player runs.
+            string list = Path.GetRelativePath(Player.Game.ProjectRoot, data);
+            const string Tool = "set GameFramework/CreateAssetsNameFile CreateAssetsNameFile.";
+            string output = PlayerRun.Play(data, "wait 1", Tool + "m_uiFormListPath " + list + "/UIForms.txt",
+                Tool + "m_entitiesListPath " + list + "/Entities.txt", Tool + "m_createUIFormList true", Tool + "m_createEntitiesList true",
+                "wait 0.1", "show GameFramework/CreateAssetsNameFile");
+            Assert.Contains("MainUIForm", File.ReadAllLines(Path.Combine(data, "UIForms.txt")));
+            Assert.Contains("CarLevelLabel", File.ReadAllLines(Path.Combine(data, "Entities.txt")));
+            Assert.Contains("(no active object at GameFramework/CreateAssetsNameFile)", output);
         }
     }
 }

@@ -110,22 +110,14 @@ namespace Tests
         [Fact]
         public void UfoWatchAdButtonAsksForTheAd()
         {
-            HotFix.HotFixEntry.m_admobType = CurrentAdmobType.GoogleAdmob;
-            try
-            {
-                PlayerRun.PlayHere(Seed.Save(("OpenGuide", 0)), "wait 5");
-                List<object> asked = new List<object>();
-                GameEntry.Event.Subscribe(GoogleAdmobCustomEvent.EventId, (sender, e) => asked.Add(((GoogleAdmobCustomEvent)e).UserData));
-                UFOUIForm.OpenThisUIForm();
-                Player.Game.Run("wait 1");
-                UFOUIForm.Instance.m_btnFreeGetAdmob.onClick.Invoke();
-                Player.Game.Run("wait 1");
-                Assert.Contains("OnClickedRewardBasedVideoAdmobUFOButton", asked);
-            }
-            finally
-            {
-                HotFix.HotFixEntry.m_admobType = CurrentAdmobType.Normal;
-            }
+            PlayerRun.PlayHere(new[] { "--admob", "GoogleAdmob" }, Seed.Save(("OpenGuide", 0)), "wait 5");
+            List<object> asked = new List<object>();
+            GameEntry.Event.Subscribe(GoogleAdmobCustomEvent.EventId, (sender, e) => asked.Add(((GoogleAdmobCustomEvent)e).UserData));
+            UFOUIForm.OpenThisUIForm();
+            Player.Game.Run("wait 1");
+            UFOUIForm.Instance.m_btnFreeGetAdmob.onClick.Invoke();
+            Player.Game.Run("wait 1");
+            Assert.Contains("OnClickedRewardBasedVideoAdmobUFOButton", asked);
         }
 
         [Fact]
