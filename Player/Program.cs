@@ -10,6 +10,8 @@ namespace Player
         /// Starts the game on a data folder (--data DIR, default ./PlayerData) and runs the commands read
         /// from standard input, one a line, printing what each shows. The other options stand in for what the
         /// build or the device would set: --admob NETWORK (the ad network the hot-fix build is made with).
+        /// --update-server DIR: resources update from that folder, standing in for the update server (the build is
+        /// then made without editor resource mode); --network wifi|carrier|none: the device's network.
         /// </summary>
         public static int Main(string[] args)
         {
@@ -23,6 +25,14 @@ namespace Player
                         break;
                     case "--admob":
                         HotFix.HotFixEntry.m_admobType = (GameMain.CurrentAdmobType)Enum.Parse(typeof(GameMain.CurrentAdmobType), args[i + 1]);
+                        break;
+                    case "--update-server":
+                        Scenes.UpdateServer = Path.GetFullPath(args[i + 1]);
+                        break;
+                    case "--network":
+                        UnityEngine.EngineHost.SetInternetReachability(args[i + 1] == "none" ? UnityEngine.NetworkReachability.NotReachable
+                            : args[i + 1] == "carrier" ? UnityEngine.NetworkReachability.ReachableViaCarrierDataNetwork
+                            : UnityEngine.NetworkReachability.ReachableViaLocalAreaNetwork);
                         break;
                 }
             }

@@ -11,6 +11,12 @@ namespace Player
     public static class Scenes
     {
         /// <summary>
+        /// The folder standing in for the resource update server, or null: the launcher then runs in editor
+        /// resource mode, as without a server.
+        /// </summary>
+        public static string UpdateServer;
+
+        /// <summary>
         /// Registers the builders of the scenes in build order: the launcher is scene 0 (GameEntry.Shutdown
         /// loads it again), the main scene is the one the code loads by name.
         /// </summary>
@@ -32,14 +38,14 @@ namespace Player
         {
             GameObject root = new GameObject("GameFramework");
             root.SetActive(false);
-            Add<BaseComponent>(root, "Base").EditorResourceMode = true;
+            Add<BaseComponent>(root, "Base").EditorResourceMode = UpdateServer == null;
             Add<EventComponent>(root, "Event");
             ProcedureComponent procedure = Add<ProcedureComponent>(root, "Procedure");
             procedure.AvailableProcedureTypeNames = typeof(GameMain.ProcedureBase).Assembly.GetTypes()
                 .Where(t => t.IsSubclassOf(typeof(GameMain.ProcedureBase)) && !t.IsAbstract)
                 .Select(t => t.FullName).ToArray();
             procedure.EntranceProcedureTypeName = typeof(ProcedureSplash).FullName;
-            Add<ResourceComponent>(root, "Resource");
+            Add<ResourceComponent>(root, "Resource").UpdatePrefixUri = UpdateServer;
             Add<SoundComponent>(root, "Sound");
             Add<EntityComponent>(root, "Entity");
             Add<DataTableComponent>(root, "DataTable");

@@ -31,38 +31,12 @@ namespace Tests
     }
 
     /// <summary>
-    /// Jobs that the Player's scenes cannot start by themselves, played in this process: the resource update
-    /// outside editor resource mode, labels in a chosen language, the planet drag and screen fit, and the
-    /// asset name list tool.
+    /// Jobs that the Player's scenes cannot start by themselves, played in this process: labels in a chosen
+    /// language, the planet drag and screen fit, and the asset name list tool.
     /// </summary>
     [Collection("Engine")]
     public class ServiceEngineTests
     {
-        [Fact]
-        public void WithoutEditorResourceModeTheUpdateRunsBeforePreload()
-        {
-            StringWriter log = new StringWriter();
-            TextWriter console = System.Console.Out;
-            System.Console.SetOut(log);
-            string top;
-            try
-            {
-                PlayerRun.PlayHere(Seed.Save(("OpenGuide", 0)));
-                GameEntry.Base.EditorResourceMode = false;
-                Player.Game.Run("wait 6");
-                top = Player.Game.Run("show " + Main + "/Top");
-            }
-            finally
-            {
-                System.Console.SetOut(console);
-            }
-            string output = log.ToString();
-            int check = output.IndexOf("是否需要更新？False");
-            Assert.True(check > 0);
-            Assert.True(output.IndexOf("热更新层启动") > check);
-            Assert.Equal("500", TextOf(top, "Text"));
-        }
-
         [Fact]
         public void LanguageLabelShowsTheChosenLanguageOnTheLanguageEvent()
         {

@@ -1,4 +1,5 @@
-// Stand-in for Unity's Application (engine stand-in): editor play mode on a LAN; paths set by the host.
+// Stand-in for Unity's Application (engine stand-in): editor play mode on a LAN unless the host sets the device's
+// network; paths set by the host.
 using System;
 
 namespace UnityEngine
@@ -74,6 +75,7 @@ namespace UnityEngine
     {
         internal static string s_DataPath = System.IO.Path.Combine(Environment.CurrentDirectory, "Assets").Replace('\\', '/');
         internal static string s_PersistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "UnityStandIn").Replace('\\', '/');
+        internal static NetworkReachability s_InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 
         public static bool isEditor
         {
@@ -137,7 +139,7 @@ namespace UnityEngine
 
         public static NetworkReachability internetReachability
         {
-            get { return NetworkReachability.ReachableViaLocalAreaNetwork; }
+            get { return s_InternetReachability; }
         }
 
         public static int targetFrameRate { get; set; } = -1;

@@ -1,5 +1,5 @@
-// Stand-in for UnityGameFramework.Runtime's resource update and download events. No update server
-// exists here, so nothing fires them; ProcedureUpdateResource subscribes to them by Id.
+// Stand-in for UnityGameFramework.Runtime's resource update and download events. The resource component fires
+// the resource update events; ProcedureUpdateResource subscribes to them by Id.
 using GameFramework.Event;
 
 namespace UnityGameFramework.Runtime

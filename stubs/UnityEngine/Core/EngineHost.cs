@@ -40,6 +40,12 @@ namespace UnityEngine
             SphereCollider.s_All.Clear();
         }
 
+        /// <summary>Sets the device's network, which Application.internetReachability reports.</summary>
+        public static void SetInternetReachability(NetworkReachability reachability)
+        {
+            Application.s_InternetReachability = reachability;
+        }
+
         /// <summary>Registers the builder that creates the root objects of a scene when it is loaded.</summary>
         public static void RegisterScene(string name, Action build)
         {
