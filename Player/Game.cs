@@ -40,7 +40,9 @@ namespace Player
         /// Starts the game on a data folder: engine paths, the scene builders, then the launcher scene. The
         /// options stand in for what the build or the device sets, each as it is without the option:
         /// --admob NETWORK (the ad network the hot-fix build is made with; Normal), --screen WxH (the
-        /// device's screen; 1080x1920).
+        /// device's screen; 1080x1920), --update-server DIR (resources update from that folder, standing in for
+        /// the update server, and the build is made without editor resource mode; none), --network
+        /// wifi|carrier|none (the device's network; wifi).
         /// </summary>
         public static void Start(string dataFolder, params string[] options)
         {
@@ -48,6 +50,8 @@ namespace Player
             EngineHost.Reset();
             HotFix.HotFixEntry.m_admobType = CurrentAdmobType.Normal;
             Screen.SetResolution(1080, 1920, true);
+            Scenes.UpdateServer = null;
+            EngineHost.SetInternetReachability(NetworkReachability.ReachableViaLocalAreaNetwork);
             for (int i = 0; i + 1 < options.Length; i++)
             {
                 switch (options[i])
@@ -58,6 +62,14 @@ namespace Player
                     case "--screen":
                         string[] size = options[i + 1].Split('x');
                         Screen.SetResolution(int.Parse(size[0]), int.Parse(size[1]), true);
+                        break;
+                    case "--update-server":
+                        Scenes.UpdateServer = Path.GetFullPath(options[i + 1]);
+                        break;
+                    case "--network":
+                        EngineHost.SetInternetReachability(options[i + 1] == "none" ? NetworkReachability.NotReachable
+                            : options[i + 1] == "carrier" ? NetworkReachability.ReachableViaCarrierDataNetwork
+                            : NetworkReachability.ReachableViaLocalAreaNetwork);
                         break;
                 }
             }
