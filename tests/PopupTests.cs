@@ -80,6 +80,20 @@ namespace Tests
         }
 
         [Fact]
+        public void SavedSoundChoiceSilencesTheGameFromTheStartUntilSwitchedOn()
+        {
+            string data = Seed.Save(("OpenGuide", 0), ("current_car_lv", 10), ("music", 0), ("sound", 0));
+            string set = PopUp + "SetUIForm(Clone)/bg/";
+            // Before the settings open: a click, the boss music and, when the unanswered challenge leaves the boss, the main music.
+            string output = PlayerRun.Play(data, "wait 5", "click " + Main + "/Bottom/Buy", "key Alpha1", "wait 22", "click " + Main + "/Top/Set",
+                "wait 1", "show Canvas/PopUp", "click " + set + "Music", "click " + set + "Sound", "wait 1", "click " + Main + "/Bottom/Buy");
+            int shown = output.IndexOf("SetUIForm(Clone)");
+            Assert.Contains("卸载场景：Boss_0", output.Substring(0, shown));
+            Assert.DoesNotContain("[Sound]", output.Substring(0, shown));
+            Assert.Contains("[Sound] play 'Assets/GameMain/Sounds/ButtonClick.mp3'", output.Substring(shown));
+        }
+
+        [Fact]
         public void DiamondPackPurchaseIsRefusedWithTheMessageBox()
         {
             const string Box = "GameFramework/LauncherUI/MessageBoxUIForm";

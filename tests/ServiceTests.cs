@@ -8,7 +8,7 @@ using static Tests.MainScreenTests;
 namespace Tests
 {
     /// <summary>
-    /// Analytics, push and share: the calls the game makes reach their stand-ins, which log them.
+    /// Analytics, push, share and language: the calls the game makes reach their stand-ins, which log them.
     /// </summary>
     public class ServiceTests
     {
@@ -28,12 +28,47 @@ namespace Tests
             Assert.Contains("[TapDB stand-in] onChargeRequest", output);
             Assert.Contains("[TapDB stand-in] onChargeFail com.galaxyminer.mars.one", output);
         }
+
+        [Fact]
+        public void ShareAdvancesTheShareTaskAndItsRewardIsClaimed()
+        {
+            string data = Seed.Save(("OpenGuide", 0), ("coin", "100000000"), ("diamonds", 5000), ("current_car_lv", 10));
+            string task = "Canvas/PopUp/TaskUIForm(Clone)/bg/";
+            string row = task + "ScrollView/Viewport/Content/Item0/";
+            // The share task leads the list; the share answers without a post id, which counts it.
+            PlayerRun.Play(data, "wait 5", "click " + Main + "/Bottom/Task", "wait 1", "click " + row + "ShareBtn", "wait 1",
+                "click " + task + "CloseBtn", "wait 1", "click " + Main + "/Bottom/Task", "wait 1", "click " + row + "ClaimBtn", "wait 3");
+            Assert.Equal("5020", Seed.Saved(data, "diamonds"));
+            Assert.Equal("2", Seed.Saved(data, "TaskFB"));
+        }
+
+        [Fact]
+        public void SuperMiningAndABossFightSendTheirAnalyticsEvents()
+        {
+            string data = Seed.Save(("OpenGuide", 0), ("current_car_lv", 10), ("CurrentDebrisCount", 3));
+            string output = PlayerRun.Play(data, "wait 5", "click " + Main + "/ProgressBar/Debris", "wait 1", "key Alpha1", "wait 8",
+                "click BossBattleUIForm/Panel/Challenge/ChallengeButton", "wait 1");
+            Assert.Contains("[AppsFlyer stand-in] trackRichEvent mine {mine=1}", output);
+            Assert.Contains("[AppsFlyer stand-in] trackRichEvent challenge the boss {challenge the boss=1}", output);
+        }
+
+        [Fact]
+        public void TurntablePrizeLabelsAreLookedUpOnItsLanguageEvent()
+        {
+            string wheel = "Canvas/PopUp/TurntableUIForm(Clone)/bg/";
+            // The labels subscribe a frame after they wake, so the event of the second opening reaches them.
+            string output = PlayerRun.Play(Seed.Save(("OpenGuide", 0), ("current_car_lv", 10)), "wait 5", "click " + Main + "/Right/Turntable",
+                "wait 1", "click " + wheel + "CloseBtn", "wait 1", "click " + Main + "/Right/Turntable", "wait 1", "show " + wheel + "GameObject/Slot4");
+            // The table has no row for the prize texts, so each label keeps its text and names itself.
+            string afterEvent = output.Substring(output.LastIndexOf("更新语言"));
+            Assert.Contains("找不到多语言Key：5minutes\n[Error] Text4\n找不到多语言Key：4hours\n[Error] Text4\n", afterEvent);
+            Assert.Equal("5minutes", TextOf(afterEvent, "Text4"));
+        }
     }
 
     /// <summary>
     /// Jobs that the Player's scenes cannot start by themselves, played in this process: the resource update
-    /// outside editor resource mode, labels in a chosen language, the planet drag and screen fit, and the
-    /// asset name list tool.
+    /// outside editor resource mode, the planet drag and screen fit, and the asset name list tool.
     /// </summary>
     [Collection("Engine")]
     public class ServiceEngineTests
@@ -61,38 +96,6 @@ namespace Tests
             Assert.True(check > 0);
             Assert.True(output.IndexOf("热更新层启动") > check);
             Assert.Equal("500", TextOf(top, "Text"));
-        }
-
-        [Fact]
-        public void LanguageLabelShowsTheChosenLanguageOnTheLanguageEvent()
-        {
-            PlayerRun.PlayHere(Seed.Save(("OpenGuide", 0), ("current_car_lv", 10)));
-            GameEntry.OtherData.m_language = TestLanguageType.De;
-            // A fresh run parses the table again, with the language chosen above.
-            CustomParseLanguage.AllLanguageDict.Clear();
-            try
-            {
-                Player.Game.Run("wait 5");
-                // The shipped table holds English in every column, so a row of its own shows which column is read.
-                CustomParseLanguage.Parse("ServiceTests.Hello\tHello\t你好\t你好\tHallo\tBonjour\tこんにちは\t안녕하세요");
-                GameObject label = new GameObject("Label");
-                label.SetActive(false);
-                label.transform.SetParent(GameObject.Find(Main).transform);
-                label.AddComponent<Text>().text = "";
-                LanguageComponent language = label.AddComponent<LanguageComponent>();
-                language.key = "ServiceTests.Hello";
-                language.m_delay = true;
-                label.SetActive(true);
-                Player.Game.Run("wait 1");
-                Assert.Equal("", label.GetComponent<Text>().text);
-                // The turntable form raises the language event when it opens.
-                Player.Game.Run("click " + Main + "/Right/Turntable");
-                Assert.Equal("Hallo", label.GetComponent<Text>().text);
-            }
-            finally
-            {
-                CustomParseLanguage.AllLanguageDict.Clear();
-            }
         }
 
         [Fact]

@@ -1406,6 +1406,7 @@ public class MainUIForm : BaseUIForm
             CurrentDebris = 0;
             ShowSuperMineTip();
             TaskManager.Instance.SuperMines();
+            GameMain.GameEntry.OtherData.SuperMinerCount++;
             MarModController.Ins.SetSupMineEffect(true);
         }
     }

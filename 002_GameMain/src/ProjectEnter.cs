@@ -48,6 +48,9 @@ public class ProjectEnter : MonoBehaviour
         camera3D.cullingMask = m_LayerMask;
         
         SoundMonitor();
+        // The saved music and sound choice mutes its group from the start, as SetUIForm does.
+        GameMain.SoundExtension.Mute(GameMain.GameEntry.Sound, "Music", ArchiveManager.Music == 0);
+        GameMain.SoundExtension.Mute(GameMain.GameEntry.Sound, "UISound", ArchiveManager.Sound == 0);
     }
 
     /// <summary>

@@ -352,6 +352,7 @@ namespace GameMain
                 if (be.Status == BossBattleStatus.Start)
                 {
                     m_startBattle = true;
+                    GameEntry.OtherData.BossBattleCount++;
 
                     // Boss Two uses a timer and a progress bar instead of the health bar, shell
                     // count and play-type panels.

@@ -1,4 +1,4 @@
-// Stand-in for the Facebook Unity SDK (Facebook.Unity): initialises on a later frame, nobody is logged in, a share completes with a post id.
+// Stand-in for the Facebook Unity SDK (Facebook.Unity): initialises on a later frame, nobody is logged in, so a share completes without a post id.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -65,8 +65,6 @@ namespace Facebook.Unity
     /// <summary>The SDK entry points the game calls.</summary>
     public static class FB
     {
-        private static int s_PostCount;
-
         /// <summary>True once the init callback has been called.</summary>
         public static bool IsInitialized { get; private set; }
 
@@ -96,18 +94,19 @@ namespace Facebook.Unity
             Debug.Log("[Facebook stand-in] ActivateApp");
         }
 
-        /// <summary>Shares a link; on the next frame the callback gets a result with a new post id.</summary>
+        /// <summary>
+        /// Shares a link; on the next frame the callback gets a completed result without a post id, as the share
+        /// dialog answers when nobody is logged in (no publish permission).
+        /// </summary>
         public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "",
             Uri photoURL = null, FacebookDelegate<IShareResult> callback = null)
         {
             Debug.Log("[Facebook stand-in] ShareLink " + contentURL);
             StandInScheduler.Later(1, () =>
             {
-                s_PostCount++;
-                string postId = "stand-in-post-" + s_PostCount;
                 if (callback != null)
                 {
-                    callback(new ShareResult { PostId = postId, RawResult = "{\"postId\":\"" + postId + "\"}" });
+                    callback(new ShareResult { RawResult = "{}" });
                 }
             });
         }
