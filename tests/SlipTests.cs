@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using GameMain;
 using Xunit;
@@ -56,17 +58,6 @@ namespace Tests
             BoxControl.Instance.GiveBox();
             Assert.Equal(0, ArchiveManager.GiveBox);
             Assert.NotNull(MainUIForm.Current.fuseList[0].Find("BoxBuy"));
-        }
-
-        [Fact]
-        public void IncomeRateShowsTheBuffOfTheProductionTechnologyLevel()
-        {
-            string tech = "{\"Type\":1.0,\"Level\":1.0,\"BaseLevel\":1.0,\"Name\":\"Production ratio\",\"Description\":\"Income of every mine cart +5%\",\"Buff\":500.0,\"Consume\":1382.0,\"IncomeUnit\":\"\"}\n"
-                + "{\"Type\":2.0,\"Level\":0.0,\"BaseLevel\":1.0,\"Name\":\"Offline income\",\"Description\":\"Offline income +0%\",\"Buff\":0.0,\"Consume\":100.0,\"IncomeUnit\":\"\"}\n"
-                + "{\"Type\":3.0,\"Level\":0.0,\"BaseLevel\":1.0,\"Name\":\"Super mine profit\",\"Description\":\"Super mine income +0%\",\"Buff\":0.0,\"Consume\":100.0,\"IncomeUnit\":\"\"}\n";
-            PlayerRun.PlayHere(Seed.Save(("OpenGuide", 0), ("TechnologySys", tech)), "wait 5");
-            MainUIForm.Current.UpdateIncomeInfo();
-            Assert.Equal("1.05", MainUIForm.Current.incomeText.text);
         }
 
         [Fact]
@@ -144,11 +135,86 @@ namespace Tests
             Assert.False(SuperMineGuideTip.Instance.IsTurnTableGuide);
             Assert.Equal(2, ArchiveManager.TurntableCount);
         }
+
+        [Fact]
+        public void UpgradeOfferChargesTheDiamondPriceItShows()
+        {
+            // The shop offers it for a car at least three levels under the top one.
+            PlayerRun.PlayHere(Seed.Save(("OpenGuide", 0), ("current_car_lv", 10), ("coin", "500"), ("diamonds", 5000)), "wait 5");
+            MainUIForm.Current.OpenUpLv(1);
+            Player.Game.Run("wait 1");
+            // A level-1 car's Diamonds is 10; the button's DBtn row holds 30.
+            Assert.Equal("10", UpgraderUIForm.Current.diamonds.text);
+            Player.Game.Run("click Canvas/PopUp/UpgraderUIForm(Clone)/Bg/DiamondsBtn");
+            Assert.Equal(4990, ArchiveManager.Diamonds);
+        }
     }
 
     /// <summary>The slips that show on screen, played in the Player.</summary>
     public class SlipPlayTests
     {
+        /// <summary>
+        /// Production technology saved at level 5 (row 5 holds what level 6 gives), the other two at level 0.
+        /// </summary>
+        private const string ProductionAtFive =
+            "{\"Type\":1.0,\"Level\":5.0,\"BaseLevel\":2.0,\"Name\":\"Production ratio\",\"Description\":\"Income of every mine cart +30%\",\"Buff\":3000.0,\"Consume\":505.0,\"IncomeUnit\":\"Thousand_billion\"}\n"
+            + "{\"Type\":2.0,\"Level\":0.0,\"BaseLevel\":1.0,\"Name\":\"Offline income\",\"Description\":\"Offline income +5%\",\"Buff\":500.0,\"Consume\":100.0,\"IncomeUnit\":\"\"}\n"
+            + "{\"Type\":3.0,\"Level\":0.0,\"BaseLevel\":1.0,\"Name\":\"Super mine profit\",\"Description\":\"Super mine income +6.25%\",\"Buff\":625.0,\"Consume\":100.0,\"IncomeUnit\":\"\"}\n";
+
+        [Fact]
+        public void ProductionLevelFiveShowsItsBuffToTheNextAndAppliesIt()
+        {
+            string skill = "Canvas/PopUp/BaseViewUIForm(Clone)/SkillView/Skill0";
+            string output = PlayerRun.Play(Seed.Save(("OpenGuide", 0), ("current_car_lv", 10), ("TechnologySys", ProductionAtFive)), "wait 5",
+                "click " + Main + "/Bottom/Skill", "wait 2", "show " + skill, "show " + Main + "/Left/Income");
+            Assert.Equal("25%", TextOf(output, "Skill"));
+            Assert.Equal("30%", TextOf(output, "Buff"));
+            Assert.Equal("1.25", TextOf(output, "Text"));
+        }
+
+        [Fact]
+        public void RevenueLabelCountsAFractionalIncomeRate()
+        {
+            string info = "{\"cars\":[{\"lv\":10,\"pos\":0}],\"carUp\":[],\"boxes\":[],\"lockCount\":10}";
+            string output = PlayerRun.Play(Seed.Save(("OpenGuide", 0), ("current_car_lv", 10), ("TechnologySys", ProductionAtFive), ("player_info", info)),
+                "wait 5", "drag " + Main + "/Fuse/pos0 " + Main + "/pos", "wait 2", "show " + Main + "/Top/Revenue");
+            // A level-10 car earns 2415 a second, 3018 at x1.25 (2.4Thousand without the quarter).
+            Assert.Equal("3Thousand/s", TextOf(output, "Revenue"));
+        }
+
+        [Theory]
+        [InlineData("DiamondBtn")]
+        [InlineData("CloseBtn")]
+        public void RareBoxOpenedOrClosedAwayLetsTheNextRareBoxDrop(string button)
+        {
+            string data = Seed.Save(("OpenGuide", 0), ("current_car_lv", 10), ("coin", "500"), ("diamonds", 5000));
+            PlayerRun.Play(data, "wait 5", "key S", "wait 3", "click " + Main + "/Fuse/pos0/BoxRare", "wait 3",
+                "click Canvas/PopUp/UpCarUIForm(Clone)/Bg/" + button, "wait 4");
+            Assert.Equal("0", Seed.Saved(data, "rare_box"));
+        }
+
+        [Fact]
+        public void SignInShowsTheMasksOfTheDaysClaimedBeforeTheStart()
+        {
+            string output = PlayerRun.Play(Seed.Save(("OpenGuide", 0), ("days", 3)), "wait 5", "click " + Main + "/Right/Daily", "wait 1",
+                "show Canvas/PopUp/SignUIForm(Clone)/bg/Days");
+            // Days 1 and 2 were claimed before this start: their masks show, the others do not.
+            MatchCollection masked = Regex.Matches(output, @"^  (Day\d)\n(?:    .*\n)*?    Mask$", RegexOptions.Multiline);
+            Assert.Equal(new[] { "Day0", "Day1" }, masked.Select(m => m.Groups[1].Value));
+        }
+
+        [Fact]
+        public void TurntableAdSpinWithNoFreeSpinsLeftSpinsOnce()
+        {
+            string form = "Canvas/PopUp/TurntableUIForm(Clone)/bg/";
+            string data = Seed.Save(("OpenGuide", 0), ("current_car_lv", 10), ("TurntableCount", 0));
+            string output = PlayerRun.Play(new[] { "--admob", "GoogleAdmob" }, data, "wait 5", "click " + Main + "/Right/Turntable", "wait 1",
+                "click " + form + "AdmobBtn", "wait 8", "show " + form + "FreeBtn");
+            // One roll of the wheel, and the free spins stay at none.
+            Assert.Single(Regex.Matches(output, "随机数："));
+            Assert.Equal("0/3", TextOf(output, "Text"));
+        }
+
         [Fact]
         public void CappedCarDroppedOnACappedCarGoesBackToItsLockedSlotWhenNoOtherIsFree()
         {

@@ -197,6 +197,10 @@ public class BoxControl : MonoBehaviour
     /// <param name="go"></param>
     public void EnteringPool(GameObject go)
     {
+        // A rare box comes here once used up (opened or closed away); clearing the flag lets the
+        // next rare box drop.
+        if (go.GetComponent<Box>().boxtype == Boxtype.Rare)
+            ArchiveManager.RareBox = 0;
         // The pool holder is created the first time it is needed, under the main form.
         boxesPool.Add(go);
         if (goPool == null)

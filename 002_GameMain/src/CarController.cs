@@ -458,9 +458,9 @@ public class CarController : MonoBehaviour {
         EndTime = Time.time;
         UsedTime = EndTime - StartTime;
         int techGrade = (int)Singleton<TechnologySystem>.Instance.TechnologySets[TechnologyType.SuperMineProfitability].techNodeData.Level;
-        // Offset 42 selects the super-mine rows of the tech table; tech level 0 reads row 42. Buff
+        // Offset 42 selects the super-mine rows of the tech table; tech level 1 reads row 42. Buff
         // is in units of 1/10000, so 500 gives 0.05.
-        float techIncrement = (float)Singleton<TechnologySystem>.Instance.TechDataConfigInfo[techGrade + 42].Buff / 10000f;
+        float techIncrement = (float)Singleton<TechnologySystem>.Instance.TechDataConfigInfo[techGrade + 42 - 1].Buff / 10000f;
         float superMineIncome = (float)(Singleton<BaseSystem>.Instance.BaseDataConfigInfo[Singleton<BaseSystem>.Instance.currentBaseLv - 1].SuperMineProfits + techIncrement);
         if (!GameMain.GameEntry.OtherData.EnableSuperMine)
             superMineIncome = 0;

@@ -71,11 +71,12 @@ public class CarIncomeUpdate : MonoBehaviour
                 decimal f = decimal.Parse(t);
                 BigInteger bi = new BigInteger();
                 bi = BigInteger.Parse(t);
-                BigInteger bi1 = new BigInteger(GameMain.GameEntry.OtherData.CurrentIncomeCount);
+                BigInteger bi1 = new BigInteger(Math.Round(GameMain.GameEntry.OtherData.CurrentIncomeCount * 100));
                 BigInteger bi2 = new BigInteger(GameMain.GameEntry.OtherData.DoubleSpeed ? 2 : 1);
                 // Base sum times the income count times 2 while double speed is on, e.g. 150 with
-                // count 3 and double speed gives 900.
-                bi = bi * bi1 * bi2;
+                // count 3 and double speed gives 900. The count is taken in hundredths, so 1.25 is
+                // 125 and the product is divided by 100.
+                bi = bi * bi1 * bi2 / 100;
                 MainUIForm.Current.RevenueText.text =Unit2String.StringToUnit(bi.ToString(), false) + "/s";
             }
             else

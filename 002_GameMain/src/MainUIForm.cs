@@ -767,9 +767,9 @@ public class MainUIForm : BaseUIForm
         float buff = 0;
         if (level > 0)
         {
-            // The config table holds one row per level from level 0, so level 1 reads entry 1.
-            // Level 0 gives no buff.
-            buff = (float)(Singleton<TechnologySystem>.Instance.TechDataConfigInfo[level].Buff / 10000f);
+            // The config table is indexed from zero while levels start at 1, so level 1 reads
+            // entry 0. Level 0 gives no buff.
+            buff = (float)(Singleton<TechnologySystem>.Instance.TechDataConfigInfo[level - 1].Buff / 10000f);
         }
         if (GameMain.GameEntry.OtherData.ThreeIncome)
         {

@@ -121,7 +121,7 @@ public class SignUIForm : BaseUIForm
 
             countList[i].text = GameControl.Instance.signIns[i].Display;
             // Masks are only hidden here and never shown, so days before today keep the claimed
-            // state from an earlier call.
+            // mask that the view holds shown.
             if (i + 1 >= day)
             {
                 maskList[i].SetActive(false);

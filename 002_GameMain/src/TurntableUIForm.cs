@@ -247,6 +247,17 @@ public class TurntableUIForm : BaseUIForm
         Turntable();
     }
 
+    /// <summary>
+    /// The ad reward's spin: it spends no free spin and no gems.
+    /// </summary>
+    public void ExcuteAdmob()
+    {
+        if (!flag) return;
+
+        flag = !flag;
+        Turntable();
+    }
+
     public void OnClickedTurntableAdmobButton()
     {
         if (m_isExcuteGuide)

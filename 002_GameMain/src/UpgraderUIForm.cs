@@ -129,7 +129,7 @@ public class UpgraderUIForm : BaseUIForm {
         lvText.text = "+"+(upCarLv - lv);
        
         // The gem price here comes from cars[lv - 1] with a minimum of RareBoxMinDiamonds. The
-        // button itself charges buttonInfos[DiamondsBtnId].diamonds.
+        // button charges this price.
         diamondsCount = GameControl.Instance.cars[lv - 1].Diamonds < (int)GameControl.Instance.gameInfo.RareBoxMinDiamonds ? (int)GameControl.Instance.gameInfo.RareBoxMinDiamonds : GameControl.Instance.cars[lv - 1].Diamonds;
         diamonds.text = diamondsCount.ToString();
         upIncomeBar.fillAmount = (float)upCarLv / GameControl.Instance.cars.Count;
@@ -191,9 +191,9 @@ public class UpgraderUIForm : BaseUIForm {
     private void DiamondsBtnClick()
     {
         print("钻石按钮事件");
-        if (ArchiveManager.Diamonds >= GameControl.Instance.buttonInfos[DiamondsBtnId].diamonds)
+        if (ArchiveManager.Diamonds >= diamondsCount)
         {
-            ArchiveManager.Diamonds -= (int)GameControl.Instance.buttonInfos[DiamondsBtnId].diamonds;
+            ArchiveManager.Diamonds -= diamondsCount;
             MainUIForm.Current.UpdateMoney();
             buyLv = upCarLv;
             Cloce(null);

@@ -234,7 +234,7 @@ namespace HotFix
                                 Debug.LogError("AAAAAAAAAAAA");
                                 break;
                             case "OnClickedTurntableAdmobButton":
-                                TurntableUIForm.Current?.FreeOnClick();
+                                TurntableUIForm.Current?.ExcuteAdmob();
                                 break;
                             case "OnClickedAdmobBuyCarFreeUpGraderButton":
                                 // No null-conditional here: the upgrader form must be open when
