@@ -35,14 +35,15 @@ namespace Tests
         [Fact]
         public void UfoComesByItselfAndItsAdButtonPaysTwoMinutesOfTheBestCarsIncome()
         {
-            // The UFO comes after 180 to 300 s of play (a boss fight pauses that) and waits 20 s for a tap. isVIP keeps
-            // the VIP offer, which would open at 300 s and hold the UFO back, closed.
-            string data = Seed.Save(("OpenGuide", 0), ("current_car_lv", 10), ("isVIP", "true"));
+            // The UFO comes after 180 to 300 s of play (a boss fight pauses that) and waits 20 s for a tap. The VIP offer,
+            // which opens at 300 s and would hold the UFO back, is closed as a player would.
+            string data = Seed.Save(("OpenGuide", 0), ("current_car_lv", 10));
             string ufo = "Canvas/Normal/UFOUIForm(Clone)/Panel";
             List<string> commands = new List<string> { "wait 5" };
             for (int i = 0; i < 120; i++)
             {
-                commands.AddRange(new[] { "click " + Main + "/Right/UFOEnter/Panel/Clicked", "wait 1", "show " + ufo, "click " + ufo + "/FreeGetAdmobButton", "wait 4" });
+                commands.AddRange(new[] { "click " + Main + "/Right/UFOEnter/Panel/Clicked", "wait 1", "show " + ufo, "click " + ufo + "/FreeGetAdmobButton", "wait 4",
+                    "click Canvas/PopUp/VIPUIForm(Clone)/bg/CloseBtn" });
             }
             string output = PlayerRun.Play(data, commands.ToArray());
             // Car level 10 earns 2415 a second: 120 s give 289800 coins, once per UFO taken.

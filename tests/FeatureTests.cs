@@ -41,7 +41,7 @@ namespace Tests
         [Fact]
         public void BaseScreenUpgradesTheTechnologiesAndThenTheBase()
         {
-            string data = Seed.Save(("OpenGuide", 0), ("coin", "100000000"), ("diamonds", 5000), ("current_car_lv", 10));
+            string data = Seed.Rich();
             const string Form = "Canvas/PopUp/BaseViewUIForm(Clone)/";
             // The base needs each of the three technologies at level 5, then its upgrade time (60 s), then a landing.
             string[] techs = Enumerable.Range(0, 15).SelectMany(i => new[] { "click " + Form + "SkillView/Skill" + i / 5 + "/UpBtn", "wait 0.5" }).ToArray();
@@ -67,12 +67,15 @@ namespace Tests
         public void BossWinCreditsTheChosenChestAndAFragmentOnClose()
         {
             string data = Seed.Save(("OpenGuide", 0), ("current_car_lv", 10));
-            string output = WinBoss(data, "click " + Result + "CloseButton");
+            string output = WinBoss(data, "show " + Result + "Rewards", "click " + Result + "CloseButton");
             Assert.Contains("加载场景：Boss_0", output);
             Assert.Contains("卸载场景：Boss_0", output);
-            // The middle chest holds diamonds or coins of the top car's income; only that one is paid.
+            // The chosen chest is the one shown without a mask: diamonds, or coins of the top car's income; only it is paid.
+            Match chosen = Regex.Match(output, @"Reward[123]\n *Reward\d \[ui_common_icon_(coin|diamond)200\]\n *Number ""x ([\d.]+)(Thousand)?""\n(?! *Mask)");
+            long value = (long)(decimal.Parse(chosen.Groups[2].Value) * (chosen.Groups[3].Success ? 1000 : 1));
             Assert.Single(Regex.Matches(output, "添加(金币|钻石)"));
-            Assert.True(long.Parse(Seed.Saved(data, "diamonds")) > 50 || long.Parse(Seed.Saved(data, "coin")) > 500);
+            Assert.Equal(chosen.Groups[1].Value == "coin" ? (500 + value).ToString() : "500", Seed.Saved(data, "coin"));
+            Assert.Equal(chosen.Groups[1].Value == "diamond" ? (50 + value).ToString() : "50", Seed.Saved(data, "diamonds"));
             Assert.Equal("1", Seed.Saved(data, "CurrentDebrisCount"));
         }
 

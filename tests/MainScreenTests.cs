@@ -37,7 +37,7 @@ namespace Tests
             string output = PlayerRun.Play(data, "wait 5", "click " + Main + "/Bottom/Buy", "wait 12",
                 "show " + Main + "/Top/Mineral", "show " + Main + "/Bottom/Buy", "show " + Main + "/Fuse/pos0");
             Assert.Equal("400", TextOf(output, "Text"));
-            Assert.NotEqual("100", TextOf(output, "Price"));
+            Assert.Equal("110", TextOf(output, "Price"));
             Assert.Contains("LV:1", output);
         }
 

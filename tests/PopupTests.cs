@@ -13,7 +13,7 @@ namespace Tests
 
         private static string Rich(params string[] commands)
         {
-            return PlayerRun.Play(Seed.Save(("OpenGuide", 0), ("coin", "100000000"), ("diamonds", 5000), ("current_car_lv", 10)), commands);
+            return PlayerRun.Play(Seed.Rich(), commands);
         }
 
         [Fact]

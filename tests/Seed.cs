@@ -30,10 +30,10 @@ namespace Tests
             return JsonNode.Parse(File.ReadAllText(Path.Combine(data, "PlayerPrefs.json")))[key]["value"].ToString();
         }
 
-        /// <summary>A save with the tutorial off and a purse that pays for everything.</summary>
+        /// <summary>A save with the tutorial off, a level 10 car owned (the features open) and a purse that pays for everything.</summary>
         public static string Rich()
         {
-            return Save(("OpenGuide", 0), ("coin", "100000000"), ("diamonds", 5000));
+            return Save(("OpenGuide", 0), ("coin", "100000000"), ("diamonds", 5000), ("current_car_lv", 10));
         }
     }
 }

@@ -16,7 +16,7 @@ namespace Tests
         public void AnalyticsPushAndShareReachTheirServices()
         {
             string popUp = "Canvas/PopUp/";
-            string data = Seed.Save(("OpenGuide", 0), ("coin", "100000000"), ("diamonds", 5000), ("current_car_lv", 10));
+            string data = Seed.Rich();
             string output = PlayerRun.Play(data, "wait 5", "click " + Main + "/Bottom/Task", "wait 1",
                 "click " + popUp + "TaskUIForm(Clone)/bg/ScrollView/Viewport/Content/Item0/ShareBtn", "wait 2",
                 "click " + popUp + "TaskUIForm(Clone)/bg/CloseBtn", "wait 1", "click " + Main + "/Bottom/Prop", "wait 1",
@@ -32,7 +32,7 @@ namespace Tests
         [Fact]
         public void ShareAdvancesTheShareTaskAndItsRewardIsClaimed()
         {
-            string data = Seed.Save(("OpenGuide", 0), ("coin", "100000000"), ("diamonds", 5000), ("current_car_lv", 10));
+            string data = Seed.Rich();
             string task = "Canvas/PopUp/TaskUIForm(Clone)/bg/";
             string row = task + "ScrollView/Viewport/Content/Item0/";
             // The share task leads the list; the share answers without a post id, which counts it.
