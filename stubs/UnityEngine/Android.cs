@@ -11,11 +11,6 @@ namespace UnityEngine
             Debug.Log("AndroidJavaObject: new " + className + " (no Android device)");
         }
 
-        public T Get<T>(string fieldName)
-        {
-            return default(T);
-        }
-
         public T GetStatic<T>(string fieldName)
         {
             Debug.Log("AndroidJava: " + m_ClassName + "." + fieldName + " (no Android device)");

@@ -11,10 +11,7 @@ namespace UnityEngine
         WindowsPlayer = 2,
         WindowsEditor = 7,
         IPhonePlayer = 8,
-        Android = 11,
-        LinuxPlayer = 13,
-        LinuxEditor = 16,
-        WebGLPlayer = 17
+        Android = 11
     }
 
     public enum NetworkReachability
@@ -26,49 +23,14 @@ namespace UnityEngine
 
     public enum SystemLanguage
     {
-        Afrikaans = 0,
-        Arabic = 1,
-        Basque = 2,
-        Belarusian = 3,
-        Bulgarian = 4,
-        Catalan = 5,
         Chinese = 6,
-        Czech = 7,
-        Danish = 8,
-        Dutch = 9,
         English = 10,
-        Estonian = 11,
-        Faroese = 12,
-        Finnish = 13,
         French = 14,
         German = 15,
-        Greek = 16,
-        Hebrew = 17,
-        Icelandic = 19,
-        Indonesian = 20,
-        Italian = 21,
         Japanese = 22,
         Korean = 23,
-        Latvian = 24,
-        Lithuanian = 25,
-        Norwegian = 26,
-        Polish = 27,
-        Portuguese = 28,
-        Romanian = 29,
-        Russian = 30,
-        SerboCroatian = 31,
-        Slovak = 32,
-        Slovenian = 33,
-        Spanish = 34,
-        Swedish = 35,
-        Thai = 36,
-        Turkish = 37,
-        Ukrainian = 38,
-        Vietnamese = 39,
         ChineseSimplified = 40,
-        ChineseTraditional = 41,
-        Unknown = 42,
-        Hungarian = 18
+        ChineseTraditional = 41
     }
 
     public static class Application
@@ -80,16 +42,6 @@ namespace UnityEngine
         public static bool isEditor
         {
             get { return true; }
-        }
-
-        public static bool isPlaying
-        {
-            get { return true; }
-        }
-
-        public static bool isMobilePlatform
-        {
-            get { return false; }
         }
 
         public static RuntimePlatform platform
@@ -105,11 +57,6 @@ namespace UnityEngine
         public static string productName
         {
             get { return "IdleGalaxyMider"; }
-        }
-
-        public static string identifier
-        {
-            get { return "com.standin.idlegalaxymider"; }
         }
 
         public static SystemLanguage systemLanguage
@@ -132,19 +79,10 @@ namespace UnityEngine
             get { return s_DataPath + "/StreamingAssets"; }
         }
 
-        public static string temporaryCachePath
-        {
-            get { return s_PersistentDataPath + "/Temp"; }
-        }
-
         public static NetworkReachability internetReachability
         {
             get { return s_InternetReachability; }
         }
-
-        public static int targetFrameRate { get; set; } = -1;
-
-        public static bool runInBackground { get; set; }
 
         public static void Quit()
         {
@@ -159,11 +97,6 @@ namespace UnityEngine
         public static void LoadLevel(string name)
         {
             UnityEngine.SceneManagement.SceneManager.LoadScene(name);
-        }
-
-        public static void LoadLevel(int index)
-        {
-            UnityEngine.SceneManagement.SceneManager.LoadScene(index);
         }
     }
 }

@@ -67,29 +67,6 @@ namespace UnityEngine
     {
         public virtual int width { get; set; }
         public virtual int height { get; set; }
-        public FilterMode filterMode { get; set; }
-        public TextureWrapMode wrapMode { get; set; }
-    }
-
-    public enum FilterMode
-    {
-        Point = 0,
-        Bilinear = 1,
-        Trilinear = 2
-    }
-
-    public enum TextureWrapMode
-    {
-        Repeat = 0,
-        Clamp = 1
-    }
-
-    public enum TextureFormat
-    {
-        Alpha8 = 1,
-        RGB24 = 3,
-        RGBA32 = 4,
-        ARGB32 = 5
     }
 
     public partial class Texture2D : Texture
@@ -100,11 +77,6 @@ namespace UnityEngine
         {
             this.width = width;
             this.height = height;
-        }
-
-        public Texture2D(int width, int height, TextureFormat format, bool mipChain)
-            : this(width, height)
-        {
         }
 
         /// <summary>Reads the size of a PNG; any other bytes (a blank placeholder) give a 2x2 texture.</summary>
@@ -130,23 +102,6 @@ namespace UnityEngine
                 return Color.clear;
             }
             return m_Pixels[y * width + x];
-        }
-
-        public void SetPixel(int x, int y, Color color)
-        {
-            if (x < 0 || y < 0 || x >= width || y >= height)
-            {
-                return;
-            }
-            if (m_Pixels == null)
-            {
-                m_Pixels = new Color[width * height];
-            }
-            m_Pixels[y * width + x] = color;
-        }
-
-        public void Apply()
-        {
         }
 
         /// <summary>The texture as a PNG file (RGBA, 8 bits a channel).</summary>
@@ -231,32 +186,12 @@ namespace UnityEngine
         {
             this.width = width;
             this.height = height;
-            this.depth = depth;
-        }
-
-        public int depth { get; set; }
-
-        public bool Create()
-        {
-            return true;
-        }
-
-        public void Release()
-        {
         }
     }
 
     public partial class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
-        public float pixelsPerUnit { get; private set; } = 100f;
-
-        public Rect textureRect
-        {
-            get { return rect; }
-        }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
@@ -266,10 +201,7 @@ namespace UnityEngine
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
         {
             Sprite s = new Sprite();
-            s.texture = texture;
             s.rect = rect;
-            s.pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height);
-            s.pixelsPerUnit = pixelsPerUnit;
             s.m_Name = texture != null ? texture.name : "";
             return s;
         }
@@ -289,32 +221,13 @@ namespace UnityEngine
 
     public partial class Shader : Object
     {
-        public static Shader Find(string name)
-        {
-            Shader s = new Shader();
-            s.m_Name = name;
-            return s;
-        }
     }
 
     public partial class Material : Object
     {
         public Material(Shader shader)
         {
-            this.shader = shader;
         }
-
-        public Material(Material source)
-        {
-            shader = source.shader;
-            color = source.color;
-            mainTexture = source.mainTexture;
-            m_Name = source.m_Name;
-        }
-
-        public Shader shader { get; set; }
-        public Color color { get; set; } = Color.white;
-        public Texture mainTexture { get; set; }
     }
 
     public partial class AudioClip : Object

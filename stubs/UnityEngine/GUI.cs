@@ -24,34 +24,18 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Unity's text editor; Copy puts the content on the stand-in clipboard (GUIUtility.systemCopyBuffer).</summary>
+    /// <summary>Unity's text editor; Copy logs the content (there is no clipboard).</summary>
     public class TextEditor
     {
         public GUIContent content = new GUIContent();
-
-        public string text
-        {
-            get { return content.text; }
-            set { content.text = value; }
-        }
 
         public void OnFocus()
         {
         }
 
-        public void SelectAll()
-        {
-        }
-
         public void Copy()
         {
-            GUIUtility.systemCopyBuffer = content.text;
             Debug.Log("Clipboard: " + content.text);
         }
-    }
-
-    public static class GUIUtility
-    {
-        public static string systemCopyBuffer { get; set; } = "";
     }
 }

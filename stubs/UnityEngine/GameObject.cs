@@ -90,12 +90,6 @@ namespace UnityEngine
             }
         }
 
-        public bool active
-        {
-            get { return activeInHierarchy; }
-            set { SetActive(value); }
-        }
-
         public string tag
         {
             get { return m_Tag; }
@@ -109,11 +103,6 @@ namespace UnityEngine
         }
 
         public bool isStatic { get; set; }
-
-        public UnityEngine.SceneManagement.Scene scene
-        {
-            get { return new UnityEngine.SceneManagement.Scene(EngineHost.SceneOf(this)); }
-        }
 
         public bool CompareTag(string tag)
         {
@@ -188,18 +177,6 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in m_Components)
-            {
-                if (!c.m_Destroyed && (c.GetType().Name == type || c.GetType().FullName == type))
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> list = new List<T>();
@@ -219,33 +196,10 @@ namespace UnityEngine
             }
         }
 
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> list = new List<Component>();
-            foreach (Component c in m_Components)
-            {
-                if (type.IsInstanceOfType(c) && !c.m_Destroyed)
-                {
-                    list.Add(c);
-                }
-            }
-            return list.ToArray();
-        }
-
-        public T GetComponentInChildren<T>()
-        {
-            return GetComponentInChildren<T>(false);
-        }
-
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             Component c = GetComponentInChildren(typeof(T), includeInactive);
             return c == null ? default(T) : (T)(object)c;
-        }
-
-        public Component GetComponentInChildren(Type type)
-        {
-            return GetComponentInChildren(type, false);
         }
 
         public Component GetComponentInChildren(Type type, bool includeInactive)
@@ -270,11 +224,6 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponentsInChildren<T>()
-        {
-            return GetComponentsInChildren<T>(false);
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             List<T> list = new List<T>();
@@ -282,22 +231,10 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public void GetComponentsInChildren<T>(List<T> results)
-        {
-            GetComponentsInChildren(false, results);
-        }
-
         public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
         {
             results.Clear();
             CollectInChildren(this, typeof(T), includeInactive, results);
-        }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-        {
-            List<Component> list = new List<Component>();
-            CollectInChildren(this, type, includeInactive, list);
-            return list.ToArray();
         }
 
         private static void CollectInChildren<T>(GameObject go, Type type, bool includeInactive, List<T> results)
@@ -319,78 +256,7 @@ namespace UnityEngine
             }
         }
 
-        public T GetComponentInParent<T>()
-        {
-            Component c = GetComponentInParent(typeof(T));
-            return c == null ? default(T) : (T)(object)c;
-        }
-
-        public T GetComponentInParent<T>(bool includeInactive)
-        {
-            Component c = GetComponentInParent(typeof(T), includeInactive);
-            return c == null ? default(T) : (T)(object)c;
-        }
-
-        public Component GetComponentInParent(Type type)
-        {
-            return GetComponentInParent(type, false);
-        }
-
-        public Component GetComponentInParent(Type type, bool includeInactive)
-        {
-            Transform t = m_Transform;
-            while (t != null)
-            {
-                if (includeInactive || t.m_GameObject.activeInHierarchy)
-                {
-                    Component c = t.m_GameObject.GetComponent(type);
-                    if (c != null)
-                    {
-                        return c;
-                    }
-                }
-                t = t.m_Parent;
-            }
-            return null;
-        }
-
-        public T[] GetComponentsInParent<T>()
-        {
-            return GetComponentsInParent<T>(false);
-        }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive)
-        {
-            List<T> list = new List<T>();
-            Transform t = m_Transform;
-            while (t != null)
-            {
-                if (includeInactive || t.m_GameObject.activeInHierarchy)
-                {
-                    foreach (Component c in t.m_GameObject.m_Components)
-                    {
-                        if (c is T && !c.m_Destroyed)
-                        {
-                            list.Add((T)(object)c);
-                        }
-                    }
-                }
-                t = t.m_Parent;
-            }
-            return list.ToArray();
-        }
-
         // ---- messages ----
-
-        public void SendMessage(string methodName)
-        {
-            SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        }
 
         public void SendMessage(string methodName, SendMessageOptions options)
         {
@@ -418,19 +284,6 @@ namespace UnityEngine
             }
         }
 
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            if (!activeInHierarchy)
-            {
-                return;
-            }
-            SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-            foreach (Transform child in m_Transform.m_Children.ToArray())
-            {
-                child.m_GameObject.BroadcastMessage(methodName, parameter, options);
-            }
-        }
-
         // ---- find ----
 
         public static GameObject Find(string name)
@@ -448,24 +301,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectWithTag(tag);
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject go in EngineHost.LiveObjectsDepthFirst(false))
-            {
-                if (go.m_Tag == tag)
-                {
-                    list.Add(go);
-                }
-            }
-            return list.ToArray();
         }
     }
 

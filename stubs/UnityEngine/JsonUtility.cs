@@ -3,9 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Reflection;
-using System.Text;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -44,30 +42,6 @@ namespace UnityEngine
                     throw new ArgumentException("JSON must represent an object type.");
                 }
                 Fill(objectToOverwrite, doc.RootElement);
-            }
-        }
-
-        public static string ToJson(object obj)
-        {
-            return ToJson(obj, false);
-        }
-
-        public static string ToJson(object obj, bool prettyPrint)
-        {
-            if (obj == null)
-            {
-                return "";
-            }
-            using (MemoryStream ms = new MemoryStream())
-            {
-                JsonWriterOptions options = new JsonWriterOptions();
-                options.Indented = prettyPrint;
-                options.Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping;
-                using (Utf8JsonWriter w = new Utf8JsonWriter(ms, options))
-                {
-                    WriteObject(w, obj, 0);
-                }
-                return Encoding.UTF8.GetString(ms.ToArray());
             }
         }
 
@@ -197,90 +171,6 @@ namespace UnityEngine
             object o = existing ?? Create(type);
             Fill(o, v);
             return o;
-        }
-
-        private static void WriteObject(Utf8JsonWriter w, object obj, int depth)
-        {
-            w.WriteStartObject();
-            foreach (FieldInfo f in Fields(obj.GetType()))
-            {
-                w.WritePropertyName(f.Name);
-                WriteValue(w, f.GetValue(obj), f.FieldType, depth + 1);
-            }
-            w.WriteEndObject();
-        }
-
-        private static void WriteValue(Utf8JsonWriter w, object v, Type type, int depth)
-        {
-            if (type == typeof(string))
-            {
-                w.WriteStringValue((string)v ?? "");
-                return;
-            }
-            if (type == typeof(bool))
-            {
-                w.WriteBooleanValue((bool)v);
-                return;
-            }
-            if (type.IsEnum)
-            {
-                w.WriteNumberValue(Convert.ToInt64(v, CultureInfo.InvariantCulture));
-                return;
-            }
-            if (type == typeof(float))
-            {
-                w.WriteNumberValue((float)v);
-                return;
-            }
-            if (type == typeof(double))
-            {
-                w.WriteNumberValue((double)v);
-                return;
-            }
-            if (type.IsPrimitive)
-            {
-                if (type == typeof(ulong))
-                {
-                    w.WriteNumberValue((ulong)v);
-                }
-                else if (type == typeof(char))
-                {
-                    w.WriteNumberValue((int)(char)v);
-                }
-                else
-                {
-                    w.WriteNumberValue(Convert.ToInt64(v, CultureInfo.InvariantCulture));
-                }
-                return;
-            }
-            if (typeof(Object).IsAssignableFrom(type))
-            {
-                w.WriteStartObject();
-                w.WriteNumber("instanceID", v is Object && (Object)v != null ? ((Object)v).GetInstanceID() : 0);
-                w.WriteEndObject();
-                return;
-            }
-            if (v == null && depth > 7)
-            {
-                w.WriteNullValue();
-                return;
-            }
-            IList list = v as IList;
-            if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
-            {
-                Type et = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
-                w.WriteStartArray();
-                if (list != null)
-                {
-                    foreach (object item in list)
-                    {
-                        WriteValue(w, item, et, depth + 1);
-                    }
-                }
-                w.WriteEndArray();
-                return;
-            }
-            WriteObject(w, v ?? Create(type), depth);
         }
     }
 }

@@ -23,11 +23,6 @@ namespace UnityEngine
             get { return m_Direction; }
             set { m_Direction = value.normalized; }
         }
-
-        public Vector3 GetPoint(float distance)
-        {
-            return m_Origin + m_Direction * distance;
-        }
     }
 
     public struct RaycastHit
@@ -35,16 +30,10 @@ namespace UnityEngine
         public Collider collider { get; set; }
         public Vector3 point { get; set; }
         public Vector3 normal { get; set; }
-        public float distance { get; set; }
 
         public Transform transform
         {
             get { return collider != null ? collider.transform : null; }
-        }
-
-        public Rigidbody rigidbody
-        {
-            get { return collider != null ? collider.GetComponent<Rigidbody>() : null; }
         }
     }
 
@@ -67,18 +56,6 @@ namespace UnityEngine
         public Vector3 min
         {
             get { return center - extents; }
-        }
-
-        public Vector3 max
-        {
-            get { return center + extents; }
-        }
-
-        public bool Contains(Vector3 point)
-        {
-            Vector3 a = min;
-            Vector3 b = max;
-            return point.x >= a.x && point.x <= b.x && point.y >= a.y && point.y <= b.y && point.z >= a.z && point.z <= b.z;
         }
     }
 
@@ -118,25 +95,6 @@ namespace UnityEngine
             }
             return -1;
         }
-
-        public static string LayerToName(int layer)
-        {
-            return layer >= 0 && layer < s_Layers.Length ? s_Layers[layer] : "";
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string n in layerNames)
-            {
-                int l = NameToLayer(n);
-                if (l >= 0)
-                {
-                    mask |= 1 << l;
-                }
-            }
-            return mask;
-        }
     }
 
     /// <summary>
@@ -151,21 +109,6 @@ namespace UnityEngine
         public static bool Raycast(Ray ray, out RaycastHit hitInfo)
         {
             return Cast(ray.origin, ray.direction, out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
-        }
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-        {
-            return Cast(ray.origin, ray.direction, out hitInfo, maxDistance, DefaultRaycastLayers);
-        }
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
-        {
-            return Cast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
-        {
-            return Cast(origin, direction, out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
         }
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
@@ -197,14 +140,14 @@ namespace UnityEngine
                     continue;
                 }
                 GameObject go = sphere.m_GameObject;
-                if (go == null || !go.m_Live || go.m_IsAsset || !sphere.enabled || !go.activeInHierarchy || (layerMask & (1 << go.m_Layer)) == 0)
+                if (go == null || !go.m_Live || go.m_IsAsset || !go.activeInHierarchy || (layerMask & (1 << go.m_Layer)) == 0)
                 {
                     continue;
                 }
                 Transform t = go.m_Transform;
                 Vector3 scale = t.lossyScale;
                 float radius = sphere.radius * Mathf.Max(Mathf.Abs(scale.x), Mathf.Abs(scale.y), Mathf.Abs(scale.z));
-                Vector3 center = t.TransformPoint(sphere.center);
+                Vector3 center = t.position;
                 Vector3 m = origin - center;
                 float b = Vector3.Dot(m, d);
                 float c = Vector3.Dot(m, m) - radius * radius;
@@ -228,7 +171,6 @@ namespace UnityEngine
                 hitInfo.collider = sphere;
                 hitInfo.point = point;
                 hitInfo.normal = radius > 0f ? (point - center) / radius : -d;
-                hitInfo.distance = distance;
             }
             return found;
         }
@@ -236,23 +178,14 @@ namespace UnityEngine
 
     public partial class Collider : Component
     {
-        public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
-
-        public Bounds bounds
-        {
-            get { return new Bounds(transform.position, Vector3.zero); }
-        }
     }
 
     public partial class BoxCollider : Collider
     {
-        public Vector3 center { get; set; }
-        public Vector3 size { get; set; } = Vector3.one;
-
-        public new Bounds bounds
+        /// <summary>A unit box around the object's position (Unity's default center and size), scaled with it.</summary>
+        public Bounds bounds
         {
-            get { return new Bounds(transform.TransformPoint(center), Vector3.Scale(size, transform.lossyScale)); }
+            get { return new Bounds(transform.position, transform.lossyScale); }
         }
     }
 
@@ -266,31 +199,15 @@ namespace UnityEngine
             s_All.Add(this);
         }
 
-        public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
-    }
-
-    public enum ForceMode
-    {
-        Force = 0,
-        Impulse = 1,
-        VelocityChange = 2,
-        Acceleration = 5
     }
 
     public partial class Rigidbody : Component
     {
         public Vector3 velocity { get; set; }
-        public Vector3 angularVelocity { get; set; }
-        public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
-        public float mass { get; set; } = 1f;
 
         public void AddForce(Vector3 force)
-        {
-        }
-
-        public void AddForce(Vector3 force, ForceMode mode)
         {
         }
     }

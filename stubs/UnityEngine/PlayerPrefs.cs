@@ -154,11 +154,6 @@ namespace UnityEngine
             return Values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
         }
 
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
-        }
-
         public static float GetFloat(string key, float defaultValue)
         {
             object v;
@@ -178,25 +173,6 @@ namespace UnityEngine
                 return (string)v;
             }
             return defaultValue ?? "";
-        }
-
-        public static bool HasKey(string key)
-        {
-            return Values.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            if (Values.Remove(key))
-            {
-                s_Dirty = true;
-            }
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            s_Dirty = true;
         }
     }
 }

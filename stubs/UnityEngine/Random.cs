@@ -5,11 +5,6 @@ namespace UnityEngine
     {
         private static System.Random s_Random = new System.Random();
 
-        public static void InitState(int seed)
-        {
-            s_Random = new System.Random(seed);
-        }
-
         /// <summary>A float in [0, 1], both ends included.</summary>
         public static float value
         {
@@ -28,36 +23,6 @@ namespace UnityEngine
                 return minInclusive;
             }
             return s_Random.Next(minInclusive, maxExclusive);
-        }
-
-        public static Vector3 insideUnitSphere
-        {
-            get
-            {
-                while (true)
-                {
-                    Vector3 v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-                    if (v.sqrMagnitude <= 1f)
-                    {
-                        return v;
-                    }
-                }
-            }
-        }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                while (true)
-                {
-                    Vector2 v = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
-                    if (v.sqrMagnitude <= 1f)
-                    {
-                        return v;
-                    }
-                }
-            }
         }
     }
 }

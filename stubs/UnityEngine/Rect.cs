@@ -27,11 +27,6 @@ namespace UnityEngine
             m_Height = size.y;
         }
 
-        public static Rect zero
-        {
-            get { return new Rect(0f, 0f, 0f, 0f); }
-        }
-
         public float x
         {
             get { return m_XMin; }
@@ -56,33 +51,6 @@ namespace UnityEngine
             set { m_Height = value; }
         }
 
-        public Vector2 position
-        {
-            get { return new Vector2(m_XMin, m_YMin); }
-            set { m_XMin = value.x; m_YMin = value.y; }
-        }
-
-        public Vector2 size
-        {
-            get { return new Vector2(m_Width, m_Height); }
-            set { m_Width = value.x; m_Height = value.y; }
-        }
-
-        public Vector2 center
-        {
-            get { return new Vector2(m_XMin + m_Width / 2f, m_YMin + m_Height / 2f); }
-        }
-
-        public Vector2 min
-        {
-            get { return new Vector2(xMin, yMin); }
-        }
-
-        public Vector2 max
-        {
-            get { return new Vector2(xMax, yMax); }
-        }
-
         public float xMin
         {
             get { return Math.Min(m_XMin, m_XMin + m_Width); }
@@ -103,29 +71,9 @@ namespace UnityEngine
             get { return Math.Max(m_YMin, m_YMin + m_Height); }
         }
 
-        public bool Contains(Vector2 point)
-        {
-            return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-        }
-
-        public bool Contains(Vector3 point)
-        {
-            return Contains(new Vector2(point.x, point.y));
-        }
-
         public bool Overlaps(Rect other)
         {
             return other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax;
-        }
-
-        public static bool operator ==(Rect a, Rect b)
-        {
-            return a.Equals(b);
-        }
-
-        public static bool operator !=(Rect a, Rect b)
-        {
-            return !a.Equals(b);
         }
 
         public bool Equals(Rect other)

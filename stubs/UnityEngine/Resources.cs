@@ -40,11 +40,6 @@ namespace UnityEngine
             return LoadAsync(path, typeof(Object));
         }
 
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object
-        {
-            return LoadAsync(path, typeof(T));
-        }
-
         public static ResourceRequest LoadAsync(string path, Type type)
         {
             ResourceRequest r = new ResourceRequest();
@@ -53,58 +48,11 @@ namespace UnityEngine
             return r;
         }
 
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            List<T> list = new List<T>();
-            foreach (Object o in LoadAll(path, typeof(T)))
-            {
-                list.Add((T)o);
-            }
-            return list.ToArray();
-        }
-
-        public static Object[] LoadAll(string path)
-        {
-            return LoadAll(path, typeof(Object));
-        }
-
-        public static Object[] LoadAll(string path, Type type)
-        {
-            List<Object> list = new List<Object>();
-            string dir = AssetFiles.FindDirectory(Application.dataPath + "/Resources", path);
-            if (dir == null)
-            {
-                Object one = Load(path, type);
-                if (one != null)
-                {
-                    list.Add(one);
-                }
-                return list.ToArray();
-            }
-            foreach (string file in Directory.GetFiles(dir, "*", SearchOption.AllDirectories))
-            {
-                if (file.EndsWith(".meta"))
-                {
-                    continue;
-                }
-                Object o = AssetFiles.Load(file, type);
-                if (o != null)
-                {
-                    list.Add(o);
-                }
-            }
-            return list.ToArray();
-        }
-
         public static AsyncOperation UnloadUnusedAssets()
         {
             AsyncOperation op = new AsyncOperation();
             op.Finish();
             return op;
-        }
-
-        public static void UnloadAsset(Object assetToUnload)
-        {
         }
     }
 

@@ -3,13 +3,7 @@ namespace UnityEngine
 {
     public enum ScreenOrientation
     {
-        Unknown = 0,
-        Portrait = 1,
-        PortraitUpsideDown = 2,
-        LandscapeLeft = 3,
-        LandscapeRight = 4,
-        AutoRotation = 5,
-        Landscape = 3
+        Portrait = 1
     }
 
     public struct Resolution
@@ -39,16 +33,7 @@ namespace UnityEngine
             get { return s_Height; }
         }
 
-        public static float dpi
-        {
-            get { return 440f; }
-        }
-
-        public static bool fullScreen { get; set; } = true;
-
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
-
-        public static int sleepTimeout { get; set; }
 
         public static Resolution currentResolution
         {
@@ -71,7 +56,6 @@ namespace UnityEngine
         {
             s_Width = width;
             s_Height = height;
-            fullScreen = fullscreen;
         }
     }
 }

@@ -4,7 +4,6 @@ namespace UnityEngine
     public static class Time
     {
         internal static double s_Time;
-        internal static double s_UnscaledTime;
         internal static float s_DeltaTime;
         internal static float s_UnscaledDeltaTime;
         internal static double s_Realtime;
@@ -19,11 +18,6 @@ namespace UnityEngine
         public static float time
         {
             get { return (float)s_Time; }
-        }
-
-        public static float unscaledTime
-        {
-            get { return (float)s_UnscaledTime; }
         }
 
         public static float deltaTime
@@ -66,7 +60,6 @@ namespace UnityEngine
         internal static void ResetClock()
         {
             s_Time = 0f;
-            s_UnscaledTime = 0f;
             s_DeltaTime = 0f;
             s_UnscaledDeltaTime = 0f;
             s_Realtime = 0f;

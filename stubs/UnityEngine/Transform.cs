@@ -49,8 +49,6 @@ namespace UnityEngine
             get { return m_Children.Count; }
         }
 
-        public bool hasChanged { get; set; }
-
         public void SetParent(Transform p)
         {
             SetParent(p, true);
@@ -100,7 +98,6 @@ namespace UnityEngine
                 Vector3 ps = p != null ? p.lossyScale : Vector3.one;
                 m_LocalScale = new Vector3(Div(worldScale.x, ps.x), Div(worldScale.y, ps.y), Div(worldScale.z, ps.z));
             }
-            hasChanged = true;
             bool activeAfter = m_GameObject.activeInHierarchy;
             if (activeBefore != activeAfter)
             {
@@ -153,32 +150,9 @@ namespace UnityEngine
             return t;
         }
 
-        public Transform FindChild(string n)
-        {
-            return Find(n);
-        }
-
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t.m_Parent)
-            {
-                if (t == p)
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
         internal List<Transform> SiblingList()
         {
             return m_Parent != null ? m_Parent.m_Children : EngineHost.RootTransforms(m_GameObject);
-        }
-
-        public int GetSiblingIndex()
-        {
-            List<Transform> list = SiblingList();
-            return list == null ? 0 : list.IndexOf(this);
         }
 
         public void SetSiblingIndex(int index)
@@ -194,22 +168,9 @@ namespace UnityEngine
             EngineHost.RootOrderChanged(m_GameObject, list);
         }
 
-        public void SetAsFirstSibling()
-        {
-            SetSiblingIndex(0);
-        }
-
         public void SetAsLastSibling()
         {
             SetSiblingIndex(int.MaxValue);
-        }
-
-        public void DetachChildren()
-        {
-            foreach (Transform c in m_Children.ToArray())
-            {
-                c.SetParent(null, true);
-            }
         }
 
         public IEnumerator GetEnumerator()
@@ -225,7 +186,6 @@ namespace UnityEngine
             set
             {
                 m_LocalPosition = value;
-                hasChanged = true;
             }
         }
 
@@ -235,7 +195,6 @@ namespace UnityEngine
             set
             {
                 m_LocalRotation = value.normalized;
-                hasChanged = true;
             }
         }
 
@@ -245,7 +204,6 @@ namespace UnityEngine
             set
             {
                 m_LocalScale = value;
-                hasChanged = true;
             }
         }
 
@@ -298,23 +256,12 @@ namespace UnityEngine
             set { rotation = Quaternion.LookRotation(value); }
         }
 
-        public void SetPositionAndRotation(Vector3 p, Quaternion r)
-        {
-            position = p;
-            rotation = r;
-        }
-
         // ---- conversions ----
 
         public Vector3 TransformPoint(Vector3 p)
         {
             Vector3 local = m_LocalRotation * Vector3.Scale(m_LocalScale, p) + m_LocalPosition;
             return m_Parent == null ? local : m_Parent.TransformPoint(local);
-        }
-
-        public Vector3 TransformPoint(float x, float y, float z)
-        {
-            return TransformPoint(new Vector3(x, y, z));
         }
 
         public Vector3 InverseTransformPoint(Vector3 p)
@@ -327,21 +274,6 @@ namespace UnityEngine
         public Vector3 TransformDirection(Vector3 d)
         {
             return rotation * d;
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 d)
-        {
-            return Quaternion.Inverse(rotation) * d;
-        }
-
-        public Vector3 TransformVector(Vector3 v)
-        {
-            return TransformPoint(v) - TransformPoint(Vector3.zero);
-        }
-
-        public Vector3 InverseTransformVector(Vector3 v)
-        {
-            return InverseTransformPoint(v) - InverseTransformPoint(Vector3.zero);
         }
 
         // ---- movement ----
@@ -363,26 +295,6 @@ namespace UnityEngine
             }
         }
 
-        public void Translate(float x, float y, float z)
-        {
-            Translate(new Vector3(x, y, z), Space.Self);
-        }
-
-        public void Translate(float x, float y, float z, Space relativeTo)
-        {
-            Translate(new Vector3(x, y, z), relativeTo);
-        }
-
-        public void Translate(Vector3 translation, Transform relativeTo)
-        {
-            position += relativeTo != null ? relativeTo.TransformDirection(translation) : translation;
-        }
-
-        public void Rotate(Vector3 eulers)
-        {
-            Rotate(eulers, Space.Self);
-        }
-
         public void Rotate(Vector3 eulers, Space relativeTo)
         {
             Quaternion q = Quaternion.Euler(eulers);
@@ -399,11 +311,6 @@ namespace UnityEngine
         public void Rotate(float x, float y, float z)
         {
             Rotate(new Vector3(x, y, z), Space.Self);
-        }
-
-        public void Rotate(float x, float y, float z, Space relativeTo)
-        {
-            Rotate(new Vector3(x, y, z), relativeTo);
         }
 
         public void Rotate(Vector3 axis, float angle)
@@ -423,26 +330,9 @@ namespace UnityEngine
             }
         }
 
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
-        }
-
         public void LookAt(Transform target)
         {
             LookAt(target.position, Vector3.up);
-        }
-
-        public void LookAt(Transform target, Vector3 worldUp)
-        {
-            LookAt(target.position, worldUp);
-        }
-
-        public void LookAt(Vector3 worldPosition)
-        {
-            LookAt(worldPosition, Vector3.up);
         }
 
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)

@@ -15,22 +15,6 @@ namespace UnityEngine
             this.y = y;
         }
 
-        public float this[int index]
-        {
-            get { return index == 0 ? x : y; }
-            set
-            {
-                if (index == 0)
-                {
-                    x = value;
-                }
-                else
-                {
-                    y = value;
-                }
-            }
-        }
-
         public static Vector2 zero
         {
             get { return new Vector2(0f, 0f); }
@@ -41,111 +25,10 @@ namespace UnityEngine
             get { return new Vector2(1f, 1f); }
         }
 
-        public static Vector2 up
-        {
-            get { return new Vector2(0f, 1f); }
-        }
-
-        public static Vector2 down
-        {
-            get { return new Vector2(0f, -1f); }
-        }
-
-        public static Vector2 left
-        {
-            get { return new Vector2(-1f, 0f); }
-        }
-
-        public static Vector2 right
-        {
-            get { return new Vector2(1f, 0f); }
-        }
-
-        public float magnitude
-        {
-            get { return (float)Math.Sqrt(x * x + y * y); }
-        }
-
-        public float sqrMagnitude
-        {
-            get { return x * x + y * y; }
-        }
-
-        public Vector2 normalized
-        {
-            get
-            {
-                float m = magnitude;
-                return m > 1e-5f ? new Vector2(x / m, y / m) : zero;
-            }
-        }
-
-        public void Set(float newX, float newY)
-        {
-            x = newX;
-            y = newY;
-        }
-
-        public void Normalize()
-        {
-            this = normalized;
-        }
-
-        public static float Distance(Vector2 a, Vector2 b)
-        {
-            return (a - b).magnitude;
-        }
-
-        public static float Dot(Vector2 a, Vector2 b)
-        {
-            return a.x * b.x + a.y * b.y;
-        }
-
-        public static float Angle(Vector2 from, Vector2 to)
-        {
-            float d = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
-            if (d < 1e-15f)
-            {
-                return 0f;
-            }
-            return (float)Math.Acos(Mathf.Clamp(Dot(from, to) / d, -1f, 1f)) * Mathf.Rad2Deg;
-        }
-
         public static Vector2 Lerp(Vector2 a, Vector2 b, float t)
         {
             t = Mathf.Clamp01(t);
             return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
-        }
-
-        public static Vector2 LerpUnclamped(Vector2 a, Vector2 b, float t)
-        {
-            return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
-        }
-
-        public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDistanceDelta)
-        {
-            Vector2 d = target - current;
-            float m = d.magnitude;
-            if (m <= maxDistanceDelta || m == 0f)
-            {
-                return target;
-            }
-            return current + d / m * maxDistanceDelta;
-        }
-
-        public static Vector2 Scale(Vector2 a, Vector2 b)
-        {
-            return new Vector2(a.x * b.x, a.y * b.y);
-        }
-
-        public static Vector2 Min(Vector2 a, Vector2 b)
-        {
-            return new Vector2(Math.Min(a.x, b.x), Math.Min(a.y, b.y));
-        }
-
-        public static Vector2 Max(Vector2 a, Vector2 b)
-        {
-            return new Vector2(Math.Max(a.x, b.x), Math.Max(a.y, b.y));
         }
 
         public static Vector2 operator +(Vector2 a, Vector2 b)
@@ -156,46 +39,6 @@ namespace UnityEngine
         public static Vector2 operator -(Vector2 a, Vector2 b)
         {
             return new Vector2(a.x - b.x, a.y - b.y);
-        }
-
-        public static Vector2 operator *(Vector2 a, Vector2 b)
-        {
-            return new Vector2(a.x * b.x, a.y * b.y);
-        }
-
-        public static Vector2 operator /(Vector2 a, Vector2 b)
-        {
-            return new Vector2(a.x / b.x, a.y / b.y);
-        }
-
-        public static Vector2 operator -(Vector2 a)
-        {
-            return new Vector2(-a.x, -a.y);
-        }
-
-        public static Vector2 operator *(Vector2 a, float d)
-        {
-            return new Vector2(a.x * d, a.y * d);
-        }
-
-        public static Vector2 operator *(float d, Vector2 a)
-        {
-            return new Vector2(a.x * d, a.y * d);
-        }
-
-        public static Vector2 operator /(Vector2 a, float d)
-        {
-            return new Vector2(a.x / d, a.y / d);
-        }
-
-        public static bool operator ==(Vector2 a, Vector2 b)
-        {
-            return (a - b).sqrMagnitude < 9.99999944E-11f;
-        }
-
-        public static bool operator !=(Vector2 a, Vector2 b)
-        {
-            return !(a == b);
         }
 
         public static implicit operator Vector2(Vector3 v)
@@ -227,11 +70,6 @@ namespace UnityEngine
         {
             return string.Format("({0:F1}, {1:F1})", x, y);
         }
-
-        public string ToString(string format)
-        {
-            return string.Format("({0}, {1})", x.ToString(format), y.ToString(format));
-        }
     }
 
     [Serializable]
@@ -246,33 +84,6 @@ namespace UnityEngine
             this.x = x;
             this.y = y;
             this.z = z;
-        }
-
-        public Vector3(float x, float y)
-        {
-            this.x = x;
-            this.y = y;
-            z = 0f;
-        }
-
-        public float this[int index]
-        {
-            get { return index == 0 ? x : index == 1 ? y : z; }
-            set
-            {
-                if (index == 0)
-                {
-                    x = value;
-                }
-                else if (index == 1)
-                {
-                    y = value;
-                }
-                else
-                {
-                    z = value;
-                }
-            }
         }
 
         public static Vector3 zero
@@ -290,11 +101,6 @@ namespace UnityEngine
             get { return new Vector3(0f, 1f, 0f); }
         }
 
-        public static Vector3 down
-        {
-            get { return new Vector3(0f, -1f, 0f); }
-        }
-
         public static Vector3 left
         {
             get { return new Vector3(-1f, 0f, 0f); }
@@ -308,11 +114,6 @@ namespace UnityEngine
         public static Vector3 forward
         {
             get { return new Vector3(0f, 0f, 1f); }
-        }
-
-        public static Vector3 back
-        {
-            get { return new Vector3(0f, 0f, -1f); }
         }
 
         public float magnitude
@@ -330,18 +131,6 @@ namespace UnityEngine
             get { return Normalize(this); }
         }
 
-        public void Set(float newX, float newY, float newZ)
-        {
-            x = newX;
-            y = newY;
-            z = newZ;
-        }
-
-        public void Normalize()
-        {
-            this = Normalize(this);
-        }
-
         public static Vector3 Normalize(Vector3 v)
         {
             float m = v.magnitude;
@@ -351,11 +140,6 @@ namespace UnityEngine
         public static float Distance(Vector3 a, Vector3 b)
         {
             return (a - b).magnitude;
-        }
-
-        public static float Magnitude(Vector3 v)
-        {
-            return v.magnitude;
         }
 
         public static float Dot(Vector3 a, Vector3 b)
@@ -389,31 +173,6 @@ namespace UnityEngine
             return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
         }
 
-        public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            float ma = a.magnitude;
-            float mb = b.magnitude;
-            if (ma < 1e-6f || mb < 1e-6f)
-            {
-                return LerpUnclamped(a, b, t);
-            }
-            Quaternion q = Quaternion.FromToRotation(a, b);
-            Quaternion part = Quaternion.SlerpUnclamped(Quaternion.identity, q, t);
-            return part * (a / ma) * (ma + (mb - ma) * t);
-        }
-
-        public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
-        {
-            Vector3 d = target - current;
-            float m = d.magnitude;
-            if (m <= maxDistanceDelta || m == 0f)
-            {
-                return target;
-            }
-            return current + d / m * maxDistanceDelta;
-        }
-
         public static Vector3 Project(Vector3 vector, Vector3 onNormal)
         {
             float sqr = Dot(onNormal, onNormal);
@@ -434,23 +193,6 @@ namespace UnityEngine
             return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
         }
 
-        public void Scale(Vector3 scale)
-        {
-            x *= scale.x;
-            y *= scale.y;
-            z *= scale.z;
-        }
-
-        public static Vector3 Min(Vector3 a, Vector3 b)
-        {
-            return new Vector3(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z));
-        }
-
-        public static Vector3 Max(Vector3 a, Vector3 b)
-        {
-            return new Vector3(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z));
-        }
-
         public static Vector3 operator +(Vector3 a, Vector3 b)
         {
             return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
@@ -467,11 +209,6 @@ namespace UnityEngine
         }
 
         public static Vector3 operator *(Vector3 a, float d)
-        {
-            return new Vector3(a.x * d, a.y * d, a.z * d);
-        }
-
-        public static Vector3 operator *(float d, Vector3 a)
         {
             return new Vector3(a.x * d, a.y * d, a.z * d);
         }
@@ -510,11 +247,6 @@ namespace UnityEngine
         {
             return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z);
         }
-
-        public string ToString(string format)
-        {
-            return string.Format("({0}, {1}, {2})", x.ToString(format), y.ToString(format), z.ToString(format));
-        }
     }
 
     [Serializable]
@@ -531,31 +263,6 @@ namespace UnityEngine
             this.y = y;
             this.z = z;
             this.w = w;
-        }
-
-        public static Vector4 zero
-        {
-            get { return new Vector4(0f, 0f, 0f, 0f); }
-        }
-
-        public static implicit operator Vector4(Vector3 v)
-        {
-            return new Vector4(v.x, v.y, v.z, 0f);
-        }
-
-        public static implicit operator Vector3(Vector4 v)
-        {
-            return new Vector3(v.x, v.y, v.z);
-        }
-
-        public static bool operator ==(Vector4 a, Vector4 b)
-        {
-            return a.Equals(b);
-        }
-
-        public static bool operator !=(Vector4 a, Vector4 b)
-        {
-            return !a.Equals(b);
         }
 
         public bool Equals(Vector4 other)

@@ -1,7 +1,6 @@
 // Stand-in for Unity's WWW (engine stand-in): no network, so web requests end with an error; local files are read.
 using System;
 using System.IO;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -44,11 +43,6 @@ namespace UnityEngine
             return url;
         }
 
-        public string url
-        {
-            get { return m_Url; }
-        }
-
         public bool isDone
         {
             get { return true; }
@@ -62,16 +56,6 @@ namespace UnityEngine
         public string error
         {
             get { return m_Error; }
-        }
-
-        public byte[] bytes
-        {
-            get { return m_Bytes ?? new byte[0]; }
-        }
-
-        public string text
-        {
-            get { return m_Bytes == null ? "" : Encoding.UTF8.GetString(m_Bytes); }
         }
 
         public Texture2D texture

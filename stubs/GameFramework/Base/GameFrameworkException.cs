@@ -12,10 +12,5 @@ namespace GameFramework
             : base(message)
         {
         }
-
-        public GameFrameworkException(string message, Exception innerException)
-            : base(message, innerException)
-        {
-        }
     }
 }

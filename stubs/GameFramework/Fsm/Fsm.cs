@@ -36,7 +36,6 @@ namespace GameFramework.Fsm
             }
 
             Name = name ?? string.Empty;
-            Owner = owner;
             m_States = new List<FsmState<T>>();
             foreach (FsmState<T> state in states)
             {
@@ -63,20 +62,6 @@ namespace GameFramework.Fsm
         {
             get;
             private set;
-        }
-
-        public T Owner
-        {
-            get;
-            private set;
-        }
-
-        public FsmState<T> CurrentState
-        {
-            get
-            {
-                return m_CurrentState;
-            }
         }
 
         /// <summary>

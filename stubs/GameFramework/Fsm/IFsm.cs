@@ -6,20 +6,5 @@ namespace GameFramework.Fsm
     /// </summary>
     public interface IFsm<T> where T : class
     {
-        /// <summary>
-        /// The object that owns the machine.
-        /// </summary>
-        T Owner
-        {
-            get;
-        }
-
-        /// <summary>
-        /// The state the machine is in (null before it starts).
-        /// </summary>
-        FsmState<T> CurrentState
-        {
-            get;
-        }
     }
 }

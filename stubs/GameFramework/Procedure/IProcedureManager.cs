@@ -7,12 +7,5 @@ namespace GameFramework.Procedure
     /// </summary>
     public interface IProcedureManager
     {
-        /// <summary>
-        /// The procedure being run (null before the start).
-        /// </summary>
-        ProcedureBase CurrentProcedure
-        {
-            get;
-        }
     }
 }

@@ -14,14 +14,6 @@ namespace GameFramework
         private FsmManager m_FsmManager;
         private IFsm<IProcedureManager> m_ProcedureFsm;
 
-        public ProcedureBase CurrentProcedure
-        {
-            get
-            {
-                return m_ProcedureFsm == null ? null : (ProcedureBase)m_ProcedureFsm.CurrentState;
-            }
-        }
-
         /// <summary>
         /// Creates the procedure machine in fsmManager; each procedure gets OnInit.
         /// </summary>

@@ -28,11 +28,7 @@ namespace GameFramework.Resource
     /// </summary>
     public enum LoadResourceStatus
     {
-        Success = 0,
         NotExist,
-        NotReady,
-        DependencyError,
-        TypeError,
         AssetError,
     }
 
@@ -41,11 +37,6 @@ namespace GameFramework.Resource
     /// </summary>
     public sealed class LoadAssetCallbacks
     {
-        public LoadAssetCallbacks(LoadAssetSuccessCallback loadAssetSuccessCallback)
-            : this(loadAssetSuccessCallback, null)
-        {
-        }
-
         public LoadAssetCallbacks(LoadAssetSuccessCallback loadAssetSuccessCallback, LoadAssetFailureCallback loadAssetFailureCallback)
         {
             if (loadAssetSuccessCallback == null)

@@ -6,11 +6,6 @@ namespace UnityGameFramework.Runtime
     /// </summary>
     public static class Log
     {
-        public static void Debug(string format, params object[] args)
-        {
-            UnityEngine.Debug.Log(Format(format, args));
-        }
-
         public static void Info(string format, params object[] args)
         {
             UnityEngine.Debug.Log(Format(format, args));
@@ -22,11 +17,6 @@ namespace UnityGameFramework.Runtime
         }
 
         public static void Error(string format, params object[] args)
-        {
-            UnityEngine.Debug.LogError(Format(format, args));
-        }
-
-        public static void Fatal(string format, params object[] args)
         {
             UnityEngine.Debug.LogError(Format(format, args));
         }

@@ -28,17 +28,6 @@ namespace UnityGameFramework.Runtime
         private ProcedureManager m_ProcedureManager = null;
         private ProcedureBase m_EntranceProcedure = null;
 
-        /// <summary>
-        /// The procedure being run (null before the entrance starts).
-        /// </summary>
-        public ProcedureBase CurrentProcedure
-        {
-            get
-            {
-                return m_ProcedureManager == null ? null : m_ProcedureManager.CurrentProcedure;
-            }
-        }
-
         protected override void Awake()
         {
             base.Awake();

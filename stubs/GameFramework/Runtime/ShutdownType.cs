@@ -7,11 +7,6 @@ namespace UnityGameFramework.Runtime
     public enum ShutdownType : byte
     {
         /// <summary>
-        /// Only shut the framework down.
-        /// </summary>
-        None = 0,
-
-        /// <summary>
         /// Shut down and load the first scene again.
         /// </summary>
         Restart,

@@ -6,24 +6,10 @@ namespace GameFramework.Sound
     /// </summary>
     public interface ISoundGroup
     {
-        string Name
-        {
-            get;
-        }
-
         /// <summary>
         /// A muted group plays nothing.
         /// </summary>
         bool Mute
-        {
-            get;
-            set;
-        }
-
-        /// <summary>
-        /// The group's volume, 0 to 1.
-        /// </summary>
-        float Volume
         {
             get;
             set;

@@ -6,6 +6,5 @@ namespace GameFramework.UI
     /// </summary>
     public interface IUIGroupHelper
     {
-        void SetDepth(int depth);
     }
 }

@@ -13,9 +13,7 @@ namespace AudienceNetwork
     /// <summary>Banner sizes.</summary>
     public enum AdSize
     {
-        BANNER_HEIGHT_50,
-        BANNER_HEIGHT_90,
-        RECTANGLE_HEIGHT_250
+        BANNER_HEIGHT_50
     }
 
     /// <summary>Where a banner sits.</summary>
@@ -33,7 +31,7 @@ namespace AudienceNetwork
         public string Currency;
     }
 
-    /// <summary>Common to the ad kinds: placement, the registered GameObject, disposal.</summary>
+    /// <summary>Common to the ad kinds: placement, disposal.</summary>
     public abstract class AudienceNetworkAd
     {
         protected AudienceNetworkAd(string placementId)
@@ -46,12 +44,8 @@ namespace AudienceNetwork
         /// <summary>True after Dispose: the ad no longer loads, shows or calls back.</summary>
         public bool IsDisposed { get; private set; }
 
-        /// <summary>The GameObject given to Register.</summary>
-        public GameObject RegisteredGameObject { get; private set; }
-
         public void Register(GameObject gameObject)
         {
-            RegisteredGameObject = gameObject;
         }
 
         public virtual void Dispose()
@@ -102,7 +96,7 @@ namespace AudienceNetwork
         }
     }
 
-    /// <summary>A banner: LoadAd calls AdViewDidLoad on the next frame; Show records where it is.</summary>
+    /// <summary>A banner: LoadAd calls AdViewDidLoad on the next frame.</summary>
     public class AdView : AudienceNetworkAd
     {
         public FBAdViewBridgeCallback AdViewDidLoad;
@@ -112,18 +106,7 @@ namespace AudienceNetwork
 
         public AdView(string placementId, AdSize size) : base(placementId)
         {
-            Size = size;
         }
-
-        public AdSize Size { get; private set; }
-
-        /// <summary>True once shown.</summary>
-        public bool IsShown { get; private set; }
-
-        /// <summary>The last position shown at (CUSTOM with ShownY for a y offset).</summary>
-        public AdPosition ShownPosition { get; private set; }
-
-        public double ShownY { get; private set; }
 
         public void LoadAd()
         {
@@ -138,16 +121,11 @@ namespace AudienceNetwork
 
         public bool Show(double y)
         {
-            IsShown = true;
-            ShownPosition = AdPosition.CUSTOM;
-            ShownY = y;
             return true;
         }
 
         public bool Show(AdPosition position)
         {
-            IsShown = true;
-            ShownPosition = position;
             return true;
         }
 
@@ -214,10 +192,7 @@ namespace AudienceNetwork
 
         public RewardedVideoAd(string placementId, RewardData rewardData) : base(placementId)
         {
-            RewardData = rewardData;
         }
-
-        public RewardData RewardData { get; private set; }
 
         public void LoadAd()
         {

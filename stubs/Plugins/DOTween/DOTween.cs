@@ -20,27 +20,11 @@ namespace DG.Tweening
             return Tweener.Create<int>(null, () => getter(), v => setter(v), endValue, duration,
                 (a, b, t) => (int)System.Math.Round(a + (b - a) * (double)t));
         }
-
-        /// <summary>Tweens a float read by getter and written by setter to endValue.</summary>
-        public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
-        {
-            return Tweener.Create<float>(null, () => getter(), v => setter(v), endValue, duration,
-                (a, b, t) => a + (b - a) * t);
-        }
     }
 
     /// <summary>Chained settings: each returns the tween it was called on.</summary>
     public static class TweenSettingsExtensions
     {
-        public static T OnStart<T>(this T t, TweenCallback action) where T : Tween
-        {
-            if (t != null)
-            {
-                t.onStart = action;
-            }
-            return t;
-        }
-
         public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween
         {
             if (t != null)
@@ -55,15 +39,6 @@ namespace DG.Tweening
             if (t != null)
             {
                 t.onComplete = action;
-            }
-            return t;
-        }
-
-        public static T OnKill<T>(this T t, TweenCallback action) where T : Tween
-        {
-            if (t != null)
-            {
-                t.onKill = action;
             }
             return t;
         }
@@ -103,24 +78,6 @@ namespace DG.Tweening
                 {
                     t.parent.duration = System.Math.Max(t.parent.duration, t.FullDuration);
                 }
-            }
-            return t;
-        }
-
-        public static T SetDelay<T>(this T t, float delay) where T : Tween
-        {
-            if (t != null && !t.started)
-            {
-                t.delay = delay;
-            }
-            return t;
-        }
-
-        public static T SetAutoKill<T>(this T t, bool autoKillOnCompletion = true) where T : Tween
-        {
-            if (t != null)
-            {
-                t.autoKill = autoKillOnCompletion;
             }
             return t;
         }
@@ -178,46 +135,8 @@ namespace DG.Tweening
         {
             if (t != null)
             {
-                t.RestartNow(includeDelay);
+                t.RestartNow();
             }
-        }
-
-        /// <summary>Jumps to the end (OnComplete fires).</summary>
-        public static void Complete(this Tween t)
-        {
-            if (t != null)
-            {
-                t.CompleteNow();
-            }
-        }
-
-        public static T Pause<T>(this T t) where T : Tween
-        {
-            if (t != null && t.active)
-            {
-                t.isPlaying = false;
-            }
-            return t;
-        }
-
-        public static T Play<T>(this T t) where T : Tween
-        {
-            if (t != null && t.active && !t.isComplete)
-            {
-                t.isPlaying = true;
-            }
-            return t;
-        }
-
-        /// <summary>True until the tween is killed.</summary>
-        public static bool IsActive(this Tween t)
-        {
-            return t != null && t.active;
-        }
-
-        public static bool IsPlaying(this Tween t)
-        {
-            return t != null && t.active && t.isPlaying;
         }
     }
 }

@@ -25,30 +25,25 @@ namespace DG.Tweening
 
     /// <summary>
     /// A running animation. The DOTween runner advances every tween that is not inside a sequence
-    /// once per frame: the delay elapses first, then the value moves for duration seconds per
-    /// loop. OnStart fires when the value first moves (the start value is read then), OnUpdate after
-    /// every step, OnComplete when the last loop ends; a completed tween is killed (auto-kill).
+    /// once per frame: the value moves for duration seconds per loop (the start value is read when
+    /// it first moves). OnUpdate fires after every step, OnComplete when the last loop ends; a
+    /// completed tween is killed (auto-kill).
     /// </summary>
     public abstract class Tween
     {
-        internal float delay;
         internal float duration;
         internal int loops = 1;
         internal LoopType loopType = LoopType.Restart;
         internal Ease ease = Ease.OutQuad;
         internal AnimationCurve easeCurve;
         internal object target;
-        internal bool autoKill = true;
-        internal TweenCallback onStart;
         internal TweenCallback onUpdate;
         internal TweenCallback onComplete;
-        internal TweenCallback onKill;
 
         internal bool active = true;
         internal bool isPlaying = true;
         internal bool started;
         internal bool isComplete;
-        internal float elapsedDelay;
         internal float elapsed;
         internal Sequence parent;
 
@@ -64,13 +59,13 @@ namespace DG.Tweening
             get { return loops < 0 && parent != null ? 1 : loops; }
         }
 
-        /// <summary>Delay plus every loop; infinity for endless loops.</summary>
+        /// <summary>Every loop; infinity for endless loops.</summary>
         internal float FullDuration
         {
             get
             {
                 int n = EffectiveLoops;
-                return n < 0 ? float.PositiveInfinity : delay + duration * n;
+                return n < 0 ? float.PositiveInfinity : duration * n;
             }
         }
 
@@ -91,31 +86,21 @@ namespace DG.Tweening
             {
                 return;
             }
-            if (elapsedDelay < delay)
-            {
-                elapsedDelay += dt;
-                if (elapsedDelay < delay)
-                {
-                    return;
-                }
-                dt = elapsedDelay - delay;
-                elapsedDelay = delay;
-            }
             Goto(elapsed + dt);
         }
 
         /// <summary>Moves a tween inside a sequence to a time measured from its insertion point.</summary>
         internal void GotoFromParent(float localTime)
         {
-            if (!active || isComplete || localTime < delay)
+            if (!active || isComplete || localTime < 0f)
             {
                 return;
             }
-            Goto(localTime - delay);
+            Goto(localTime);
         }
 
         /// <summary>
-        /// Moves to a time measured from the end of the delay, sets the value and fires the
+        /// Moves to a time measured from the start, sets the value and fires the
         /// callbacks that this step reaches.
         /// </summary>
         internal void Goto(float time)
@@ -124,7 +109,6 @@ namespace DG.Tweening
             {
                 started = true;
                 Startup();
-                Invoke(onStart);
                 if (!active)
                 {
                     return;
@@ -167,7 +151,7 @@ namespace DG.Tweening
                 isComplete = true;
                 isPlaying = false;
                 Invoke(onComplete);
-                if (autoKill && parent == null)
+                if (parent == null)
                 {
                     KillNow();
                 }
@@ -182,7 +166,6 @@ namespace DG.Tweening
                 return;
             }
             int n = EffectiveLoops;
-            elapsedDelay = delay;
             if (n < 0)
             {
                 // An endless tween ends at the end of its current loop.
@@ -193,7 +176,7 @@ namespace DG.Tweening
         }
 
         /// <summary>Rewinds to the start and plays again.</summary>
-        internal virtual void RestartNow(bool includeDelay)
+        internal virtual void RestartNow()
         {
             if (!active)
             {
@@ -202,7 +185,6 @@ namespace DG.Tweening
             isComplete = false;
             isPlaying = true;
             elapsed = 0f;
-            elapsedDelay = includeDelay ? 0f : delay;
             if (started)
             {
                 Apply(Easing.Evaluate(this, 0f));
@@ -218,7 +200,6 @@ namespace DG.Tweening
             }
             active = false;
             isPlaying = false;
-            Invoke(onKill);
         }
 
         /// <summary>Runs a callback; an exception in it is logged and does not stop other tweens.</summary>
@@ -369,13 +350,13 @@ namespace DG.Tweening
             }
         }
 
-        internal override void RestartNow(bool includeDelay)
+        internal override void RestartNow()
         {
             if (active && started)
             {
                 m_LastPosition = float.PositiveInfinity;
             }
-            base.RestartNow(includeDelay);
+            base.RestartNow();
         }
     }
 }

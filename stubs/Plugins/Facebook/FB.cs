@@ -15,14 +15,11 @@ namespace Facebook.Unity
         string Error { get; }
 
         bool Cancelled { get; }
-
-        string RawResult { get; }
     }
 
     /// <summary>Answer of a login.</summary>
     public interface ILoginResult : IResult
     {
-        AccessToken AccessToken { get; }
     }
 
     /// <summary>Answer of a share.</summary>
@@ -34,17 +31,8 @@ namespace Facebook.Unity
     /// <summary>The signed-in user's token (there is none in the stand-in).</summary>
     public class AccessToken
     {
-        public AccessToken(string tokenString, string userId, IEnumerable<string> permissions)
-        {
-            TokenString = tokenString;
-            UserId = userId;
-            Permissions = permissions;
-        }
-
         /// <summary>Null: nobody is logged in.</summary>
         public static AccessToken CurrentAccessToken { get; private set; }
-
-        public string TokenString { get; private set; }
 
         public string UserId { get; private set; }
 
@@ -56,8 +44,6 @@ namespace Facebook.Unity
         public string Error { get; set; }
 
         public bool Cancelled { get; set; }
-
-        public string RawResult { get; set; }
 
         public string PostId { get; set; }
     }
@@ -107,7 +93,7 @@ namespace Facebook.Unity
                 string postId = "stand-in-post-" + s_PostCount;
                 if (callback != null)
                 {
-                    callback(new ShareResult { PostId = postId, RawResult = "{\"postId\":\"" + postId + "\"}" });
+                    callback(new ShareResult { PostId = postId });
                 }
             });
         }

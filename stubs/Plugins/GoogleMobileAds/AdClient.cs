@@ -42,13 +42,6 @@ namespace GoogleMobileAds
             });
         }
 
-        /// <summary>Forgets a pending load.</summary>
-        protected void CancelLoad()
-        {
-            m_LoadGeneration++;
-            IsReady = false;
-        }
-
         protected void RaiseOpening()
         {
             Raise(OnAdOpening, EventArgs.Empty);

@@ -1,6 +1,5 @@
 // Stand-in for the Google Mobile Ads Unity plugin's API (GoogleMobileAds.Api): banners, interstitials and the rewarded video that load and play on later frames.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace GoogleMobileAds.Api
@@ -14,29 +13,23 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    /// <summary>What an ad load asks for (test devices).</summary>
+    /// <summary>What an ad load asks for.</summary>
     public class AdRequest
     {
-        private AdRequest(List<string> testDevices)
+        private AdRequest()
         {
-            TestDevices = testDevices;
         }
-
-        public List<string> TestDevices { get; private set; }
 
         public class Builder
         {
-            private readonly List<string> m_TestDevices = new List<string>();
-
             public Builder AddTestDevice(string deviceId)
             {
-                m_TestDevices.Add(deviceId);
                 return this;
             }
 
             public AdRequest Build()
             {
-                return new AdRequest(new List<string>(m_TestDevices));
+                return new AdRequest();
             }
         }
     }
@@ -48,13 +41,7 @@ namespace GoogleMobileAds.Api
 
         public AdSize(int width, int height)
         {
-            Width = width;
-            Height = height;
         }
-
-        public int Width { get; private set; }
-
-        public int Height { get; private set; }
     }
 
     /// <summary>Where a banner sits on the screen.</summary>
@@ -63,10 +50,7 @@ namespace GoogleMobileAds.Api
         Top,
         Bottom,
         TopLeft,
-        TopRight,
-        BottomLeft,
-        BottomRight,
-        Center
+        BottomRight
     }
 
     /// <summary>Why a load failed.</summary>
@@ -83,23 +67,13 @@ namespace GoogleMobileAds.Api
         public double Amount { get; set; }
     }
 
-    /// <summary>A banner: loads on the next frame; Show/Hide set whether it is on screen.</summary>
+    /// <summary>A banner: loads on the next frame.</summary>
     public class BannerView : AdClient
     {
         public BannerView(string adUnitId, AdSize adSize, AdPosition position)
         {
             AdUnitId = adUnitId;
-            Size = adSize;
-            Position = position;
-            OnAdLoaded += (sender, e) => IsShown = true;
         }
-
-        public AdSize Size { get; private set; }
-
-        public AdPosition Position { get; private set; }
-
-        /// <summary>True while shown (a loaded banner shows itself).</summary>
-        public bool IsShown { get; private set; }
 
         public void LoadAd(AdRequest request)
         {
@@ -108,12 +82,10 @@ namespace GoogleMobileAds.Api
 
         public void Show()
         {
-            IsShown = true;
         }
 
         public void Hide()
         {
-            IsShown = false;
         }
     }
 

@@ -22,8 +22,6 @@ namespace ILRuntime.Runtime.Enviorment
     /// </summary>
     public class AppDomain
     {
-        private readonly Dictionary<Type, CrossBindingAdaptor> m_CrossBindingAdaptors = new Dictionary<Type, CrossBindingAdaptor>();
-
         public AppDomain()
         {
             LoadedTypes = new Dictionary<string, IType>();
@@ -77,7 +75,7 @@ namespace ILRuntime.Runtime.Enviorment
             }
             foreach (Type t in types)
             {
-                ILType type = new ILType(this, t);
+                ILType type = new ILType(t);
                 LoadedTypes[type.FullName] = type;
             }
         }
@@ -107,37 +105,9 @@ namespace ILRuntime.Runtime.Enviorment
             }
         }
 
-        /// <summary>Calls a method found by type and method name, with as many parameters as arguments given.</summary>
-        public object Invoke(string type, string method, object instance, params object[] p)
-        {
-            IType t;
-            if (!LoadedTypes.TryGetValue(type, out t))
-            {
-                throw new KeyNotFoundException("ILRuntime stand-in: type not loaded: " + type);
-            }
-            IMethod m = t.GetMethod(method, p != null ? p.Length : 0, false);
-            return Invoke(m, instance, p);
-        }
-
-        /// <summary>Keeps an adaptor; native hot-fix code derives from host types directly, so none is needed to run.</summary>
+        /// <summary>Takes an adaptor; native hot-fix code derives from host types directly, so none is needed to run.</summary>
         public void RegisterCrossBindingAdaptor(CrossBindingAdaptor adaptor)
         {
-            if (adaptor == null)
-            {
-                return;
-            }
-            Type[] bases = adaptor.BaseCLRTypes;
-            if (bases == null || bases.Length == 0)
-            {
-                bases = new Type[] { adaptor.BaseCLRType };
-            }
-            foreach (Type b in bases)
-            {
-                if (b != null)
-                {
-                    m_CrossBindingAdaptors[b] = adaptor;
-                }
-            }
         }
 
         private static byte[] ReadAll(Stream stream)
@@ -180,53 +150,29 @@ namespace ILRuntime.Runtime.Enviorment
     }
 
     /// <summary>
-    /// Keeps the delegate shapes and convertors the host registers. Hot-fix code here makes native
-    /// delegates of the exact host types, so nothing has to be converted.
+    /// Takes the delegate shapes and convertors the host registers. Hot-fix code here makes native
+    /// delegates of the exact host types, so nothing has to be registered or converted.
     /// </summary>
     public class DelegateManager
     {
-        private readonly List<Type[]> m_MethodDelegates = new List<Type[]>();
-        private readonly Dictionary<Type, Func<Delegate, Delegate>> m_Convertors = new Dictionary<Type, Func<Delegate, Delegate>>();
-
         internal DelegateManager()
         {
         }
 
         public void RegisterMethodDelegate<T1>()
         {
-            Add(typeof(T1));
         }
 
         public void RegisterMethodDelegate<T1, T2>()
         {
-            Add(typeof(T1), typeof(T2));
-        }
-
-        public void RegisterMethodDelegate<T1, T2, T3>()
-        {
-            Add(typeof(T1), typeof(T2), typeof(T3));
         }
 
         public void RegisterMethodDelegate<T1, T2, T3, T4>()
         {
-            Add(typeof(T1), typeof(T2), typeof(T3), typeof(T4));
         }
 
         public void RegisterDelegateConvertor<T>(Func<Delegate, Delegate> action)
         {
-            m_Convertors[typeof(T)] = action;
-        }
-
-        private void Add(params Type[] types)
-        {
-            foreach (Type[] known in m_MethodDelegates)
-            {
-                if (known.SequenceEqual(types))
-                {
-                    return;
-                }
-            }
-            m_MethodDelegates.Add(types);
         }
     }
 
@@ -255,6 +201,5 @@ namespace ILRuntime.Runtime.Enviorment
     /// <summary>Implemented by adaptor objects: the interpreted instance they wrap.</summary>
     public interface CrossBindingAdaptorType
     {
-        ILTypeInstance ILInstance { get; }
     }
 }

@@ -4,15 +4,11 @@ using UnityEngine;
 
 public enum TGTUserType
 {
-    TGTUserType_Registered,
-    TGTUserType_Anonymous,
     TGTUserType_Normal
 }
 
 public enum TGTUserSex
 {
-    TGTUserSex_Male,
-    TGTUserSex_Female,
     TGTUserSex_Unknown
 }
 

@@ -36,40 +36,7 @@ namespace UnityEngine
         }
     }
 
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        private double m_WaitUntilTime = -1;
-
-        public WaitForSecondsRealtime(float time)
-        {
-            waitTime = time;
-        }
-
-        public float waitTime { get; set; }
-
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (m_WaitUntilTime < 0)
-                {
-                    m_WaitUntilTime = Time.s_Realtime + waitTime;
-                }
-                bool wait = Time.s_Realtime + Time.Epsilon < m_WaitUntilTime;
-                if (!wait)
-                {
-                    m_WaitUntilTime = -1;
-                }
-                return wait;
-            }
-        }
-    }
-
     public sealed class WaitForEndOfFrame : YieldInstruction
-    {
-    }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction
     {
     }
 
@@ -92,41 +59,9 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> m_Predicate;
-
-        public WaitUntil(Func<bool> predicate)
-        {
-            m_Predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return !m_Predicate(); }
-        }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> m_Predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            m_Predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return m_Predicate(); }
-        }
-    }
-
     public partial class AsyncOperation : YieldInstruction
     {
         internal bool m_IsDone;
-        internal float m_Progress;
-        private Action<AsyncOperation> m_Completed;
 
         public bool isDone
         {
@@ -135,30 +70,7 @@ namespace UnityEngine
 
         public float progress
         {
-            get { return m_IsDone ? 1f : m_Progress; }
-        }
-
-        public bool allowSceneActivation { get; set; } = true;
-
-        public int priority { get; set; }
-
-        public event Action<AsyncOperation> completed
-        {
-            add
-            {
-                if (m_IsDone)
-                {
-                    value(this);
-                }
-                else
-                {
-                    m_Completed += value;
-                }
-            }
-            remove
-            {
-                m_Completed -= value;
-            }
+            get { return m_IsDone ? 1f : 0f; }
         }
 
         internal void Finish()
@@ -168,20 +80,6 @@ namespace UnityEngine
                 return;
             }
             m_IsDone = true;
-            m_Progress = 1f;
-            Action<AsyncOperation> c = m_Completed;
-            m_Completed = null;
-            if (c != null)
-            {
-                try
-                {
-                    c(this);
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                }
-            }
         }
     }
 
@@ -191,13 +89,11 @@ namespace UnityEngine
         internal enum Phase
         {
             AfterUpdate,
-            EndOfFrame,
-            FixedUpdate
+            EndOfFrame
         }
 
         private static readonly List<Coroutine> s_All = new List<Coroutine>();
         private static readonly object s_EndOfFrame = new object();
-        private static readonly object s_Fixed = new object();
 
         internal static void Clear()
         {
@@ -222,17 +118,6 @@ namespace UnityEngine
             s_All.Add(co);
             Advance(co);
             return co;
-        }
-
-        internal static void Stop(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine co in s_All.ToArray())
-            {
-                if (ReferenceEquals(co.m_Owner, owner) && ReferenceEquals(co.m_Routine, routine))
-                {
-                    End(co);
-                }
-            }
         }
 
         internal static void Stop(MonoBehaviour owner, Coroutine routine)
@@ -333,11 +218,6 @@ namespace UnityEngine
                     co.m_WaitFrame = EngineHost.s_InEndOfFrame ? EngineHost.s_Frame + 1 : EngineHost.s_Frame;
                     return;
                 }
-                if (y is WaitForFixedUpdate)
-                {
-                    co.m_Wait = s_Fixed;
-                    return;
-                }
                 if (y is Coroutine)
                 {
                     Coroutine child = (Coroutine)y;
@@ -420,11 +300,7 @@ namespace UnityEngine
             {
                 return ReferenceEquals(w, s_EndOfFrame) && EngineHost.s_Frame >= co.m_WaitFrame;
             }
-            if (phase == Phase.FixedUpdate)
-            {
-                return ReferenceEquals(w, s_Fixed);
-            }
-            if (ReferenceEquals(w, s_EndOfFrame) || ReferenceEquals(w, s_Fixed) || w is Coroutine)
+            if (ReferenceEquals(w, s_EndOfFrame) || w is Coroutine)
             {
                 return false;
             }
@@ -442,20 +318,9 @@ namespace UnityEngine
             }
             return EngineHost.s_Frame > co.m_WaitFrame;
         }
-
-        internal static void StopFor(GameObject go)
-        {
-            foreach (Coroutine co in s_All.ToArray())
-            {
-                if (!ReferenceEquals(co.m_Owner, null) && ReferenceEquals(co.m_Owner.m_GameObject, go))
-                {
-                    End(co);
-                }
-            }
-        }
     }
 
-    /// <summary>Keeps the pending Invoke and InvokeRepeating calls.</summary>
+    /// <summary>Keeps the pending Invoke calls.</summary>
     internal static class Invokes
     {
         private sealed class Entry
@@ -463,7 +328,6 @@ namespace UnityEngine
             public MonoBehaviour Owner;
             public string Method;
             public double Time;
-            public float Repeat;
             public bool Cancelled;
         }
 
@@ -474,38 +338,25 @@ namespace UnityEngine
             s_All.Clear();
         }
 
-        internal static void Add(MonoBehaviour owner, string method, float time, float repeat)
+        internal static void Add(MonoBehaviour owner, string method, float time)
         {
             Entry e = new Entry();
             e.Owner = owner;
             e.Method = method;
             e.Time = UnityEngine.Time.s_Time + Math.Max(0f, time);
-            e.Repeat = repeat;
             s_All.Add(e);
         }
 
-        internal static void Cancel(MonoBehaviour owner, string method)
+        internal static void Cancel(MonoBehaviour owner)
         {
             foreach (Entry e in s_All.ToArray())
             {
-                if (ReferenceEquals(e.Owner, owner) && (method == null || e.Method == method))
+                if (ReferenceEquals(e.Owner, owner))
                 {
                     e.Cancelled = true;
                     s_All.Remove(e);
                 }
             }
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            foreach (Entry e in s_All)
-            {
-                if (ReferenceEquals(e.Owner, owner) && (method == null || e.Method == method))
-                {
-                    return true;
-                }
-            }
-            return false;
         }
 
         internal static void Run()
@@ -525,14 +376,7 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                if (e.Repeat > 0f)
-                {
-                    e.Time += e.Repeat;
-                }
-                else
-                {
-                    s_All.Remove(e);
-                }
+                s_All.Remove(e);
                 if (!Messages.Send(e.Owner, e.Method, null, false))
                 {
                     Debug.LogError("Trying to Invoke method: " + e.Owner.GetType().Name + "." + e.Method + " couldn't be called.");

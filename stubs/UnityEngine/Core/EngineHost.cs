@@ -78,7 +78,6 @@ namespace UnityEngine
                 Time.s_InFixedUpdate = true;
                 CallAll("FixedUpdate");
                 Time.s_InFixedUpdate = false;
-                Coroutines.Run(Coroutines.Phase.FixedUpdate);
             }
             if (fixedSteps == 50)
             {
@@ -99,7 +98,6 @@ namespace UnityEngine
             PlayerPrefs.FlushIfDirty();
 
             Time.s_Time += Time.s_DeltaTime;
-            Time.s_UnscaledTime += deltaTime;
             Time.s_Realtime += deltaTime;
         }
 
@@ -114,18 +112,6 @@ namespace UnityEngine
                 }
             }
             PlayerPrefs.Save();
-        }
-
-        /// <summary>Sends OnApplicationFocus(focus) to every active behaviour.</summary>
-        public static void ApplicationFocus(bool focus)
-        {
-            SendToActive("OnApplicationFocus", focus);
-        }
-
-        /// <summary>Sends OnApplicationPause(pause) to every active behaviour.</summary>
-        public static void ApplicationPause(bool pause)
-        {
-            SendToActive("OnApplicationPause", pause);
         }
 
         /// <summary>Destroys every object and clears the engine's state (time, scenes, caches, PlayerPrefs in memory).</summary>
@@ -220,11 +206,6 @@ namespace UnityEngine
         internal static string SceneOf(GameObject go)
         {
             return go.m_Transform.root.m_GameObject.m_SceneName ?? "";
-        }
-
-        internal static List<Transform> Roots
-        {
-            get { return s_Roots; }
         }
 
         /// <summary>Live scene objects, depth first from the roots; inactive ones only when asked.</summary>
@@ -353,17 +334,6 @@ namespace UnityEngine
             if (routine != null && mb != null && mb.gameObject.activeInHierarchy)
             {
                 mb.StartCoroutine(routine);
-            }
-        }
-
-        private static void SendToActive(string name, object arg)
-        {
-            foreach (MonoBehaviour mb in s_Behaviours.ToArray())
-            {
-                if (mb != null && mb.m_Awoken && mb.gameObject.activeInHierarchy)
-                {
-                    Messages.Call(mb, name, arg);
-                }
             }
         }
 
@@ -589,7 +559,7 @@ namespace UnityEngine
                     }
                 }
                 Coroutines.StopAll(mb);
-                Invokes.Cancel(mb, null);
+                Invokes.Cancel(mb);
                 s_Behaviours.Remove(mb);
             }
             c.m_Destroyed = true;
@@ -639,7 +609,7 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in behaviours)
             {
                 Coroutines.StopAll(mb);
-                Invokes.Cancel(mb, null);
+                Invokes.Cancel(mb);
                 s_Behaviours.Remove(mb);
             }
             foreach (Transform t in all)

@@ -46,11 +46,6 @@ namespace UnityEngine
             return found;
         }
 
-        internal static bool Has(MonoBehaviour mb, string name)
-        {
-            return Find(mb.GetType(), name).Length > 0;
-        }
-
         private static MethodInfo Pick(MethodInfo[] methods, object value, bool withArg)
         {
             MethodInfo none = null;
@@ -99,17 +94,6 @@ namespace UnityEngine
                 mb.StartCoroutine(routine);
             }
             return true;
-        }
-
-        /// <summary>Calls a life-cycle message; an IEnumerator result (such as IEnumerator Start) runs as a coroutine.</summary>
-        internal static void Call(MonoBehaviour mb, string name)
-        {
-            Send(mb, name, null, false);
-        }
-
-        internal static void Call(MonoBehaviour mb, string name, object arg)
-        {
-            Send(mb, name, arg, true);
         }
 
         internal static IEnumerator CallForEnumerator(MonoBehaviour mb, string name, object value)

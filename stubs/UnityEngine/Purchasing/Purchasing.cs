@@ -1,4 +1,4 @@
-// Stand-in for Unity IAP (UnityEngine.Purchasing, UnityEngine.Purchasing.Extension): a billing service that answers unpaid; only a test's own TestApproveNextPurchase call lets one purchase through.
+// Stand-in for Unity IAP (UnityEngine.Purchasing, UnityEngine.Purchasing.Extension): a billing service that answers unpaid; every purchase fails.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Purchasing.Extension;
@@ -15,22 +15,17 @@ namespace UnityEngine.Purchasing
 {
     public enum ProductType
     {
-        Consumable,
-        NonConsumable,
-        Subscription
+        Consumable
     }
 
     public enum FakeStoreUIMode
     {
-        Default,
-        StandardUser,
-        DeveloperUser
+        StandardUser
     }
 
     public enum PurchaseProcessingResult
     {
-        Complete,
-        Pending
+        Complete
     }
 
     public enum PurchaseFailureReason
@@ -38,24 +33,18 @@ namespace UnityEngine.Purchasing
         PurchasingUnavailable,
         ExistingPurchasePending,
         ProductUnavailable,
-        SignatureInvalid,
         UserCancelled,
         PaymentDeclined,
-        DuplicateTransaction,
         Unknown
     }
 
     public enum InitializationFailureReason
     {
-        PurchasingUnavailable,
         NoProductsAvailable,
         AppNotKnown
     }
 
-    /// <summary>
-    /// The store module. The stand-in store declines every payment; a test (never the game or
-    /// the Player) may call TestApproveNextPurchase to let the next InitiatePurchase succeed.
-    /// </summary>
+    /// <summary>The store module. The stand-in store declines every payment.</summary>
     public class StandardPurchasingModule : IPurchasingModule
     {
         private static readonly StandardPurchasingModule s_Instance = new StandardPurchasingModule();
@@ -64,20 +53,11 @@ namespace UnityEngine.Purchasing
         {
         }
 
-        /// <summary>Set by TestApproveNextPurchase; the next InitiatePurchase takes it.</summary>
-        internal static bool ApproveNextPurchase;
-
         public FakeStoreUIMode useFakeStoreUIMode { get; set; }
 
         public static StandardPurchasingModule Instance()
         {
             return s_Instance;
-        }
-
-        /// <summary>Stand-in only, for tests: the next InitiatePurchase is paid and reaches ProcessPurchase.</summary>
-        public static void TestApproveNextPurchase()
-        {
-            ApproveNextPurchase = true;
         }
     }
 
@@ -140,33 +120,21 @@ namespace UnityEngine.Purchasing
     /// <summary>Store texts of a product. The stand-in store knows no prices.</summary>
     public class ProductMetadata
     {
-        public ProductMetadata(string priceString, string title, string description, string currencyCode, decimal localizedPrice)
+        internal ProductMetadata(string title)
         {
-            localizedPriceString = priceString;
             localizedTitle = title;
-            localizedDescription = description;
-            isoCurrencyCode = currencyCode;
-            this.localizedPrice = localizedPrice;
         }
 
-        public string localizedPriceString { get; private set; }
-
         public string localizedTitle { get; private set; }
-
-        public string localizedDescription { get; private set; }
-
-        public string isoCurrencyCode { get; private set; }
-
-        public decimal localizedPrice { get; private set; }
     }
 
-    /// <summary>A product of the store; receipt and transaction id exist only after a paid purchase.</summary>
+    /// <summary>A product of the store; a transaction id exists only after a paid purchase (there is none).</summary>
     public class Product
     {
         internal Product(ProductDefinition definition)
         {
             this.definition = definition;
-            metadata = new ProductMetadata("", definition.id, "", "", 0m);
+            metadata = new ProductMetadata(definition.id);
             availableToPurchase = true;
         }
 
@@ -176,14 +144,7 @@ namespace UnityEngine.Purchasing
 
         public bool availableToPurchase { get; private set; }
 
-        public string transactionID { get; internal set; }
-
-        public string receipt { get; internal set; }
-
-        public bool hasReceipt
-        {
-            get { return !string.IsNullOrEmpty(receipt); }
-        }
+        public string transactionID { get; private set; }
     }
 
     public class ProductCollection
@@ -209,11 +170,6 @@ namespace UnityEngine.Purchasing
 
     public class PurchaseEventArgs
     {
-        internal PurchaseEventArgs(Product purchasedProduct)
-        {
-            this.purchasedProduct = purchasedProduct;
-        }
-
         public Product purchasedProduct { get; private set; }
     }
 
@@ -221,8 +177,6 @@ namespace UnityEngine.Purchasing
     public interface IStoreListener
     {
         void OnInitializeFailed(InitializationFailureReason error);
-
-        PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e);
 
         void OnPurchaseFailed(Product i, PurchaseFailureReason p);
 
@@ -234,10 +188,6 @@ namespace UnityEngine.Purchasing
         ProductCollection products { get; }
 
         void InitiatePurchase(Product product);
-
-        void InitiatePurchase(string productId);
-
-        void ConfirmPendingPurchase(Product product);
     }
 
     public interface IStoreExtension
@@ -283,17 +233,13 @@ namespace UnityEngine.Purchasing
 
     /// <summary>
     /// The stand-in store: controller and extensions at once. A purchase is answered on a later
-    /// frame: refused (OnPurchaseFailed PurchasingUnavailable: no store here) unless a test approved it, then
-    /// ProcessPurchase with a receipt. Restoring finds nothing (false).
+    /// frame: refused (OnPurchaseFailed PurchasingUnavailable: no store here). Restoring finds nothing (false).
     /// </summary>
     internal sealed class StandInStore : IStoreController, IExtensionProvider, IAppleExtensions, IGooglePlayStoreExtensions
     {
         private readonly IStoreListener m_Listener;
         private readonly ProductCollection m_Products;
-        private readonly List<Product> m_Pending = new List<Product>();
         private bool m_Purchasing;
-        private int m_TransactionCount;
-        private Action<Product> m_DeferredListener;
 
         internal StandInStore(IStoreListener listener, List<ProductDefinition> definitions)
         {
@@ -306,55 +252,25 @@ namespace UnityEngine.Purchasing
             get { return m_Products; }
         }
 
-        public void InitiatePurchase(string productId)
-        {
-            Product product = m_Products.WithID(productId);
-            if (product == null)
-            {
-                Product unknown = new Product(new ProductDefinition(productId, productId, ProductType.Consumable));
-                StandInScheduler.Later(1, () => m_Listener.OnPurchaseFailed(unknown, PurchaseFailureReason.ProductUnavailable));
-                return;
-            }
-            InitiatePurchase(product);
-        }
-
         public void InitiatePurchase(Product product)
         {
-            bool approved = StandardPurchasingModule.ApproveNextPurchase;
-            StandardPurchasingModule.ApproveNextPurchase = false;
             if (product == null || m_Products.WithID(product.definition.id) != product)
             {
                 StandInScheduler.Later(1, () => m_Listener.OnPurchaseFailed(product, PurchaseFailureReason.ProductUnavailable));
                 return;
             }
-            if (m_Purchasing || m_Pending.Contains(product))
+            if (m_Purchasing)
             {
                 StandInScheduler.Later(1, () => m_Listener.OnPurchaseFailed(product, PurchaseFailureReason.ExistingPurchasePending));
                 return;
             }
             m_Purchasing = true;
-            Debug.Log("[Unity IAP stand-in] InitiatePurchase " + product.definition.id + (approved ? " (approved by test)" : " (unpaid)"));
+            Debug.Log("[Unity IAP stand-in] InitiatePurchase " + product.definition.id + " (unpaid)");
             StandInScheduler.Later(1, () =>
             {
                 m_Purchasing = false;
-                if (!approved)
-                {
-                    m_Listener.OnPurchaseFailed(product, PurchaseFailureReason.PurchasingUnavailable);
-                    return;
-                }
-                m_TransactionCount++;
-                product.transactionID = "stand-in-transaction-" + m_TransactionCount;
-                product.receipt = "{\"Store\":\"StandIn\",\"TransactionID\":\"" + product.transactionID + "\",\"Payload\":\"\"}";
-                if (m_Listener.ProcessPurchase(new PurchaseEventArgs(product)) == PurchaseProcessingResult.Pending)
-                {
-                    m_Pending.Add(product);
-                }
+                m_Listener.OnPurchaseFailed(product, PurchaseFailureReason.PurchasingUnavailable);
             });
-        }
-
-        public void ConfirmPendingPurchase(Product product)
-        {
-            m_Pending.Remove(product);
         }
 
         public T GetExtension<T>() where T : IStoreExtension
@@ -375,7 +291,6 @@ namespace UnityEngine.Purchasing
 
         public void RegisterPurchaseDeferredListener(Action<Product> callback)
         {
-            m_DeferredListener = callback;
         }
     }
 }

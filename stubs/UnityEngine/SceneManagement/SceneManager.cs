@@ -24,44 +24,6 @@ namespace UnityEngine.SceneManagement
             get { return m_Name ?? ""; }
         }
 
-        public int buildIndex
-        {
-            get { return SceneManager.IndexOf(name); }
-        }
-
-        public bool isLoaded
-        {
-            get { return SceneManager.IsLoaded(name); }
-        }
-
-        public bool IsValid()
-        {
-            return !string.IsNullOrEmpty(m_Name);
-        }
-
-        public GameObject[] GetRootGameObjects()
-        {
-            List<GameObject> list = new List<GameObject>();
-            foreach (Transform t in EngineHost.Roots)
-            {
-                if ((t.m_GameObject.m_SceneName ?? "") == name)
-                {
-                    list.Add(t.m_GameObject);
-                }
-            }
-            return list.ToArray();
-        }
-
-        public static bool operator ==(Scene a, Scene b)
-        {
-            return a.name == b.name;
-        }
-
-        public static bool operator !=(Scene a, Scene b)
-        {
-            return a.name != b.name;
-        }
-
         public override bool Equals(object other)
         {
             return other is Scene && ((Scene)other).name == name;
@@ -103,11 +65,6 @@ namespace UnityEngine.SceneManagement
             }
         }
 
-        internal static int IndexOf(string name)
-        {
-            return s_BuildOrder.IndexOf(name);
-        }
-
         internal static bool IsLoaded(string name)
         {
             return s_Loaded.Contains(name);
@@ -145,16 +102,6 @@ namespace UnityEngine.SceneManagement
             }
         }
 
-        public static AsyncOperation LoadSceneAsync(string sceneName)
-        {
-            return LoadSceneAsync(sceneName, LoadSceneMode.Single);
-        }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
-        {
-            return Queue(sceneName, mode, false);
-        }
-
         /// <summary>A scene that is not loaded (or an empty name) is refused, as Unity refuses an invalid scene.</summary>
         public static AsyncOperation UnloadSceneAsync(string sceneName)
         {
@@ -163,11 +110,6 @@ namespace UnityEngine.SceneManagement
                 throw new ArgumentException("Scene to unload is invalid");
             }
             return Queue(sceneName, LoadSceneMode.Additive, true);
-        }
-
-        public static AsyncOperation UnloadSceneAsync(Scene scene)
-        {
-            return UnloadSceneAsync(scene.name);
         }
 
         private static AsyncOperation Queue(string name, LoadSceneMode mode, bool unload)
@@ -186,11 +128,6 @@ namespace UnityEngine.SceneManagement
         {
             foreach (Pending p in s_Pending.ToArray())
             {
-                if (!p.Operation.allowSceneActivation && !p.Unload)
-                {
-                    p.Operation.m_Progress = 0.9f;
-                    continue;
-                }
                 s_Pending.Remove(p);
                 if (p.Unload)
                 {

@@ -7,12 +7,9 @@ namespace UnityEngine
 {
     public enum WrapMode
     {
-        Once = 1,
         Loop = 2,
-        PingPong = 4,
         Default = 0,
-        ClampForever = 8,
-        Clamp = 1
+        ClampForever = 8
     }
 
     /// <summary>A call to a function of the animated object's behaviours at a time of a clip.</summary>
@@ -20,10 +17,6 @@ namespace UnityEngine
     {
         public string functionName = "";
         public float time;
-        public string stringParameter = "";
-        public int intParameter;
-        public float floatParameter;
-        public Object objectReferenceParameter;
     }
 
     /// <summary>Clip data (the name and constructor are in the engine core): length, events, wrap mode.</summary>
@@ -31,12 +24,6 @@ namespace UnityEngine
     {
         [SerializeField]
         private float m_Length = 1f;
-
-        [SerializeField]
-        private float m_FrameRate = 60f;
-
-        [SerializeField]
-        private bool m_Legacy = true;
 
         [SerializeField]
         private WrapMode m_WrapMode = WrapMode.Default;
@@ -51,33 +38,10 @@ namespace UnityEngine
             internal set { m_Length = value; }
         }
 
-        public float frameRate
-        {
-            get { return m_FrameRate; }
-            set { m_FrameRate = value; }
-        }
-
-        public bool legacy
-        {
-            get { return m_Legacy; }
-            set { m_Legacy = value; }
-        }
-
         public WrapMode wrapMode
         {
             get { return m_WrapMode; }
             set { m_WrapMode = value; }
-        }
-
-        /// <summary>A copy of the events, ordered by time.</summary>
-        public AnimationEvent[] events
-        {
-            get { return m_Events.ToArray(); }
-            set
-            {
-                m_Events = new List<AnimationEvent>(value ?? new AnimationEvent[0]);
-                SortEvents();
-            }
         }
 
         public void AddEvent(AnimationEvent evt)
@@ -185,7 +149,7 @@ namespace UnityEngine
     /// Legacy animation player: Play starts a clip from its start; each frame (in the Update phase, while
     /// the object is active and the component enabled) it advances by the frame's game time times the
     /// state's speed, calls the clip's events that it passes (SendMessage-like, on the object's
-    /// behaviours) and stops a Once clip at its end. Stand-in: a MonoBehaviour, so the engine steps it.
+    /// behaviours) and stops a clip that does not loop at its end. Stand-in: a MonoBehaviour, so the engine steps it.
     /// </summary>
     public sealed class Animation : MonoBehaviour
     {
@@ -196,53 +160,10 @@ namespace UnityEngine
         private AnimationClip[] m_Animations = new AnimationClip[0];
 
         [SerializeField]
-        private WrapMode m_WrapMode = WrapMode.Default;
-
-        [SerializeField]
         private bool m_PlayAutomatically = true;
 
         [NonSerialized]
         private List<AnimationState> m_States;
-
-        /// <summary>The default clip, played by Play() and when playAutomatically is on.</summary>
-        public AnimationClip clip
-        {
-            get { return m_Animation; }
-            set { m_Animation = value; }
-        }
-
-        public bool playAutomatically
-        {
-            get { return m_PlayAutomatically; }
-            set { m_PlayAutomatically = value; }
-        }
-
-        /// <summary>Wrap mode of the clips whose own mode is Default.</summary>
-        public WrapMode wrapMode
-        {
-            get { return m_WrapMode; }
-            set { m_WrapMode = value; }
-        }
-
-        public bool isPlaying
-        {
-            get
-            {
-                foreach (AnimationState s in States)
-                {
-                    if (s.enabled)
-                    {
-                        return true;
-                    }
-                }
-                return false;
-            }
-        }
-
-        public AnimationState this[string name]
-        {
-            get { return FindState(name); }
-        }
 
         /// <summary>The states, made from the serialized clips on first use (each clip under its own name).</summary>
         private List<AnimationState> States
@@ -286,17 +207,6 @@ namespace UnityEngine
             return s != null ? s.clip : null;
         }
 
-        public void AddClip(AnimationClip clip, string newName)
-        {
-            RemoveClip(newName);
-            States.Add(new AnimationState(newName, clip));
-        }
-
-        public void RemoveClip(string clipName)
-        {
-            States.RemoveAll(s => s.name == clipName);
-        }
-
         public bool Play()
         {
             return m_Animation != null && Play(m_Animation.name);
@@ -334,22 +244,6 @@ namespace UnityEngine
             }
         }
 
-        public void Stop(string name)
-        {
-            AnimationState s = FindState(name);
-            if (s != null)
-            {
-                s.enabled = false;
-                s.time = 0f;
-            }
-        }
-
-        public bool IsPlaying(string name)
-        {
-            AnimationState s = FindState(name);
-            return s != null && s.enabled;
-        }
-
         /// <summary>With playAutomatically on, the default clip plays whenever the object becomes active.</summary>
         private void OnEnable()
         {
@@ -375,7 +269,7 @@ namespace UnityEngine
                     continue;
                 }
                 float length = state.length;
-                WrapMode mode = state.wrapMode != WrapMode.Default ? state.wrapMode : m_WrapMode;
+                WrapMode mode = state.wrapMode;
                 float from = state.restarted ? -1f : state.time;
                 float to = state.time + deltaTime * state.speed;
                 state.restarted = false;
@@ -425,7 +319,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Calls the event's function on each behaviour of this object that has it, with the parameter its signature takes.</summary>
+        /// <summary>Calls the event's function on each behaviour of this object that has it, with the event if it takes one (another parameter gets its default value).</summary>
         private void SendEvent(AnimationEvent e)
         {
             bool received = false;
@@ -443,29 +337,9 @@ namespace UnityEngine
                 received = true;
                 ParameterInfo[] ps = method.GetParameters();
                 object[] args = new object[ps.Length];
-                if (ps.Length == 1)
+                if (ps.Length == 1 && ps[0].ParameterType == typeof(AnimationEvent))
                 {
-                    Type t = ps[0].ParameterType;
-                    if (t == typeof(AnimationEvent))
-                    {
-                        args[0] = e;
-                    }
-                    else if (t == typeof(string))
-                    {
-                        args[0] = e.stringParameter;
-                    }
-                    else if (t == typeof(int) || t.IsEnum)
-                    {
-                        args[0] = t.IsEnum ? Enum.ToObject(t, e.intParameter) : e.intParameter;
-                    }
-                    else if (t == typeof(float))
-                    {
-                        args[0] = e.floatParameter;
-                    }
-                    else
-                    {
-                        args[0] = e.objectReferenceParameter;
-                    }
+                    args[0] = e;
                 }
                 try
                 {

@@ -1,4 +1,4 @@
-// Stand-in for Unity's AudioSource, AudioListener and the clip length of AudioClip: sound is a device, so playing only logs what would be heard.
+// Stand-in for Unity's AudioSource and the clip length of AudioClip: sound is a device, so playing only logs what would be heard.
 namespace UnityEngine
 {
     /// <summary>Clip data (the name and constructor are in the engine core).</summary>
@@ -25,14 +25,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class AudioListener : Behaviour
-    {
-    }
-
-    /// <summary>
-    /// A sound player. Play/PlayOneShot/PlayClipAtPoint log "[Audio] ..." lines; isPlaying follows the
-    /// clip's length in game time (a looping clip plays until stopped).
-    /// </summary>
+    /// <summary>A sound player. Play/Stop/PlayClipAtPoint log "[Audio] ..." lines.</summary>
     public sealed class AudioSource : Behaviour
     {
         [SerializeField]
@@ -42,19 +35,10 @@ namespace UnityEngine
         private float m_Volume = 1f;
 
         [SerializeField]
-        private bool m_Mute;
-
-        [SerializeField]
         private bool m_Loop;
 
         [System.NonSerialized]
         private bool m_Playing;
-
-        [System.NonSerialized]
-        private float m_StartTime;
-
-        [System.NonSerialized]
-        private float m_PausedAt = -1f;
 
         public AudioClip clip
         {
@@ -69,46 +53,10 @@ namespace UnityEngine
             set { m_Volume = Mathf.Clamp01(value); }
         }
 
-        public bool mute
-        {
-            get { return m_Mute; }
-            set { m_Mute = value; }
-        }
-
         public bool loop
         {
             get { return m_Loop; }
             set { m_Loop = value; }
-        }
-
-        /// <summary>Seconds into the clip.</summary>
-        public float time
-        {
-            get
-            {
-                if (!isPlaying)
-                {
-                    return m_PausedAt >= 0f ? m_PausedAt : 0f;
-                }
-                float t = Time.time - m_StartTime;
-                return m_Loop && m_Clip != null && m_Clip.length > 0f ? t % m_Clip.length : t;
-            }
-        }
-
-        public bool isPlaying
-        {
-            get
-            {
-                if (!m_Playing || m_Clip == null)
-                {
-                    return false;
-                }
-                if (!m_Loop && Time.time - m_StartTime >= m_Clip.length)
-                {
-                    m_Playing = false;
-                }
-                return m_Playing;
-            }
         }
 
         public void Play()
@@ -117,24 +65,8 @@ namespace UnityEngine
             {
                 return;
             }
-            float from = m_PausedAt >= 0f ? m_PausedAt : 0f;
-            m_PausedAt = -1f;
             m_Playing = true;
-            m_StartTime = Time.time - from;
             Log("play", m_Clip, m_Volume);
-        }
-
-        public void PlayOneShot(AudioClip clip)
-        {
-            PlayOneShot(clip, 1f);
-        }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale)
-        {
-            if (clip != null)
-            {
-                Log("play one shot", clip, m_Volume * volumeScale);
-            }
         }
 
         public void Stop()
@@ -144,16 +76,6 @@ namespace UnityEngine
                 Debug.Log("[Audio] stop " + m_Clip.name + " on " + gameObject.name);
             }
             m_Playing = false;
-            m_PausedAt = -1f;
-        }
-
-        public void Pause()
-        {
-            if (isPlaying)
-            {
-                m_PausedAt = time;
-                m_Playing = false;
-            }
         }
 
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
@@ -173,7 +95,7 @@ namespace UnityEngine
         private void Log(string what, AudioClip played, float vol)
         {
             Debug.Log("[Audio] " + what + " " + played.name + " on " + gameObject.name + " volume " + vol
-                + (m_Loop ? " loop" : "") + (m_Mute ? " (muted)" : ""));
+                + (m_Loop ? " loop" : ""));
         }
     }
 }

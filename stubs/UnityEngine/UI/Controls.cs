@@ -17,10 +17,9 @@ namespace UnityEngine.UI
             set { m_Interactable = value; }
         }
 
-        /// <summary>Interactable itself and not switched off by a CanvasGroup above it.</summary>
         public virtual bool IsInteractable()
         {
-            return m_Interactable && CanvasGroup.AllowsInteraction(transform);
+            return m_Interactable;
         }
     }
 
@@ -62,30 +61,12 @@ namespace UnityEngine.UI
         }
 
         [SerializeField]
-        private float m_MinValue = 0f;
-
-        [SerializeField]
-        private float m_MaxValue = 1f;
-
-        [SerializeField]
         protected float m_Value;
 
         [SerializeField]
         private SliderEvent m_OnValueChanged = new SliderEvent();
 
-        public float minValue
-        {
-            get { return m_MinValue; }
-            set { m_MinValue = value; Set(m_Value); }
-        }
-
-        public float maxValue
-        {
-            get { return m_MaxValue; }
-            set { m_MaxValue = value; Set(m_Value); }
-        }
-
-        /// <summary>Kept within minValue..maxValue; a change fires <see cref="onValueChanged"/>.</summary>
+        /// <summary>Kept within 0..1 (Unity's default range); a change fires <see cref="onValueChanged"/>.</summary>
         public virtual float value
         {
             get { return m_Value; }
@@ -100,7 +81,7 @@ namespace UnityEngine.UI
 
         private void Set(float input)
         {
-            float newValue = Mathf.Clamp(input, Mathf.Min(m_MinValue, m_MaxValue), Mathf.Max(m_MinValue, m_MaxValue));
+            float newValue = Mathf.Clamp01(input);
             if (m_Value == newValue)
             {
                 return;
@@ -111,53 +92,24 @@ namespace UnityEngine.UI
     }
 
     /// <summary>
-    /// A scroll view: dragging moves its content inside the viewport along the enabled axes; the normalized
+    /// A scroll view: dragging moves its content inside the view along the enabled axes; the normalized
     /// positions are 0 at the bottom/left end and 1 at the top/right end of the content's spare length.
     /// </summary>
     public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
-        [Serializable]
-        public class ScrollRectEvent : UnityEvent<Vector2>
-        {
-        }
-
         [SerializeField]
         private RectTransform m_Content;
 
         [SerializeField]
-        private RectTransform m_Viewport;
-
-        [SerializeField]
-        private bool m_Horizontal = true;
-
-        [SerializeField]
         private bool m_Vertical = true;
-
-        [SerializeField]
-        private ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
 
         [NonSerialized]
         private Vector2 m_Normalized = new Vector2(0f, 1f);
-
-        [NonSerialized]
-        private Vector2 m_Velocity;
 
         public RectTransform content
         {
             get { return m_Content; }
             set { m_Content = value; }
-        }
-
-        public RectTransform viewport
-        {
-            get { return m_Viewport; }
-            set { m_Viewport = value; }
-        }
-
-        public bool horizontal
-        {
-            get { return m_Horizontal; }
-            set { m_Horizontal = value; }
         }
 
         public bool vertical
@@ -166,44 +118,20 @@ namespace UnityEngine.UI
             set { m_Vertical = value; }
         }
 
-        public ScrollRectEvent onValueChanged
-        {
-            get { return m_OnValueChanged; }
-            set { m_OnValueChanged = value; }
-        }
-
-        /// <summary>Scroll speed of the content (the stand-in does not glide: drags move the content directly).</summary>
-        public Vector2 velocity
-        {
-            get { return m_Velocity; }
-            set { m_Velocity = value; }
-        }
-
-        public void StopMovement()
-        {
-            m_Velocity = Vector2.zero;
-        }
-
-        public Vector2 normalizedPosition
-        {
-            get { return m_Normalized; }
-            set { SetNormalized(value); }
-        }
-
         public float verticalNormalizedPosition
         {
             get { return m_Normalized.y; }
             set { SetNormalized(new Vector2(m_Normalized.x, value)); }
         }
 
-        /// <summary>How far the content can move on each axis: its size less the viewport's, not below 0.</summary>
+        /// <summary>How far the content can move on each axis: its size less the view's, not below 0.</summary>
         private Vector2 SpareLength()
         {
             if (m_Content == null)
             {
                 return Vector2.zero;
             }
-            RectTransform view = m_Viewport != null ? m_Viewport : transform as RectTransform;
+            RectTransform view = transform as RectTransform;
             Vector2 viewSize = view != null ? view.sizeDelta : Vector2.zero;
             Vector2 contentSize = m_Content.sizeDelta;
             return new Vector2(Mathf.Max(0f, contentSize.x - viewSize.x), Mathf.Max(0f, contentSize.y - viewSize.y));
@@ -221,17 +149,11 @@ namespace UnityEngine.UI
                 p.y -= (target.y - m_Normalized.y) * spare.y;
                 m_Content.localPosition = p;
             }
-            if (target == m_Normalized)
-            {
-                return;
-            }
             m_Normalized = target;
-            m_OnValueChanged.Invoke(m_Normalized);
         }
 
         public virtual void OnBeginDrag(PointerEventData eventData)
         {
-            m_Velocity = Vector2.zero;
         }
 
         /// <summary>Moves the content with the pointer along the enabled axes, within its spare length.</summary>
@@ -243,7 +165,7 @@ namespace UnityEngine.UI
             }
             Vector2 spare = SpareLength();
             Vector2 target = m_Normalized;
-            if (m_Horizontal && spare.x > 0f)
+            if (spare.x > 0f)
             {
                 target.x -= eventData.delta.x / spare.x;
             }
@@ -251,23 +173,16 @@ namespace UnityEngine.UI
             {
                 target.y -= eventData.delta.y / spare.y;
             }
-            m_Velocity = Time.deltaTime > 0f ? eventData.delta / Time.deltaTime : Vector2.zero;
             SetNormalized(target);
         }
 
         public virtual void OnEndDrag(PointerEventData eventData)
         {
-            m_Velocity = Vector2.zero;
         }
     }
 
     public class InputField : Selectable
     {
-        [Serializable]
-        public class SubmitEvent : UnityEvent<string>
-        {
-        }
-
         [Serializable]
         public class OnChangeEvent : UnityEvent<string>
         {
@@ -275,9 +190,6 @@ namespace UnityEngine.UI
 
         [SerializeField]
         protected string m_Text = string.Empty;
-
-        [SerializeField]
-        private SubmitEvent m_OnEndEdit = new SubmitEvent();
 
         [SerializeField]
         private OnChangeEvent m_OnValueChanged = new OnChangeEvent();
@@ -296,12 +208,6 @@ namespace UnityEngine.UI
                 m_Text = newText;
                 m_OnValueChanged.Invoke(m_Text);
             }
-        }
-
-        public SubmitEvent onEndEdit
-        {
-            get { return m_OnEndEdit; }
-            set { m_OnEndEdit = value; }
         }
 
         public OnChangeEvent onValueChanged

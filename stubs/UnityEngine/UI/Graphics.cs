@@ -12,9 +12,6 @@ namespace UnityEngine.UI
         [SerializeField]
         protected Material m_Material;
 
-        [SerializeField]
-        private bool m_RaycastTarget = true;
-
         public virtual Color color
         {
             get { return m_Color; }
@@ -25,12 +22,6 @@ namespace UnityEngine.UI
         {
             get { return m_Material; }
             set { m_Material = value; }
-        }
-
-        public virtual bool raycastTarget
-        {
-            get { return m_RaycastTarget; }
-            set { m_RaycastTarget = value; }
         }
 
         public RectTransform rectTransform
@@ -51,9 +42,6 @@ namespace UnityEngine.UI
         [SerializeField]
         private Font m_Font;
 
-        [SerializeField]
-        private int m_FontSize = 14;
-
         public virtual string text
         {
             get { return m_Text; }
@@ -64,12 +52,6 @@ namespace UnityEngine.UI
         {
             get { return m_Font; }
             set { m_Font = value; }
-        }
-
-        public int fontSize
-        {
-            get { return m_FontSize; }
-            set { m_FontSize = value; }
         }
     }
 

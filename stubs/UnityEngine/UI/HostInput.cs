@@ -18,12 +18,9 @@ namespace UnityEngine
         /// <summary>Moves of the pointer between the two ends of a drag (one frame each).</summary>
         private const int DragSteps = 5;
 
-        /// <summary>True while a host pointer is pressed on a UI object (EventSystem.IsPointerOverGameObject).</summary>
-        internal static bool PointerOverUI { get; private set; }
-
         /// <summary>
         /// Pointer down, up and click on the object at the path, over two frames. False when there is no
-        /// active object there, or a CanvasGroup or raycast filter lets the pointer through it.
+        /// active object there, or a raycast filter lets the pointer through it.
         /// </summary>
         public static bool Click(string path)
         {
@@ -47,7 +44,6 @@ namespace UnityEngine
             {
                 Send<IPointerClickHandler>(ev.pointerPress, h => h.OnPointerClick(ev));
             }
-            PointerOverUI = false;
             EndFrame();
             return true;
         }
@@ -84,7 +80,7 @@ namespace UnityEngine
                 Input.MoveMouse(at);
                 if (i == DragSteps && to != null)
                 {
-                    Over(ev, to, at);
+                    Over(ev, to);
                 }
                 if (i == 1)
                 {
@@ -101,7 +97,6 @@ namespace UnityEngine
             Send<IPointerUpHandler>(ev.pointerPress, h => h.OnPointerUp(ev));
             Send<IDropHandler>(GetEventHandler<IDropHandler>(to), h => h.OnDrop(ev));
             Send<IEndDragHandler>(ev.pointerDrag, h => h.OnEndDrag(ev));
-            PointerOverUI = false;
             EndFrame();
             return true;
         }
@@ -188,11 +183,6 @@ namespace UnityEngine
             {
                 return null;
             }
-            if (!CanvasGroup.AllowsRaycasts(go.transform))
-            {
-                Debug.LogWarning("HostInput: a CanvasGroup lets the pointer through " + path);
-                return null;
-            }
             Vector2 at = ScreenPosition(go);
             for (Transform t = go.transform; t != null; t = t.parent)
             {
@@ -219,24 +209,16 @@ namespace UnityEngine
         private static PointerEventData NewPointer(GameObject target, Vector2 at)
         {
             PointerEventData ev = new PointerEventData(EventSystem.current);
-            ev.pointerId = -1;
             ev.button = PointerEventData.InputButton.Left;
             ev.position = at;
-            ev.pressPosition = at;
             ev.delta = Vector2.zero;
-            Over(ev, target, at);
-            ev.pointerPressRaycast = ev.pointerCurrentRaycast;
+            Over(ev, target);
             return ev;
         }
 
-        /// <summary>Puts the pointer over the object: the raycast result, pointerEnter and hovered (it and its ancestors).</summary>
-        private static void Over(PointerEventData ev, GameObject target, Vector2 at)
+        /// <summary>Puts the pointer over the object: pointerEnter and hovered (it and its ancestors).</summary>
+        private static void Over(PointerEventData ev, GameObject target)
         {
-            RaycastResult hit = new RaycastResult();
-            hit.gameObject = target;
-            hit.screenPosition = at;
-            hit.worldPosition = target.transform.position;
-            ev.pointerCurrentRaycast = hit;
             ev.pointerEnter = target;
             ev.hovered.Clear();
             for (Transform t = target.transform; t != null; t = t.parent)
@@ -250,8 +232,6 @@ namespace UnityEngine
         {
             Input.WarpMouse(at);
             Input.SetButton(0, true);
-            PointerOverUI = target.transform is RectTransform;
-            ev.clickCount = 1;
             MouseMessage(target, "OnMouseDown");
             GameObject pressed = GetEventHandler<IPointerDownHandler>(target);
             Send<IPointerDownHandler>(pressed, h => h.OnPointerDown(ev));

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Input, KeyCode, Touch and TouchPhase: the state the host's input (HostInput) feeds frame by frame.
+// Stand-in for Unity's Input, KeyCode and Touch: the state the host's input (HostInput) feeds frame by frame.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -6,10 +6,8 @@ namespace UnityEngine
     /// <summary>Keys the sources ask about (values as Unity numbers them).</summary>
     public enum KeyCode
     {
-        None = 0,
         Escape = 27,
         Space = 32,
-        Alpha0 = 48,
         Alpha1 = 49,
         Alpha2 = 50,
         Alpha3 = 51,
@@ -24,26 +22,12 @@ namespace UnityEngine
         F1 = 282,
         F2 = 283,
         F3 = 284,
-        F4 = 285,
-        Mouse0 = 323
-    }
-
-    public enum TouchPhase
-    {
-        Began = 0,
-        Moved = 1,
-        Stationary = 2,
-        Ended = 3,
-        Canceled = 4
+        F4 = 285
     }
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     /// <summary>
@@ -54,7 +38,6 @@ namespace UnityEngine
     {
         private static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>();
-        private static readonly HashSet<KeyCode> s_Up = new HashSet<KeyCode>();
         private static readonly bool[] s_Button = new bool[3];
         private static readonly bool[] s_ButtonDown = new bool[3];
         private static readonly bool[] s_ButtonUp = new bool[3];
@@ -62,11 +45,6 @@ namespace UnityEngine
         private static Vector2 s_MouseDelta;
 
         public static Vector3 mousePosition { get; internal set; }
-
-        public static int touchCount
-        {
-            get { return s_Touches.Count; }
-        }
 
         public static Touch GetTouch(int index)
         {
@@ -88,19 +66,9 @@ namespace UnityEngine
             return button >= 0 && button < s_ButtonUp.Length && s_ButtonUp[button];
         }
 
-        public static bool GetKey(KeyCode key)
-        {
-            return s_Held.Contains(key);
-        }
-
         public static bool GetKeyDown(KeyCode key)
         {
             return s_Down.Contains(key);
-        }
-
-        public static bool GetKeyUp(KeyCode key)
-        {
-            return s_Up.Contains(key);
         }
 
         /// <summary>"Mouse X"/"Mouse Y": this frame's mouse movement in pixels times 0.1; other axes are 0.</summary>
@@ -156,9 +124,9 @@ namespace UnityEngine
             {
                 s_Down.Add(key);
             }
-            if (!pressed && s_Held.Remove(key))
+            if (!pressed)
             {
-                s_Up.Add(key);
+                s_Held.Remove(key);
             }
         }
 
@@ -166,7 +134,6 @@ namespace UnityEngine
         internal static void EndFrame()
         {
             s_Down.Clear();
-            s_Up.Clear();
             for (int i = 0; i < s_ButtonDown.Length; i++)
             {
                 s_ButtonDown[i] = false;

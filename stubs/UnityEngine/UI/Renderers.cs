@@ -5,19 +5,10 @@ namespace UnityEngine
     public class Renderer : Component
     {
         [SerializeField]
-        private bool m_Enabled = true;
-
-        [SerializeField]
         private Material[] m_Materials = new Material[0];
 
         [SerializeField]
         private int m_SortingOrder;
-
-        public bool enabled
-        {
-            get { return m_Enabled; }
-            set { m_Enabled = value; }
-        }
 
         public int sortingOrder
         {
@@ -30,20 +21,6 @@ namespace UnityEngine
         {
             get { return (Material[])m_Materials.Clone(); }
             set { m_Materials = value != null ? (Material[])value.Clone() : new Material[0]; }
-        }
-
-        /// <summary>The first material.</summary>
-        public Material material
-        {
-            get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
-            set
-            {
-                if (m_Materials.Length == 0)
-                {
-                    m_Materials = new Material[1];
-                }
-                m_Materials[0] = value;
-            }
         }
     }
 
@@ -82,19 +59,10 @@ namespace UnityEngine
         [SerializeField]
         private string m_Text = "";
 
-        [SerializeField]
-        private Color m_Color = Color.white;
-
         public string text
         {
             get { return m_Text; }
             set { m_Text = value ?? ""; }
-        }
-
-        public Color color
-        {
-            get { return m_Color; }
-            set { m_Color = value; }
         }
     }
 }

@@ -142,12 +142,6 @@ namespace UnityEngine.Events
 
         private readonly List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
 
-        /// <summary>Removes the runtime listeners; the persistent calls stay, as in Unity.</summary>
-        public void RemoveAllListeners()
-        {
-            m_Listeners.Clear();
-        }
-
         /// <summary>Snapshot of the listeners, so a listener may add or remove others while the event runs.</summary>
         protected System.Delegate[] Snapshot()
         {
@@ -191,11 +185,6 @@ namespace UnityEngine.Events
             m_Listeners.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            m_Listeners.Remove(call);
-        }
-
         public void Invoke()
         {
             InvokePersistent(null, null);
@@ -209,16 +198,6 @@ namespace UnityEngine.Events
     [System.Serializable]
     public class UnityEvent<T0> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0> call)
-        {
-            m_Listeners.Add(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            m_Listeners.Remove(call);
-        }
-
         public void Invoke(T0 arg0)
         {
             InvokePersistent(typeof(T0), arg0);
