@@ -32,20 +32,29 @@ namespace Tests
             Assert.Equal((coins + 9 * income).ToString(), Seed.Saved(data, "coin"));
         }
 
+        /// <summary>
+        /// Taps the UFO's entry, shows its form and takes its "watch ad" reward, the given number of times 5 s apart, closing
+        /// the VIP offer whenever it is open.
+        /// </summary>
+        public static string[] TakeUfos(int tries)
+        {
+            string ufo = "Canvas/Normal/UFOUIForm(Clone)/Panel";
+            List<string> commands = new List<string> { "wait 5" };
+            for (int i = 0; i < tries; i++)
+            {
+                commands.AddRange(new[] { "click " + Main + "/Right/UFOEnter/Panel/Clicked", "wait 1", "show " + ufo, "click " + ufo + "/FreeGetAdmobButton", "wait 4",
+                    "click Canvas/PopUp/VIPUIForm(Clone)/bg/CloseBtn" });
+            }
+            return commands.ToArray();
+        }
+
         [Fact]
         public void UfoComesByItselfAndItsAdButtonPaysTwoMinutesOfTheBestCarsIncome()
         {
             // The UFO comes after 180 to 300 s of play (a boss fight pauses that) and waits 20 s for a tap. The VIP offer,
             // which opens at 300 s and would hold the UFO back, is closed as a player would.
             string data = Seed.Save(("OpenGuide", 0), ("current_car_lv", 10));
-            string ufo = "Canvas/Normal/UFOUIForm(Clone)/Panel";
-            List<string> commands = new List<string> { "wait 5" };
-            for (int i = 0; i < 120; i++)
-            {
-                commands.AddRange(new[] { "click " + Main + "/Right/UFOEnter/Panel/Clicked", "wait 1", "show " + ufo, "click " + ufo + "/FreeGetAdmobButton", "wait 4",
-                    "click Canvas/PopUp/VIPUIForm(Clone)/bg/CloseBtn" });
-            }
-            string output = PlayerRun.Play(data, commands.ToArray());
+            string output = PlayerRun.Play(data, TakeUfos(120));
             // Car level 10 earns 2415 a second: 120 s give 289800 coins, once per UFO taken.
             int ufos = Regex.Matches(output, "MaxCarIncome \"289.8Thousand\"").Count;
             Assert.True(ufos > 0, output);

@@ -102,14 +102,7 @@ namespace Tests
         public void UfoWatchAdButtonAsksForTheAd()
         {
             // The UFO comes after 180 to 300 s of play; the VIP offer that opens at 300 s is closed as a player would.
-            string ufo = "Canvas/Normal/UFOUIForm(Clone)/Panel";
-            List<string> commands = new List<string> { "wait 5" };
-            for (int i = 0; i < 80; i++)
-            {
-                commands.AddRange(new[] { "click " + Main + "/Right/UFOEnter/Panel/Clicked", "wait 1", "click " + ufo + "/FreeGetAdmobButton", "wait 4",
-                    "click Canvas/PopUp/VIPUIForm(Clone)/bg/CloseBtn" });
-            }
-            string output = PlayerRun.Play(new[] { "--admob", "GoogleAdmob" }, Seed.Save(("OpenGuide", 0), ("current_car_lv", 10)), commands.ToArray());
+            string output = PlayerRun.Play(new[] { "--admob", "GoogleAdmob" }, Seed.Save(("OpenGuide", 0), ("current_car_lv", 10)), BonusTests.TakeUfos(80));
             Assert.Contains("Google 播放激励视频广告：OnClickedRewardBasedVideoAdmobUFOButton", output);
         }
 
