@@ -37,7 +37,7 @@ namespace Player
         }
 
         /// <summary>
-        /// Starts the game on a data folder: engine paths, the scene builders, then the launcher scene. The
+        /// Starts the game on a data folder: the working folder, engine paths, the scene builders, then the launcher scene. The
         /// options stand in for what the build or the device sets, each as it is without the option:
         /// --admob NETWORK (the ad network the hot-fix build is made with; Normal), --screen WxH (the
         /// device's screen; 1080x1920), --update-server DIR (resources update from that folder, standing in for
@@ -74,6 +74,8 @@ namespace Player
                 }
             }
             Directory.CreateDirectory(dataFolder);
+            // Unity's editor runs the game in the Unity project's folder (the one holding Assets).
+            Directory.SetCurrentDirectory(Path.Combine(ProjectRoot, "002_GameMain"));
             EngineHost.SetPaths(Path.Combine(ProjectRoot, "002_GameMain", "Assets"), dataFolder);
             Scenes.Register();
             Scenes.BuildLauncher();

@@ -65,13 +65,15 @@ namespace Player
             UnityEngine.Object.DontDestroyOnLoad(root);
 
             // The editor tool that writes the asset name lists when one of its toggles is set; its paths are
-            // relative to where the Player runs (the project's folder). The project holds no shaders.
+            // relative to where the Player runs (002_GameMain, as Unity's editor). The project holds no shaders.
             CreateAssetsNameFile names = Add<CreateAssetsNameFile>(root, "CreateAssetsNameFile");
-            names.m_uiSpritePath = "002_GameMain/Assets/Resources/Textures";
-            names.m_entitiesPath = "002_GameMain/Assets/Resources/Entities";
-            names.m_entitiesListPath = "002_GameMain/Assets/Resources/Configs/EntitiesSets.txt";
-            names.m_uiFormPath = "002_GameMain/Assets/Resources/UIForms";
-            names.m_uiFormListPath = "002_GameMain/Assets/Resources/Configs/UIFormSets.txt";
+            names.m_uiSpritePath = "Assets/Resources";
+            names.m_entitiesPath = "Assets/Resources/Entities";
+            names.m_entitiesListPath = "Assets/Resources/Configs/EntitiesSets.txt";
+            names.m_uiFormPath = "Assets/Resources/UIForms";
+            names.m_uiFormListPath = "Assets/Resources/Configs/UIFormSets.txt";
+            names.m_shaderPath = "Assets/Resources/Materials";
+            names.m_shaderListPath = "Assets/Resources/Configs/ShaderSets.txt";
 
             GameObject ui = new GameObject("LauncherUI");
             ui.transform.SetParent(root.transform);

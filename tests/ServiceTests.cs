@@ -59,9 +59,10 @@ namespace Tests
             // The labels subscribe a frame after they wake, so the event of the second opening reaches them.
             string output = PlayerRun.Play(Seed.Save(("OpenGuide", 0), ("current_car_lv", 10)), "wait 5", "click " + Main + "/Right/Turntable",
                 "wait 1", "click " + wheel + "CloseBtn", "wait 1", "click " + Main + "/Right/Turntable", "wait 1", "show " + wheel + "GameObject/Slot4");
-            // The table has no row for the prize texts, so each label keeps its text and names itself.
+            // The table holds a row for each prize text, so no label's lookup misses.
             string afterEvent = output.Substring(output.LastIndexOf("更新语言"));
-            Assert.Contains("找不到多语言Key：5minutes\n[Error] Text4\n找不到多语言Key：4hours\n[Error] Text4\n", afterEvent);
+            Assert.DoesNotContain("找不到多语言Key", afterEvent);
+            Assert.DoesNotContain("[Error] Text4", afterEvent);
             Assert.Equal("5minutes", TextOf(afterEvent, "Text4"));
         }
     }
@@ -92,17 +93,21 @@ namespace Tests
     public class AssetNameToolTests
     {
         [Fact]
-        public void AssetNameToolWritesTheUIFormAndEntityListsWhenItsTogglesAreSet()
+        public void AssetNameToolWritesItsListsWhenItsTogglesAreSet()
         {
             string data = PlayerRun.NewData();
-            // The tool's paths are relative to the project's folder, where the Player runs.
-            string list = Path.GetRelativePath(Player.Game.ProjectRoot, data);
+            // The tool's paths are relative to the Unity project's folder, where the Player runs the game.
+            string list = Path.GetRelativePath(Path.Combine(Player.Game.ProjectRoot, "002_GameMain"), data);
+            string configs = Path.Combine(Player.Game.ProjectRoot, "002_GameMain", "Assets", "GameMain", "Configs");
             const string Tool = "set GameFramework/CreateAssetsNameFile CreateAssetsNameFile.";
             string output = PlayerRun.Play(data, "wait 1", Tool + "m_uiFormListPath " + list + "/UIForms.txt",
                 Tool + "m_entitiesListPath " + list + "/Entities.txt", Tool + "m_createUIFormList true", Tool + "m_createEntitiesList true",
-                "wait 0.1", "show GameFramework/CreateAssetsNameFile");
+                Tool + "m_createUISpriteList true", "wait 0.1", "show GameFramework/CreateAssetsNameFile");
             Assert.Contains("MainUIForm", File.ReadAllLines(Path.Combine(data, "UIForms.txt")));
             Assert.Contains("CarLevelLabel", File.ReadAllLines(Path.Combine(data, "Entities.txt")));
+            // The sprite index names each folder under Resources, and the folder's own list its png names.
+            Assert.Contains("Textures", File.ReadAllLines(Path.Combine(configs, "TotalUISpriteSets.txt")));
+            Assert.Contains("ui_common_icon_coin200", File.ReadAllLines(Path.Combine(configs, "UISpriteList", "Textures.txt")));
             Assert.Contains("(no active object at GameFramework/CreateAssetsNameFile)", output);
         }
     }
