@@ -29,10 +29,12 @@ namespace Tests
             string output = PlayerRun.Play(Google, Seed.Save(("OpenGuide", 0), ("current_car_lv", 10)), "wait 5", "key Alpha2", "wait 8",
                 "click BossBattleUIForm/Panel/Challenge/ChallengeButton", "wait 62",
                 "click Canvas/PopUp/GameFailUIForm(Clone)/Panel/AdsButton", "wait 3", "show Canvas/PopUp", "show BossBattleUIForm/Panel/TimeCountDown",
-                "wait 60", "show Canvas/PopUp");
+                "show BossBattleUIForm/Panel/BossTwoProgress", "wait 60", "show Canvas/PopUp");
             int replayed = output.IndexOf("TimeCountDown\n");
             Assert.DoesNotContain("GameFailUIForm", output.Substring(0, replayed).Substring(output.LastIndexOf("PopUp\n", replayed)));
             Assert.Equal("00:57", TextOf(output.Substring(replayed), "Text"));
+            // The replayed round shows its score bar again with its timer.
+            Assert.DoesNotContain("(no active object at BossBattleUIForm/Panel/BossTwoProgress)", output);
             Assert.Contains("GameFailUIForm(Clone)", output.Substring(replayed));
         }
     }

@@ -124,6 +124,17 @@ namespace Tests
         }
 
         [Fact]
+        public void UpdateProgressCountsTheResourceJustUpdated()
+        {
+            List<int> counts = new List<int>();
+            PlayerRun.PlayHere(new[] { "--update-server", UpdateTests.Server(UpdateTests.A, UpdateTests.B) }, Seed.Save(("OpenGuide", 0)));
+            GameEntry.Event.Subscribe(UpdateResourcesProcessEventArgs.EventId,
+                (sender, e) => counts.Add(((UpdateResourcesProcessEventArgs)e).CurrentUpdatedResourcesTotalCount));
+            Player.Game.Run("wait 5");
+            Assert.Equal(new[] { 0, 1, 2 }, counts);
+        }
+
+        [Fact]
         public void UpgradeOfferChargesTheDiamondPriceItShows()
         {
             // The shop offers it for a car at least three levels under the top one.
@@ -178,6 +189,31 @@ namespace Tests
             PlayerRun.Play(data, "wait 5", "key S", "wait 3", "click " + Main + "/Fuse/pos0/BoxRare", "wait 3",
                 "click Canvas/PopUp/UpCarUIForm(Clone)/Bg/" + button, "wait 4");
             Assert.Equal("0", Seed.Saved(data, "rare_box"));
+        }
+
+        [Fact]
+        public void RareBoxDrawnWhileEverySlotIsFullLeavesTheNextOneFree()
+        {
+            string cars = "[{\"lv\":1,\"pos\":0}";
+            for (int i = 1; i < 10; i++)
+            {
+                cars += ",{\"lv\":1,\"pos\":" + i + "}";
+            }
+            string info = "{\"cars\":" + cars + "],\"carUp\":[],\"boxes\":[],\"lockCount\":10}";
+            string data = Seed.Save(("OpenGuide", 0), ("current_car_lv", 10), ("rare_box", 0), ("player_info", info));
+            PlayerRun.Play(data, "wait 5", "key S", "wait 3");
+            Assert.Equal("0", Seed.Saved(data, "rare_box"));
+        }
+
+        [Fact]
+        public void CarCalledBackFromThePlanetIsInItsSlotAfterARestart()
+        {
+            string data = Seed.Save(("OpenGuide", 0));
+            PlayerRun.Play(data, "wait 5", "click " + Main + "/Bottom/Buy", "wait 12", "drag " + Main + "/Fuse/pos0 " + Main + "/pos", "wait 2",
+                "click " + Main + "/Preview/ScrollRect/Grid/car0", "wait 2");
+            string output = PlayerRun.Play(data, "wait 5", "show " + Main + "/Fuse/pos0", "show " + Main + "/Preview/TramcarCount");
+            Assert.Contains("harvester(Clone) [1]", output);
+            Assert.Contains("<size=24>0</size>", output);
         }
 
         [Fact]

@@ -11,11 +11,11 @@ namespace Tests
     public class UpdateTests
     {
         private const string Box = "GameFramework/LauncherUI/MessageBoxUIForm/MaskMaster/Mask/";
-        private const string A = "a.txt 6 5891b5b5";
-        private const string B = "b.bytes 3000 c81ca5ed";
+        internal const string A = "a.txt 6 5891b5b5";
+        internal const string B = "b.bytes 3000 c81ca5ed";
 
         /// <summary>A server folder holding a.txt and b.bytes and a version list of these lines.</summary>
-        private static string Server(params string[] versions)
+        internal static string Server(params string[] versions)
         {
             string server = PlayerRun.NewData();
             File.WriteAllText(Path.Combine(server, "a.txt"), "hello\n");

@@ -415,6 +415,7 @@ public class BaseViewUIForm : BaseUIForm
     {
         Debug.LogError("升级基地");
         EventMgr.Ins.DispatchCoreEvent(1002, new object[] { BaseSystem.Instance.currentBaseLv });
+        MainUIForm.Current?.UpdateMoney();
     }
 
     private void Top()

@@ -66,12 +66,11 @@ public class BoxControl : MonoBehaviour
             time = 0;
             SetTimeTotal();
             // A rare box needs the draw, the RareBox flag at 0, and the unlock. The flag is set to
-            // 1 as soon as one is created, so only one is made while it stays set.
+            // 1 as soon as one is created (CreatBox), so only one is made while it stays set.
             if (UnityEngine.Random.Range(0, 100) / 100f < GameControl.Instance.gameInfo.RareBox
                 && ArchiveManager.RareBox == 0 && UnlockManager.RareBox())
             {
                 CreatBox(Boxtype.Rare, ArchiveManager.CarCurrentMaxLv + (int)GameControl.Instance.gameInfo.RareBoxLv);
-                ArchiveManager.RareBox = 1;
             }
             else
             {
@@ -84,7 +83,6 @@ public class BoxControl : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.S) && Application.isEditor)
         {
             CreatBox(Boxtype.Rare, ArchiveManager.CarCurrentMaxLv + (int)GameControl.Instance.gameInfo.RareBoxLv);
-            ArchiveManager.RareBox = 1;
         }
     }
     //箱子的创造
@@ -105,6 +103,8 @@ public class BoxControl : MonoBehaviour
         box.boxtype = boxtype; ;
         box.Pos = index;
         box.carLv = lv;
+        if (boxtype == Boxtype.Rare)
+            ArchiveManager.RareBox = 1;
         box.BoxLuoXiaTween(() =>
         {
         });

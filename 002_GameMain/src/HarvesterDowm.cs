@@ -48,6 +48,8 @@ public class HarvesterDowm : MonoBehaviour {
         this.transform.GetComponent<RectTransform>().sizeDelta = new Vector2(100, 100);
         // FindPos is called again and returns the same slot, since nothing changed in between.
         Singleton<HarvesterManager>.Instance.Reset(this.gameObject, Singleton<HarvesterManager>.Instance.FindPos());
+        // A slot car again: the save and the slot lookups know it by its slot name.
+        this.gameObject.name = "harvester(Clone)";
         MainUIForm.Current.UpdateTramcarCount();      
         // Core event 1 carries the old location and the object so listeners can free the deploy
         // slot.

@@ -291,6 +291,7 @@ namespace GameMain
             else if (m_bossType == BossType.Two)
             {
                 BossBattleUIForm.Current.m_imageTimeCountDown.gameObject.SetActive(true);
+                BossBattleUIForm.Current.m_goBossTwoProgress.SetActive(true);
             }
         }
 

@@ -214,11 +214,9 @@ namespace GameMain
         {
             ResourceUpdateSuccessEventArgs ne = (ResourceUpdateSuccessEventArgs) e;
             
-            // The count is post-incremented, so the event carries the count before this resource,
-            // while the size uses += and already includes it. After the first success the event
-            // sends count 0 and a size equal to that resource's zip length.
+            // Count and size both include this resource.
             GameEntry.Event.Fire(this,new UpdateResourcesProcessEventArgs(m_needUpdateTotalResourcesCount,
-                m_currentUpdatedTotalResourcesCount++, m_needUpdateTotalResourcesSize,
+                ++m_currentUpdatedTotalResourcesCount, m_needUpdateTotalResourcesSize,
                 m_currentUpdatedTotalResourcesSize+= ne.ZipLength));
             
             Debug.Log(("更新资源成功：" + ne.Name));
