@@ -37,8 +37,8 @@ namespace Player
         }
 
         /// <summary>
-        /// Starts the game on a data folder: the working folder, engine paths, the scene builders, then the launcher scene. The
-        /// options stand in for what the build or the device sets, each as it is without the option:
+        /// Starts the game on a data folder: the working folder, engine paths, the scene builders, then the launcher
+        /// scene. The options stand in for what the build or the device sets, each as it is without the option:
         /// --admob NETWORK (the ad network the hot-fix build is made with; Normal), --screen WxH (the
         /// device's screen; 1080x1920), --update-server DIR (resources update from that folder, standing in for
         /// the update server, and the build is made without editor resource mode; none), --network
@@ -75,8 +75,9 @@ namespace Player
             }
             Directory.CreateDirectory(dataFolder);
             // Unity's editor runs the game in the Unity project's folder (the one holding Assets).
-            Directory.SetCurrentDirectory(Path.Combine(ProjectRoot, "002_GameMain"));
-            EngineHost.SetPaths(Path.Combine(ProjectRoot, "002_GameMain", "Assets"), dataFolder);
+            string project = Path.Combine(ProjectRoot, "002_GameMain");
+            Directory.SetCurrentDirectory(project);
+            EngineHost.SetPaths(Path.Combine(project, "Assets"), dataFolder);
             Scenes.Register();
             Scenes.BuildLauncher();
         }

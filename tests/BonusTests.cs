@@ -16,7 +16,7 @@ namespace Tests
         {
             // Four cars on the planet, so that some of them come back with ore within the minute of super mining.
             string data = Seed.Save(("OpenGuide", 0), ("current_car_lv", 10), ("CurrentDebrisCount", 3), ("coin", "0"),
-                ("player_info", "{\"cars\":[{\"lv\":1,\"pos\":0},{\"lv\":1,\"pos\":1},{\"lv\":1,\"pos\":2},{\"lv\":1,\"pos\":3}],\"carUp\":[],\"boxes\":[],\"lockCount\":10}"));
+                ("player_info", Seed.Slots(1, 1, 1, 1)));
             List<string> commands = new List<string> { "wait 5" };
             for (int i = 0; i < 4; i++)
             {
@@ -65,7 +65,7 @@ namespace Tests
         public void MergeUpToTheTaskLevelOpensTheTaskButtonAndItsGuideTip()
         {
             string data = Seed.Save(("OpenGuide", 0), ("current_car_lv", 3),
-                ("player_info", "{\"cars\":[{\"lv\":3,\"pos\":0},{\"lv\":3,\"pos\":1}],\"carUp\":[],\"boxes\":[],\"lockCount\":10}"));
+                ("player_info", Seed.Slots(3, 3)));
             string output = PlayerRun.Play(data, "wait 5", "show " + Main + "/Bottom/Task", "drag " + Main + "/Fuse/pos0 " + Main + "/Fuse/pos1", "wait 3",
                 "click Canvas/PopUp/NewCarUIForm(Clone)/bg/CloseBtn", "wait 2", "show " + Main + "/Bottom/Task", "show " + Main + "/SuperMineGuideTip/TaskPanel");
             // Tasks unlock at car level 4: the lock goes and the guide tip tells of it.

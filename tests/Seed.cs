@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 
@@ -28,6 +29,13 @@ namespace Tests
         public static string Saved(string data, string key)
         {
             return JsonNode.Parse(File.ReadAllText(Path.Combine(data, "PlayerPrefs.json")))[key]["value"].ToString();
+        }
+
+        /// <summary>The saved slots (player_info): a car of each level in the slots from pos0 on.</summary>
+        public static string Slots(params int[] levels)
+        {
+            string cars = string.Join(",", levels.Select((lv, pos) => "{\"lv\":" + lv + ",\"pos\":" + pos + "}"));
+            return "{\"cars\":[" + cars + "],\"carUp\":[],\"boxes\":[],\"lockCount\":10}";
         }
 
         /// <summary>A save with the tutorial off, a level 10 car owned (the features open) and a purse that pays for everything.</summary>

@@ -173,8 +173,7 @@ namespace Tests
         [Fact]
         public void RevenueLabelCountsAFractionalIncomeRate()
         {
-            string info = "{\"cars\":[{\"lv\":10,\"pos\":0}],\"carUp\":[],\"boxes\":[],\"lockCount\":10}";
-            string output = PlayerRun.Play(Seed.Save(("OpenGuide", 0), ("current_car_lv", 10), ("TechnologySys", ProductionAtFive), ("player_info", info)),
+            string output = PlayerRun.Play(Seed.Save(("OpenGuide", 0), ("current_car_lv", 10), ("TechnologySys", ProductionAtFive), ("player_info", Seed.Slots(10))),
                 "wait 5", "drag " + Main + "/Fuse/pos0 " + Main + "/pos", "wait 2", "show " + Main + "/Top/Revenue");
             // A level-10 car earns 2415 a second, 3018 at x1.25 (2.4Thousand without the quarter).
             Assert.Equal("3Thousand/s", TextOf(output, "Revenue"));
@@ -194,13 +193,7 @@ namespace Tests
         [Fact]
         public void RareBoxDrawnWhileEverySlotIsFullLeavesTheNextOneFree()
         {
-            string cars = "[{\"lv\":1,\"pos\":0}";
-            for (int i = 1; i < 10; i++)
-            {
-                cars += ",{\"lv\":1,\"pos\":" + i + "}";
-            }
-            string info = "{\"cars\":" + cars + "],\"carUp\":[],\"boxes\":[],\"lockCount\":10}";
-            string data = Seed.Save(("OpenGuide", 0), ("current_car_lv", 10), ("rare_box", 0), ("player_info", info));
+            string data = Seed.Save(("OpenGuide", 0), ("current_car_lv", 10), ("rare_box", 0), ("player_info", Seed.Slots(1, 1, 1, 1, 1, 1, 1, 1, 1, 1)));
             PlayerRun.Play(data, "wait 5", "key S", "wait 3");
             Assert.Equal("0", Seed.Saved(data, "rare_box"));
         }
@@ -242,13 +235,7 @@ namespace Tests
         public void CappedCarDroppedOnACappedCarGoesBackToItsLockedSlotWhenNoOtherIsFree()
         {
             // Ten full slots; merging the two level-14 cars locks slot 1 for a second and a pending box fills slot 0.
-            string cars = "[{\"lv\":14,\"pos\":0},{\"lv\":14,\"pos\":1},{\"lv\":15,\"pos\":2}";
-            for (int i = 3; i < 10; i++)
-            {
-                cars += ",{\"lv\":" + i + ",\"pos\":" + i + "}";
-            }
-            string info = "{\"cars\":" + cars + "],\"carUp\":[],\"boxes\":[],\"lockCount\":10}";
-            string data = Seed.Save(("OpenGuide", 0), ("current_car_lv", 15), ("GiveBox", 1), ("player_info", info));
+            string data = Seed.Save(("OpenGuide", 0), ("current_car_lv", 15), ("GiveBox", 1), ("player_info", Seed.Slots(14, 14, 15, 3, 4, 5, 6, 7, 8, 9)));
             string fuse = Main + "/Fuse/";
             string output = PlayerRun.Play(data, "wait 5", "drag " + fuse + "pos0 " + fuse + "pos1", "drag " + fuse + "pos1 " + fuse + "pos2",
                 "wait 2", "show " + fuse + "pos1");
