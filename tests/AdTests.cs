@@ -37,6 +37,18 @@ namespace Tests
             Assert.DoesNotContain("(no active object at BossBattleUIForm/Panel/BossTwoProgress)", output);
             Assert.Contains("GameFailUIForm(Clone)", output.Substring(replayed));
         }
+
+        [Fact]
+        public void NetworkChosenOnTheAdComponentServesTheAdButtonsWhenTheHotFixLeavesItsOwnAtNormal()
+        {
+            // No --admob: the network is set in AdmobComponent's inspector before the hot-fix starts.
+            string output = PlayerRun.Play(Seed.Save(("OpenGuide", 0), ("current_car_lv", 10)),
+                "set GameFramework/Customs/Admob AdmobComponent.AdmobType GoogleAdmob", "wait 8", "click " + Main + "/Bottom/Prop",
+                "wait 1", "click Canvas/PopUp/PropUIForm(Clone)/bg/Speed/FreeBtn", "wait 3", "show " + Main + "/Left/Speed");
+            Assert.Equal("x2.00", TextOf(output, "Text"));
+            // The hot-fix entry, loaded after the host component woke, is woken and enabled before it starts.
+            Assert.Contains("热更新入口   Awake", output);
+        }
     }
 
     /// <summary>Tests that play the game in this process share the engine's static state, so they run one at a time.</summary>

@@ -131,6 +131,7 @@ public class AppsFlyerComponent : GameFrameworkComponent
         GetGoogleAdmobInterstitialAdmobNumber++;
         Dictionary<string, string> eventValue = new Dictionary<string, string>();
         eventValue.Add("GoogleAdmobInterstitialNumber",GetGoogleAdmobInterstitialAdmobNumber.ToString());
+        AppsFlyer.trackRichEvent("GoogleAdmobInterstitialNumber", eventValue);
     }
     /// <summary>
     /// 显示Google视频时候传入viewed google ads
@@ -181,6 +182,7 @@ public class AppsFlyerComponent : GameFrameworkComponent
         GetFaceBookAdmobInterstitialNumber++;
         Dictionary<string, string> eventValue = new Dictionary<string, string>();
         eventValue.Add("FaceBookAdmobInterstitialNumber",GetFaceBookAdmobInterstitialNumber.ToString());
+        AppsFlyer.trackRichEvent("FaceBookAdmobInterstitialNumber", eventValue);
     }
     /// <summary>
     /// 显示facebook视频时候传入viewed facebook ads

@@ -124,13 +124,14 @@ public class Demo : MonoBehaviour
     /// </summary>
     public void HideBanner( )
     {
-        // Hides, then forgets, every listed banner. After this, ShowBanner reaches only banners
-        // loaded later.
+        // Hides, destroys, then forgets every listed banner. After this, ShowBanner reaches only
+        // banners loaded later.
         if ( BannerViewList != null && BannerViewList.Count > 0 )
         {
             foreach ( BannerView view in BannerViewList )
             {
                 view.Hide( );
+                view.Destroy( );
             }
 
             BannerViewList.Clear( );
@@ -195,9 +196,15 @@ public class Demo : MonoBehaviour
     public void LoadRewardBasedVideo( )
     {
         string adUnitId = m_inputReward.text;
-        // Instance is shared, so every call works on the same object. The ad unit ID goes to
-        // LoadAd instead of a constructor.
+        // Instance is shared, so every call works on the same object; the handlers are removed
+        // before they are added, so each is attached once. The ad unit ID goes to LoadAd instead
+        // of a constructor.
         rewardBasedVideo = RewardBasedVideoAd.Instance;
+        rewardBasedVideo.OnAdLoaded -= OnRewardBasedVideoLoad;
+        rewardBasedVideo.OnAdOpening -= OnRewardBasedVideoOpening;
+        rewardBasedVideo.OnAdClosed -= OnRewardBasedVideoClose;
+        rewardBasedVideo.OnAdLeavingApplication -= OnRewardBasedVideoLeavingApplication;
+        rewardBasedVideo.OnAdFailedToLoad -= OnRewardBasedVideoOnAdFailedToLoad;
         rewardBasedVideo.OnAdLoaded += OnRewardBasedVideoLoad;
         rewardBasedVideo.OnAdOpening += OnRewardBasedVideoOpening;
         rewardBasedVideo.OnAdClosed += OnRewardBasedVideoClose;

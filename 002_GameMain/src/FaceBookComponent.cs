@@ -387,18 +387,17 @@ public class FaceBookComponent : GameFrameworkComponent
     }
 
     /// <summary>
-    /// Only rewardedVideoAd, built without RewardData, is registered, loaded and stored.
-    /// rewardedVideoAd1 carries the user and currency data but is never used after construction.
+    /// The rewarded ad is built with RewardData carrying the user and currency, so the server
+    /// validates the reward with them; that ad is registered, loaded and stored.
     /// </summary>
     public void LoadRewardedVideo(string id,string userid, string rewardid,string label)
     {
-        rewardedVideoAd = new RewardedVideoAd(id);
-        RewardedVideoAd loadedRewardedVideoAd = rewardedVideoAd;
         // 加载激励视频时必须赋予一个RewardData，要不无法注册！！！！！
         RewardData rewardData = new RewardData();
         rewardData.UserId = userid;
         rewardData.Currency = rewardid;
-        RewardedVideoAd rewardedVideoAd1 = new RewardedVideoAd(id, rewardData);
+        rewardedVideoAd = new RewardedVideoAd(id, rewardData);
+        RewardedVideoAd loadedRewardedVideoAd = rewardedVideoAd;
         
         rewardedVideoAd.Register(gameObject);
         // Set delegates to get notified on changes or when the user interacts with the ad.

@@ -375,7 +375,7 @@ public class Util
 				case RuntimePlatform.Android:
 					// The Android path is a jar URL, so it must be read with a web request, not
 					// with File.
-					path = "jar:file://" + Application.dataPath + "/!/assets/";
+					path = "jar:file://" + Application.dataPath + "!/assets/";
 					break;
 				case RuntimePlatform.IPhonePlayer:
 					path = Application.dataPath + "/Raw/";

@@ -470,10 +470,11 @@ namespace HotFix
                             GameEntry.MyHotFixComponent.DoStopCoroutime(CurrentInterstitialAdCoroutine);
                         }
 
-                        // The new data carries only the ID and label. Its Admob is not set here,
-                        // so the wait loop ends immediately unless it is assigned elsewhere.
+                        // The wait data carries the loading ad, so the wait loop shows it once it
+                        // is valid, or reloads it on timeout.
                         FaceBookInterstitialAdAdmobData dt = new FaceBookInterstitialAdAdmobData()
                         {
+                            Admob = interstitialAd,
                             ID = GameEntry.MyFaceBookComponent.InterstitialAdAdDict[data].PlacementId,
                             Label = data
                         };
@@ -495,8 +496,8 @@ namespace HotFix
                 }
                 else
                 {
-                    GameEntry.MyFaceBookComponent.LoadInterstitial(GameEntry.MyFaceBookComponent.InterstitialAdAdDict[data].PlacementId, data);
-                    Debug.LogError("FaceBook UI触发插页广告为空，重新加载：" + data);
+                    // A null entry holds no placement id to reload it with.
+                    Debug.LogError("FaceBook UI触发插页广告为空，无法重新加载：" + data);
                     return false;
                 }
             }

@@ -130,6 +130,12 @@ namespace HotFix
         {
             // The preload procedure expects this count to match the number of bundles to load.
             ProcedurePreloadAllAssetsBundle.NeedLoadResourcesCount = 491;
+            // Left at Normal, the network chosen in the AdmobComponent's inspector is kept and
+            // taken here, so the reward handlers switch on the same network.
+            if (m_admobType == CurrentAdmobType.Normal)
+            {
+                m_admobType = GameMain.GameEntry.MyAdmobComponent.AdmobType;
+            }
             GameMain.GameEntry.MyAdmobComponent.AdmobType = m_admobType;
 
             // Analytics and share links are set up on devices only. In the editor, AppsFlyer and

@@ -206,9 +206,11 @@ namespace GameMain
             OnApplicationFocusMethod = new ILInstanceMethod(HotfixInstance, typeName, "OnApplicationFocus", 1);
             OnApplicationPauseMethod = new ILInstanceMethod(HotfixInstance, typeName, "OnApplicationPause", 1);
             OnApplicationQuitMethod = new ILInstanceMethod(HotfixInstance, typeName, "OnApplicationQuit", 0);
-            // Once binding is done, only Start is invoked directly. Awake and OnEnable run only
-            // through later Unity callbacks.
             OnShutDownMethod = new ILInstanceMethod(HotfixInstance, typeName, "ShutDown", 0);
+            // This component's own Awake and OnEnable ran before the hot-fix was loaded, so once
+            // binding is done, the hot-fix Awake and OnEnable are invoked here before Start.
+            AwakeMethod?.Invoke();
+            OnEnableMethod?.Invoke();
             //-----HotFix调用Start方法--------
             StartMethod?.Invoke();
         }
@@ -236,6 +238,8 @@ namespace GameMain
             AppDoMainInstance.DelegateManager.RegisterMethodDelegate<Object>();
             // Same shape as the Action the LoadAssetSuccessCallback convertor casts to.
             AppDoMainInstance.DelegateManager.RegisterMethodDelegate<string, object,float, object>();
+            // Same shape as the Action the LoadAssetFailureCallback convertor casts to.
+            AppDoMainInstance.DelegateManager.RegisterMethodDelegate<string, LoadResourceStatus, string, object>();
             // Same shape as the EventHandler<GameEventArgs> convertor; the <object, EventArgs>
             // line below serves the AdMob EventHandler<EventArgs> convertor.
             AppDoMainInstance.DelegateManager.RegisterMethodDelegate<object, GameEventArgs>();

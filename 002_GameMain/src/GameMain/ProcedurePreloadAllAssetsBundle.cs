@@ -771,10 +771,9 @@ namespace GameMain
                 if (textAsset != null)
                 {
                     string[] infos = textAsset.text.Replace("\r", "").Split('\n');
-                    // Cleared for each list, so UISpriteAssetsName holds only the sprites of the
-                    // most recent list; a sprite finishing after another list has cleared it is
-                    // not put in UISpriteDict.
-                    UISpriteAssetsName.Clear();
+                    // Not cleared between lists, so UISpriteAssetsName holds the sprites of every
+                    // list loaded so far, and a sprite of an earlier list that finishes after a later
+                    // list has arrived is still put in UISpriteDict.
                     // The last split entry is skipped, which drops the empty string after a
                     // trailing newline; a list without a trailing newline loses its last name.
                     for (int i = 0; i < infos.Length - 1; i++)

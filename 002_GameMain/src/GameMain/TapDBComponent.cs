@@ -30,6 +30,7 @@ namespace GameMain
             {
                 AndroidJavaObject androidJavaObject = new AndroidJavaObject("android.os.Build");
                 string serial = androidJavaObject.GetStatic<string>("SERIAL");
+                androidJavaObject.Dispose();
                 if (!string.IsNullOrEmpty(serial))
                 {
                     Serial = serial;

@@ -87,6 +87,11 @@ namespace GoogleMobileAds.Api
         public void Hide()
         {
         }
+
+        /// <summary>Releases the banner's native view.</summary>
+        public void Destroy()
+        {
+        }
     }
 
     /// <summary>
