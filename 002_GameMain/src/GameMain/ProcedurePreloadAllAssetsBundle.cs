@@ -773,7 +773,8 @@ namespace GameMain
                     string[] infos = textAsset.text.Replace("\r", "").Split('\n');
                     // Not cleared between lists, so UISpriteAssetsName holds the sprites of every
                     // list loaded so far, and a sprite of an earlier list that finishes after a later
-                    // list has arrived is still put in UISpriteDict.
+                    // list has arrived is still put in UISpriteDict; only this list's names are loaded.
+                    int firstName = UISpriteAssetsName.Count;
                     // The last split entry is skipped, which drops the empty string after a
                     // trailing newline; a list without a trailing newline loses its last name.
                     for (int i = 0; i < infos.Length - 1; i++)
@@ -788,7 +789,7 @@ namespace GameMain
                         }
                     }
 
-                    for (int i = 0; i < UISpriteAssetsName.Count; i++)
+                    for (int i = firstName; i < UISpriteAssetsName.Count; i++)
                     {
                         AllPreloadResourcesCount++;
                         // The sprite path uses the list's own name as the folder, for example
@@ -824,7 +825,7 @@ namespace GameMain
             {
                 Debug.LogError("资源名：" + assetname + "，（" + assetName + "） 在资源字典中重复了！");
             }
-            // Membership is checked against the current list only, as cleared in the list handler.
+            // Membership is checked against the names of every list loaded so far.
             if (UISpriteAssetsName.Contains(assetname))
             {
                 if (!GameEntry.OtherData.UISpriteDict.ContainsKey(assetname))
