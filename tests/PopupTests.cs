@@ -1,3 +1,5 @@
+using System.IO;
+using System.Text.Json.Nodes;
 using Xunit;
 using static Tests.MainScreenTests;
 
@@ -57,9 +59,24 @@ namespace Tests
         [Fact]
         public void TaskClaimCreditsDiamondsAndLeavesTheList()
         {
+            string data = Seed.Rich();
             string rows = PopUp + "TaskUIForm(Clone)/bg/ScrollView/Viewport/Content/";
-            string output = Rich("wait 5", "click " + Main + "/Bottom/Task", "wait 1", "click " + rows + "Item0/ClaimBtn", "wait 3", Top);
+            // Item0 is the share task; the login task's claim is tapped twice within the row's slide and pays once.
+            string output = PlayerRun.Play(data, "wait 5", "click " + Main + "/Bottom/Task", "wait 1", "click " + rows + "Item1/ClaimBtn",
+                "click " + rows + "Item1/ClaimBtn", "wait 3", Top);
             Assert.Contains("\"5Thousand\"", output.Substring(output.LastIndexOf("Diamonds\n")));
+            Assert.Equal("5005", Seed.Saved(data, "diamonds"));
+        }
+
+        [Fact]
+        public void TaskListBuildsWhenAMarqueeTaskIsLast()
+        {
+            // The cumulative and share tasks are all claimed and one marquee task is left: it ends the list.
+            string data = Seed.Save(("OpenGuide", 0), ("current_car_lv", 10), ("ReceiveSuperMinesCount", 5), ("ReceiveBossCount", 3), ("TaskFB", 2),
+                ("Task1_0", "{\"task1_0s\":[{\"condition1\":1,\"condition2\":5,\"IsComplete\":true},{\"condition1\":1,\"condition2\":10,\"IsComplete\":true}]}"));
+            string output = PlayerRun.Play(data, "wait 5", "click " + Main + "/Bottom/Task", "wait 1", "show " + PopUp + "TaskUIForm(Clone)/bg/ScrollView");
+            Assert.DoesNotContain("ArgumentOutOfRangeException", output);
+            Assert.Contains("Get a level 15 mine cart", output);
         }
 
         [Fact]
@@ -105,6 +122,23 @@ namespace Tests
             Assert.Equal("Error2! PurchasingUnavailable", TextOf(output, "Title"));
             Assert.DoesNotContain("MaskMaster", output.Substring(output.LastIndexOf("MessageBoxUIForm\n")));
             Assert.Contains("\"5Thousand\"", output.Substring(output.LastIndexOf("Diamonds\n")));
+        }
+
+        [Fact]
+        public void OfflineIncomeIsPaidOnceWhenCloseIsTappedTwice()
+        {
+            string data = Seed.Save(("OpenGuide", 0));
+            PlayerRun.Play(data, "wait 5");
+            // A level 1 car on the planet (2 coins a second), and the last save an hour ago.
+            string prefs = Path.Combine(data, "PlayerPrefs.json");
+            JsonNode save = JsonNode.Parse(File.ReadAllText(prefs));
+            save["player_info"]["value"] = "{\"cars\":[],\"carUp\":[{\"lv\":1}],\"boxes\":[],\"lockCount\":10}";
+            save["off_line"]["value"] = (long.Parse((string)save["off_line"]["value"]) - 3600).ToString();
+            File.WriteAllText(prefs, save.ToJsonString());
+            string close = "click " + PopUp + "BackUIForm(Clone)/bg/CloseBtn";
+            PlayerRun.Play(data, "wait 5", close, close, "wait 2");
+            // 500 and an hour at 2/s (7.2Thousand), paid once though the second tap lands during the slide-out.
+            Assert.InRange(long.Parse(Seed.Saved(data, "coin")), 7700, 7800);
         }
     }
 }

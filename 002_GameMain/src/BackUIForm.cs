@@ -87,6 +87,7 @@ public class BackUIForm : BaseUIForm
     public void Double(GameObject go)
     {
         print("看视频双倍奖励");
+        MainUIForm.Current.Top(false);
         // Money clears Off_Line and credits the coins before the slide-out starts, so the reward
         // lands even if the tween never completes.
         Money(2);
@@ -118,6 +119,9 @@ public class BackUIForm : BaseUIForm
     void Money(int index)
     {
         var str = MoneyString(index);
+        // The reward is paid once: a second close or double during the slide-out finds no time
+        // left and pays 0.
+        time = 0;
         ArchiveManager.Off_Line = "";
         Debug.Log("离线收益" + str);
         ArchiveManager.Coin = CalculatorUtil.Addtion(ArchiveManager.Coin, str);
@@ -149,8 +153,7 @@ public class BackUIForm : BaseUIForm
     void Cloce(GameObject go)
     {
         MainUIForm.Current.Top(false);
-        // Closing without the ad pays 1x. Double is a separate path, and that path does not call
-        // Top(false).
+        // Closing without the ad pays 1x. Double is a separate path that pays 2x.
         Money(1);
        bg.DOLocalMove(startPoint, 0.25f).OnComplete(() =>
         {

@@ -104,6 +104,9 @@ public class TaskItemRender : DynamicInfinityItem
         }
         // id is the index stored by OnRenderer. This local task hides the field of the same name.
         Task task = TaskManager.Instance.tasks[id];
+        // The button hides at once, so a second tap during the slide pays nothing; OnRenderer
+        // shows it again on a row whose task is done.
+        claimBtn.gameObject.SetActive(false);
         //设置收益（类型）
         if (task.rewardType == 0)
         {

@@ -148,12 +148,14 @@ public class TaskManager : MonoBehaviour
         {
             if (tasks[i].type.Contains("1_0"))
             {
-                Task task1_0a= tasks[tasks.Count - 1];
-                tasks.RemoveAt(tasks.Count - 1);
-                Task task1_0b = tasks[tasks.Count - 1];
-                tasks.RemoveAt(tasks.Count - 1);
-                tasks.Insert(i,task1_0a);
-                tasks.Insert(i+1,task1_0b);
+                // The tasks listed after the marquee ones (the cumulative ones, last first) move in
+                // front of them; none move when a marquee task is last.
+                for (int j = i; !tasks[tasks.Count - 1].type.Contains("1_0"); j++)
+                {
+                    Task task1_0a = tasks[tasks.Count - 1];
+                    tasks.RemoveAt(tasks.Count - 1);
+                    tasks.Insert(j, task1_0a);
+                }
                 break;
             }
         }
