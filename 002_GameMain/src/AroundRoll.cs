@@ -14,10 +14,10 @@ public class AroundRoll : MonoBehaviour
 
     }
 
-    // Update is called once per frame
-    void Update()
+    // FixedUpdate runs once per physics step, so the constant forces do not follow the frame rate
+    void FixedUpdate()
     {
-        // Every frame the cart is pushed forward by 50 and toward the surface by 10.
+        // Every physics step the cart is pushed forward by 50 and toward the surface by 10.
         Rigidbody rigidbody = GetComponent<Rigidbody>();
         rigidbody.AddForce(transform.forward * 50);
 

@@ -7,11 +7,12 @@ using UnityEngine.EventSystems;
 /// returns it afterwards, so UtilsUGUI can set one delegate per kind of event.
 /// </summary>
 public class EventTriggerListener : MonoBehaviour, IPointerClickHandler, IPointerDownHandler, IPointerUpHandler,
-    IDragHandler, IEndDragHandler
+    IBeginDragHandler, IDragHandler, IEndDragHandler
 {
     public Action<GameObject> onClick;
     public Action<GameObject, PointerEventData> onDown;
     public Action<GameObject, PointerEventData> onUp;
+    public Action<GameObject, PointerEventData> onDragStart;
     public Action<GameObject, PointerEventData> onDrag;
     public Action<GameObject, PointerEventData> onDragEnd;
 
@@ -38,6 +39,11 @@ public class EventTriggerListener : MonoBehaviour, IPointerClickHandler, IPointe
     public void OnPointerUp(PointerEventData eventData)
     {
         if (onUp != null) onUp(gameObject, eventData);
+    }
+
+    public void OnBeginDrag(PointerEventData eventData)
+    {
+        if (onDragStart != null) onDragStart(gameObject, eventData);
     }
 
     public void OnDrag(PointerEventData eventData)

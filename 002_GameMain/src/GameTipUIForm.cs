@@ -57,14 +57,15 @@ public class GameTipUIForm : MonoBehaviour
 
     private void OnEnable()
     {
-        // Only the left flag is reset here; IsShowTopTip can stay true if the object is disabled
-        // mid-animation.
+        // Both flags are reset, since disabling stops the tip coroutines mid-animation.
         IsShowLeftTip = false;
+        IsShowTopTip = false;
     }
 
     private void OnDisable()
     {
         IsShowLeftTip = false;
+        IsShowTopTip = false;
     }
 
     /// <summary>
@@ -182,9 +183,9 @@ public class GameTipUIForm : MonoBehaviour
         }
         startTime = Time.time;
         percent = 0;
-        // TakeBackNow is shared by both banners, so clearing it here can swallow a request meant
-        // for the other one.
-        TakeBackNow = false;
+        // TakeBackNow is shared by both banners, so it is cleared only when the other one is not
+        // showing; otherwise it stays set for that one, and the next ShowTip clears it.
+        if (!IsShowTopTip) TakeBackNow = false;
 
         while (percent <= 1)
         {
@@ -239,7 +240,7 @@ public class GameTipUIForm : MonoBehaviour
                 break;
             }
         }
-        TakeBackNow = false;
+        if (!IsShowLeftTip) TakeBackNow = false;
 
         startTime = Time.time;
         percent = 0;

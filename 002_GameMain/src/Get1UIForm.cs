@@ -130,10 +130,10 @@ public class Get1UIForm : BaseUIForm
                 break;
             case TurntablrType.Income_5:
                 text2.gameObject.SetActive(true);
-                text2.text = "×5";
+                text2.text = "×3";
                 text3.gameObject.SetActive(true);
                 text3.text = turntables[(int)type].count + "s";
-                describeText.text = CustomParseLanguage.GetLanguage("Yield x2 within 120s");
+                describeText.text = CustomParseLanguage.GetLanguage("Yield x3 within 120s");
                 TimerCtrl.Instance.CreateTimer("buy_income_time", (long)turntables[(int)type].count);
                 break;
             case TurntablrType.Income_5min:

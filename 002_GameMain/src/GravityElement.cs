@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Each frame this pushes the body along its own forward axis, pulls it toward its own down axis,
-/// and realigns it to the ground below.
+/// Each physics step this pushes the body along its own forward axis, pulls it toward its own down
+/// axis, and realigns it to the ground below.
 /// </summary>
 public class GravityElement : MonoBehaviour {
 
@@ -12,8 +12,8 @@ public class GravityElement : MonoBehaviour {
         RayCastLayerMask = 1 << LayerMask.NameToLayer("Ground");
     }
 	
-	// Update is called once per frame
-	void Update () {
+	// FixedUpdate runs once per physics step, so the constant forces do not follow the frame rate
+	void FixedUpdate () {
         GetComponent<Rigidbody>().AddForce(transform.forward * 50);
         RaycastHit hit;
         // Only Ground-layer colliders within 10 units count. With no hit, the rotation is left

@@ -103,6 +103,7 @@ public class LanguageComponent : MonoBehaviour
             if (txt == null)
             {
                 Debug.LogError("0000    " + gameObject.name);
+                return;
             }
             else
             {

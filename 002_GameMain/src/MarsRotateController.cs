@@ -106,14 +106,16 @@ public class MarsRotateController : MonoBehaviour, IDragHandler
     {
         if (IsOpenStarRotate())
         {
+            // Rigid decays the speed, so it runs once a frame.
+            float rigid = Rigid();
             // Clears the axes once the speed reaches zero so a later non-drag frame does not spin
             // from old input.
-            if (Rigid() <= 0)
+            if (rigid <= 0)
             {
                 axisX = 0;
                 axisY = 0;
             }
-            TotalPointNodes.Instance.transform.Rotate(new Vector3(axisY, axisX, 0) * Rigid(), Space.World);
+            TotalPointNodes.Instance.transform.Rotate(new Vector3(axisY, axisX, 0) * rigid, Space.World);
 
             if (!Input.GetMouseButton(0))
             {

@@ -40,6 +40,7 @@ public class NewCarUIForm : BaseUIForm
     Vector3 car1Pos = new Vector3(-200, 0, 0);
     Vector3 car2Pos = new Vector3(200, 0, 0);
     string path = "MyAtlas/Ui/harvester/";
+    int? car3Order;
 
     void Awake()
 	{
@@ -157,9 +158,11 @@ public class NewCarUIForm : BaseUIForm
         boomEFF.SetActive(false);
         musicEFF.SetActive(false);
 
-        // Lifts the merged car's canvas above this form's layer so it draws over the pop-up.
+        // Lifts the merged car's canvas above this form's layer so it draws over the pop-up. The
+        // authored order is kept from the first show, so a later show does not add onto it again.
         var orderIn = transform.Find("car/car3").GetComponent<Canvas>();
-        var prevOrderInLayer = orderIn.sortingOrder;
+        if (car3Order == null) car3Order = orderIn.sortingOrder;
+        var prevOrderInLayer = car3Order.Value;
         orderIn.sortingOrder = prevOrderInLayer + orderInLayer * 10;
         Tween();
         m_txtLv.text = string.Format("Lv:{0}", lv + 1);

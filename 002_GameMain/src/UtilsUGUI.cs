@@ -125,10 +125,12 @@ public class UtilsUGUI{
                 if (CanControl == null)
                 {
                     if (callBack != null) callBack(_go,data);
+                    OnDragGo?.Invoke(_go);
                 }
                 else if (CanControl(_go))
                 {
                     if (callBack != null) callBack(_go,data);
+                    OnDragGo?.Invoke(_go);
                 }
             };
         }
@@ -141,7 +143,7 @@ public class UtilsUGUI{
     {
         if (go != null)
         {
-            EventTriggerListener.Get(go).onDragEnd = (_go, data) =>
+            EventTriggerListener.Get(go).onDragStart = (_go, data) =>
             {
                 if (CanControl == null)
                 {
