@@ -146,6 +146,60 @@ namespace Tests
             Player.Game.Run("click Canvas/PopUp/UpgraderUIForm(Clone)/Bg/DiamondsBtn");
             Assert.Equal(4990, ArchiveManager.Diamonds);
         }
+
+        [Fact]
+        public void TimersTickOnceASecondHoweverManyAreListed()
+        {
+            PlayerRun.PlayHere(Seed.Save(("OpenGuide", 0)), "wait 5");
+            int ticks = 0;
+            TimerCtrl.OnCountDowm tick = () => ticks++;
+            TimerCtrl.Instance.CreateTimer("slip_timer1", 60);
+            TimerCtrl.Instance.CreateTimer("slip_timer2", 60);
+            TimerCtrl.onCountDowm += tick;
+            Player.Game.Run("wait 2.5");
+            TimerCtrl.onCountDowm -= tick;
+            Assert.InRange(ticks, 2, 3);
+        }
+
+        [Fact]
+        public void FragmentsFillingTheBarTurnTheSuperMineButtonOn()
+        {
+            PlayerRun.PlayHere(Seed.Save(("OpenGuide", 0)), "wait 5");
+            MainUIForm.Current.AddDebris(3);
+            Assert.True(MainUIForm.Current.tips.activeSelf);
+        }
+
+        [Fact]
+        public void CoinRewardIsPaidInTheGivenUnit()
+        {
+            PlayerRun.PlayHere(Seed.Save(("OpenGuide", 0)), "wait 5");
+            // A unit's value is its count of zeros: 7 with three zeros.
+            MainUIForm.Current.OpenGetView(0, 7, null, UnitType.Hundred_million);
+            Assert.Equal("7500", ArchiveManager.Coin);
+        }
+
+        [Fact]
+        public void GemEffectTakenFromThePoolSendsItsEventAgain()
+        {
+            PlayerRun.PlayHere(Seed.Save(("OpenGuide", 0)), "wait 5");
+            int sent = 0;
+            CoreEventDispatcher.EventHandler count = e => sent += (int)e.EventParam[0] == 10007 ? 1 : 0;
+            EventMgr.Ins.AddEventListener(EventID.EID_UISound, count);
+            GetAnimationManager.instance.getDiamondList.Clear();
+            GetAnimationManager.instance.GetDiamondAnimation();
+            // The effect is back in the pool after its flight.
+            Player.Game.Run("wait 3");
+            GetAnimationManager.instance.GetDiamondAnimation();
+            EventMgr.Ins.RemoveEventListener(EventID.EID_UISound, count);
+            Assert.Equal(2, sent);
+        }
+
+        [Fact]
+        public void UnitAmountsDropExtraDecimalsAndWriteLargeValuesInDigits()
+        {
+            Assert.Equal("123", Unit2String.UnitToString(1.2345, UnitType.Ten_thousand));
+            Assert.Equal("1234567890123456800", Unit2String.UnitToString(1.2345678901234568E+17, UnitType.Thousand));
+        }
     }
 
     /// <summary>The slips that show on screen, played in the Player.</summary>
@@ -241,6 +295,15 @@ namespace Tests
                 "wait 2", "show " + fuse + "pos1");
             Assert.DoesNotContain("矿车拖拽发生异常", output);
             Assert.Contains("harvester(Clone) [15]", output.Substring(output.LastIndexOf("pos1\n")));
+        }
+
+        [Fact]
+        public void RevenueLabelCountsAHighLevelCarInItsTableUnit()
+        {
+            string output = PlayerRun.Play(Seed.Save(("OpenGuide", 0), ("current_car_lv", 18), ("player_info", Seed.Slots(18))),
+                "wait 5", "drag " + Main + "/Fuse/pos0 " + Main + "/pos", "wait 2", "show " + Main + "/Top/Revenue");
+            // A level-18 car earns 132 and four zeros (Hundred_billion) a second.
+            Assert.Equal("1.3Ten_thousand/s", TextOf(output, "Revenue"));
         }
     }
 }

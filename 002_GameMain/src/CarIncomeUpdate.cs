@@ -63,12 +63,12 @@ public class CarIncomeUpdate : MonoBehaviour
                 {
                     // lv is one-based, so level 1 reads cars[0]; a level of 0 or above the table
                     // size throws.
-                    string tttt = Unit2String.UnitToString(GameControl.Instance.cars[ls[i] - 1].Income, GetTypeByString(GameControl.Instance.cars[ls[i] - 1].IncomeUnit));
+                    string tttt = Unit2String.UnitToString(GameControl.Instance.cars[ls[i] - 1].Income, Unit2String.UType(GameControl.Instance.cars[ls[i] - 1].IncomeUnit));
                     t = CalculatorUtil.Addtion(t, tttt);
                 }
-                // Parsing with decimal throws if the summed text is not plain digits, before
-                // BigInteger sees it.
-                decimal f = decimal.Parse(t);
+                // Parsing with double throws if the summed text is not plain digits, before
+                // BigInteger sees it; unlike decimal, it holds the largest sums.
+                double f = double.Parse(t);
                 BigInteger bi = new BigInteger();
                 bi = BigInteger.Parse(t);
                 BigInteger bi1 = new BigInteger(Math.Round(GameMain.GameEntry.OtherData.CurrentIncomeCount * 100));

@@ -665,10 +665,11 @@ public class GameControl : MonoBehaviour {
                 else              //纯数字位数超过6 需要进位
 
                 {
-                    str.Insert(str.Length - 3, ".");
+                    str = str.Insert(str.Length - 3, ".");
                     index = str.IndexOf(".");
                     str = str.Substring(0, index + 2);
                     str = CalculatorUtil.RemoveZroe1(str);
+                    count += 3;
                 }
             }
 

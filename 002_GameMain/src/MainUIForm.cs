@@ -1296,7 +1296,7 @@ public class MainUIForm : BaseUIForm
         if (CurrentDebris<13)
         {
             UPdateBar(CurrentDebris);
-            if (CurrentDebris == 12)
+            if (CurrentDebris == 3)
             {
                 SwitchBtn(true);
             }
@@ -1763,7 +1763,7 @@ public class MainUIForm : BaseUIForm
     public void OpenGetView(int id, double count, Action action = null, UnitType unitType = UnitType.Default, bool showAnimation = true)
     {
         OpenUIForm("GetUIForm");
-        GetUIForm.Current.Init(id, count, action, UnitType.Default, showAnimation);
+        GetUIForm.Current.Init(id, count, action, unitType, showAnimation);
     }
 
     public void OpenGetView(int id, string count, Action action = null, bool showAnimation = true)
@@ -1849,10 +1849,12 @@ public class MainUIForm : BaseUIForm
                 for (int i = 0; i < meshRenderers.Length; i++)
                 {
                     meshRenderers[i].gameObject.layer = LayerMask.NameToLayer("UI");
-                    for (int j = 0; j < meshRenderers[i].materials.Length; j++)
+                    Material[] materials = meshRenderers[i].materials;
+                    for (int j = 0; j < materials.Length; j++)
                     {
-                        meshRenderers[i].materials[j] = outLineMaterial;
+                        materials[j] = outLineMaterial;
                     }
+                    meshRenderers[i].materials = materials;
                 }
                 AirShips.Add(go);
             }

@@ -171,10 +171,10 @@ public class SoundManager : MonoBehaviour{
         // positive SetBackSoundVolume can bring the track back.
         curClipName = name;
 
-        // The match is a substring test of the clip name inside the requested path. Requesting the
+        // The match is the clip name against the asset name of the requested path. Requesting the
         // playing track again, e.g. path "Sound/Bgm1" with clip "Bgm1", neither restarts nor
         // reloads it.
-        if (audioResource.clip != null && name.IndexOf(audioResource.clip.name) > -1)
+        if (audioResource.clip != null && GameMain.GameEntry.OtherData.GetAssetFromPath(name) == audioResource.clip.name)
         {
 			if (!canPlay)
 			{
@@ -302,6 +302,7 @@ public class SoundManager : MonoBehaviour{
         }
 
         AudioSource.PlayClipAtPoint(audioClip, Vector3.zero, effectSoundVolume);
+        StartCoroutine(Delay(audioClip.length, complete));
     }
 
     /// <summary>

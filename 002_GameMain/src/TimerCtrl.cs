@@ -66,12 +66,8 @@ public class TimerCtrl : MonoBehaviour
         while (true)
         {
             yield return _second;
-            // onCountDowm fires once per entry in timerList each second, so with two timers listed
-            // every subscriber ticks twice a second.
-            for (int i = 0; i < timerList.Count; i++)
-            {
-                onCountDowm?.Invoke();
-            }
+            // onCountDowm fires once a second, listed timers or not.
+            onCountDowm?.Invoke();
         }
     }
 
@@ -93,8 +89,7 @@ public class TimerCtrl : MonoBehaviour
             timer.validity = validity;
             timer.length = tra;
             timer.TimerEndEvent = endEvent;
-            // Timers are started now and listed unless flag is false; listed ones are saved and
-            // drive the tick.
+            // Timers are started now and listed unless flag is false; listed ones are saved.
             if (flag)
             {
                 timer.startTime = TimeUtils.GetCurrentSecond();

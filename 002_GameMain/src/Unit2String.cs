@@ -66,9 +66,10 @@ public class Unit2String
     {
         string numString = "";
         // Default truncates through an int cast, which cannot hold values outside the int range.
+        // A value that ToString would write with an exponent is written in plain digits.
         if (type != UnitType.Default)
         {
-            numString = Str(num.ToString(), type);
+            numString = Str(num.ToString().Contains("E") ? num.ToString("F0") : num.ToString(), type);
         }
         else
         {
@@ -106,12 +107,12 @@ public class Unit2String
         else //数字是小数
         {
             // Decimal digits count against the zeros: "12.5" with 3 gives "125" plus two zeros,
-            // "12500". If the decimals reach the value, nothing is appended and no digit is
-            // dropped.
+            // "12500". Decimals beyond the value are dropped: "1.2345" with 2 gives "123".
             for (int i = 0; i < (type.GetHashCode()-(length- pos-1)); i++)
             {
                 numString = numString + "0";
             }
+            numString = numString.Substring(0, numString.Length - System.Math.Max(0, length - pos - 1 - type.GetHashCode()));
         }
         return numString;
     }
