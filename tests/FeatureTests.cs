@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -46,8 +47,10 @@ namespace Tests
             // The base needs each of the three technologies at level 5, then its upgrade time (60 s), then a landing.
             string[] techs = Enumerable.Range(0, 15).SelectMany(i => new[] { "click " + Form + "SkillView/Skill" + i / 5 + "/UpBtn", "wait 0.5" }).ToArray();
             string output = PlayerRun.Play(data, new[] { "wait 5", "click " + Main + "/Bottom/Skill", "wait 2" }.Concat(techs)
-                .Concat(new[] { "show " + Form + "SkillView", "click " + Form + "AllBtn/UpgradeBtn", "wait 61", "click " + Form + "LandingBtn", "wait 3" }).ToArray());
+                .Concat(new[] { "show " + Form + "SkillView", "show " + Main + "/Bottom/Skill", "click " + Form + "AllBtn/UpgradeBtn", "wait 61", "click " + Form + "LandingBtn", "wait 3" }).ToArray());
             Assert.Equal(3, Regex.Matches(output, "Name \"5\"").Count);
+            // With the technologies at their cap and the base upgrade affordable, the skill button shows its warning.
+            Assert.Contains("Skill\n  Warning", output);
             // The base save written on quit.
             Assert.Contains("\"BaseLevel\":2.0", output);
         }
@@ -85,6 +88,35 @@ namespace Tests
             string data = Seed.Save(("OpenGuide", 0), ("current_car_lv", 10));
             string output = WinBoss(data, "click " + Result + "AdmobButton", "wait 2", "click " + Result + "CloseButton");
             Assert.Equal(3, Regex.Matches(output, "添加(金币|钻石)").Count);
+        }
+    }
+
+    /// <summary>Jobs that need a field set or read in this process: a car's trip, the win form's place.</summary>
+    [Collection("Engine")]
+    public class FeatureEngineTests
+    {
+        [Fact]
+        public void CarSentToATowerInTheMiddleOfATripGoesThere()
+        {
+            PlayerRun.PlayHere(Seed.Save(("OpenGuide", 0), ("player_info", Seed.Slots(1))), "wait 5", "drag " + Main + "/Fuse/pos0 " + Main + "/pos");
+            CarController car = UnityEngine.Object.FindObjectOfType<CarController>();
+            List<PointNode> towers = TotalPointNodes.Instance.TowerList;
+            // The car reaches a tower and sets off for another; it is sent back to the one it just left.
+            for (int i = 0; i < 1200 && !towers.Contains(car.CurrentPoint); i++) Player.Game.Run("wait 0.1");
+            PointNode left = car.CurrentPoint;
+            for (int i = 0; i < 1200 && towers.Contains(car.CurrentPoint); i++) Player.Game.Run("wait 0.1");
+            car.PointNumber = towers.IndexOf(left);
+            car.m_GoToTower = true;
+            for (int i = 0; i < 1200 && !towers.Contains(car.CurrentPoint); i++) Player.Game.Run("wait 0.1");
+            Assert.Same(left, car.CurrentPoint);
+        }
+
+        [Fact]
+        public void WinFormShownTwiceInARowStaysOnScreen()
+        {
+            // The editor key T opens the win form; a second show comes within the first one's 0.2 s off-screen wait.
+            PlayerRun.PlayHere(Seed.Save(("OpenGuide", 0), ("current_car_lv", 10)), "wait 5", "key T", "key T", "wait 1");
+            Assert.NotEqual(new UnityEngine.Vector3(1000, 1000, 0), GameWinUIForm.Current.transform.position);
         }
     }
 }

@@ -92,7 +92,8 @@ public class BaseEffectController : MonoBehaviour
 			m_goEffects[i].SetActive(false);
 		}
 		
-		// This runs under the name "ShowEffect2", so a later ShowBaseUpgrade call also stops it.
-		StartCoroutine("ShowEffect2", m_goEffects[index]);
+		// Started without its name, so a later ShowBaseUpgrade, which stops "ShowEffect2" by name,
+		// cannot stop it before its final hide.
+		StartCoroutine(ShowEffect2(m_goEffects[index]));
 	}
 }

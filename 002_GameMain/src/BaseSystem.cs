@@ -118,7 +118,7 @@ public class BaseSystem : Singleton<BaseSystem>
         get
         {
             // Defaults to 1, so a player who never started an upgrade counts as having pressed the
-            // landing button and the upgrade warning stays off.
+            // landing button: no upgrade waits to land.
             return PlayerPrefs.GetInt("IsClickedLandingButton", 1) == 1;
         }
 
@@ -223,6 +223,8 @@ public class BaseSystem : Singleton<BaseSystem>
         if (this.baseSysData == null && ArchiveManager.BaseSysArchive == "")
         {
             // With no save the first config row, level 1, becomes current.
+            if (this.baseDataConfigInfo == null)
+                this.GetJsonContext();
             this.baseSysData = this.baseDataConfigInfo[0];
         }
         else
@@ -292,7 +294,7 @@ public class BaseSystem : Singleton<BaseSystem>
 
         // Zero cost, level 4, a running countdown or an upgrade waiting to land all suppress the
         // warning. Level 4 is treated as the last base level here.
-        if ((baseSysData.Consume != 0d) && (currentBaseLv != 4) && (CurrentBaseUpgradeCDTime <= 0) && (!IsClickedLandingButton) && Helper.ConsumeMethod((double)baseSysData.Consume, baseSysData.CoinUnit, false))
+        if ((baseSysData.Consume != 0d) && (currentBaseLv != 4) && (CurrentBaseUpgradeCDTime <= 0) && (IsClickedLandingButton) && Helper.ConsumeMethod((double)baseSysData.Consume, baseSysData.CoinUnit, false))
         {
             MainUIForm.Current.skillWarning.SetActive(true);
         }

@@ -495,17 +495,24 @@ public class BossBattleUIForm : BaseUIForm {
 
     public void ShowMissileTip (GameObject go) {
         // The target is not stopped first, so several missile tips can run at once, each with its
-        // own copy. HideMissileTip stops them all, and stopped ones never reach the Destroy below.
+        // own copy. HideMissileTip stops them all and destroys the copies they leave.
         StartCoroutine ("ExcuteShowMissileTip", go);
     }
 
+    private List<GameObject> m_missileTips = new List<GameObject> ();
+
     public void HideMissileTip () {
         StopCoroutine ("ExcuteShowMissileTip");
+        foreach (GameObject tip in m_missileTips) {
+            GameObject.Destroy (tip);
+        }
+        m_missileTips.Clear ();
     }
 
     private IEnumerator ExcuteShowMissileTip (GameObject go) {
         bool plus = true;
         GameObject goTemp = GameObject.Instantiate (m_rtfTip.gameObject);
+        m_missileTips.Add (goTemp);
         goTemp.transform.SetParent (m_rtfTip.parent);
         goTemp.transform.localScale = Vector3.one;
         goTemp.SetActive (true);
@@ -530,6 +537,7 @@ public class BossBattleUIForm : BaseUIForm {
         if (goTemp != null) {
             GameObject.Destroy (goTemp);
         }
+        m_missileTips.Remove (goTemp);
     }
 
     IEnumerator PlayTip () {

@@ -181,8 +181,8 @@ public class BossBehaviour : MonoBehaviour
 
 	public void OnHit(GameObject go, int damage = 1)
 	{
-		// Hits after time runs out are ignored.
-		if (BossBattleUIForm.TimeOver)
+		// Hits after time runs out, or once the boss is dead, are ignored.
+		if (BossBattleUIForm.TimeOver || m_currentHP <= 0)
 		{
 			return;
 		}
@@ -205,7 +205,6 @@ public class BossBehaviour : MonoBehaviour
 			OnHPChanged?.Invoke(false, m_currentHP);
 			StopAllCoroutines();
 			StopCoroutine("DelayExcuteBattleResult");
-			// Every further hit at zero HP restarts the death sequence.
 			StartCoroutine("DelayExcuteBattleResult");
 			if (ArchiveManager.Sound == 1)
 			{
@@ -253,9 +252,8 @@ public class BossBehaviour : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Every m_cdTime seconds the boss attacks with probability m_battleRate. The loop keeps going
-	/// after an attack, so one roll can trigger every entry whose Rate exceeds it, one after
-	/// another.
+	/// Every m_cdTime seconds the boss attacks with probability m_battleRate. One roll picks the
+	/// first entry whose Rate exceeds it, so one attack runs per roll.
 	/// </summary>
 	private System.Collections.IEnumerator ExcuteBattle()
 	{
@@ -294,6 +292,7 @@ public class BossBehaviour : MonoBehaviour
 						}
 
 						yield return new WaitForSeconds(UnityEngine.Random.Range(3f, 5f));
+						break;
 					}
 				}
 			}

@@ -67,9 +67,7 @@ public static class BossConfigs
 					data.PlayerWeaponCD = float.Parse(datas[5]);
 					data.PlayerWin =  int.Parse(datas[6]);
 					data.DoubleIncome = int.Parse(datas[7]);
-					// The countdown column is parsed as an int, so a fractional value in the table
-					// throws.
-					data.TimeCountDown = int.Parse(datas[8]);
+					data.TimeCountDown = float.Parse(datas[8]);
 					BossConfigList.Add(data);
 				}
 			}

@@ -61,12 +61,14 @@ public class Box : MonoBehaviour
         isHand = true;
         transform.localEulerAngles = Vector3.zero;
         // The event placed at the end of "dakai" calls OpenBoxOnClick. That call is what hands
-        // over the cart once the animation has played.
+        // over the cart once the animation has played. Every box shares the clip, so the event
+        // is added once, not at each reuse.
         animationClip = _animation.GetClip("dakai");
         AnimationEvent _event = new AnimationEvent();
         _event.functionName = "OpenBoxOnClick";
         _event.time = animationClip.length;
-        animationClip.AddEvent(_event);
+        if (!Array.Exists(animationClip.events, e => e.functionName == _event.functionName))
+            animationClip.AddEvent(_event);
         InitAnimation();
         DoDaijiAnimation();
         TransformUtils.SetAllComponentItem<UIDepth>(transform, (uiDepth) =>

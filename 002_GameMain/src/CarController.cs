@@ -252,11 +252,15 @@ public class CarController : MonoBehaviour {
     /// </summary>
     public void GoToTower()
     {
-        // With no route found the channel stays null and the car stays where it is.
+        // With no route found the channel stays null and the car stays where it is. A trip under
+        // way is stopped first, so that the walk starts again on the new route.
         CurrentChannel = FindNerPoint(CurrentPoint);
 
         if (CurrentChannel != null)
+        {
+            EnableExcuteChannelWalk = false;
             EnableExcuteChannelWalk = true;
+        }
 
     }
 

@@ -225,13 +225,22 @@ public class GameWinUIForm : BaseUIForm
     }
 
     /// <summary>
+    /// Where the form stands on screen, kept while a show holds it off-screen.
+    /// </summary>
+    private Vector3 m_showPosition;
+
+    /// <summary>
     /// Moves the form off-screen for 0.2 s, then scales it from zero to full size over 0.5 s. The
     /// mask stays on during the scale so the boxes can't be clicked while it grows.
     /// </summary>
     IEnumerator ExcuteShow()
     {
         //显示瞬间拉大缩小 更自然一点
-        Vector3 ps = transform.position;
+        // A run stopped within its wait (shown again, or hidden) leaves the form off-screen, so
+        // the place to come back to is the one from the last run that found it on screen.
+        if (transform.position != new Vector3(1000, 1000, 0))
+            m_showPosition = transform.position;
+        Vector3 ps = m_showPosition;
         transform.position = new Vector3(1000, 1000, 0);
         yield return new WaitForSeconds(.2f);
         transform.position = ps;

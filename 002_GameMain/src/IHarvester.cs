@@ -16,7 +16,7 @@ public abstract class IHarvester
         {
             return harvesterData[index].Lv;
         }
-        set { Lv = value; }
+        set { harvesterData[index].Lv = value; }
     }
 
     private string mName;
@@ -26,7 +26,7 @@ public abstract class IHarvester
         {
             return harvesterData[index].Name;
         }
-        set { Name = value; }
+        set { harvesterData[index].Name = value; }
     }
 
     private string mSpeed;
@@ -36,7 +36,7 @@ public abstract class IHarvester
         {
             return harvesterData[index].Speed;
         }
-        set { Speed = value; }
+        set { harvesterData[index].Speed = value; }
     }
     private string mIncome;
     public double Income
@@ -45,7 +45,7 @@ public abstract class IHarvester
         {
             return harvesterData[index].Income;
         }
-        set { Income = value; }
+        set { harvesterData[index].Income = value; }
     }
 
     private int mGiveLv;
@@ -55,7 +55,7 @@ public abstract class IHarvester
         {
             return harvesterData[index].GiveLv;
         }
-        set { GiveLv = value; }
+        set { harvesterData[index].GiveLv = value; }
     }
 
     private Sprite mIcon;
@@ -75,7 +75,7 @@ public abstract class IHarvester
         {
             return harvesterData[index].Coin;
         }
-        set { Coin = value; }
+        set { harvesterData[index].Coin = value; }
     }
 
     private int mDiamonds;
@@ -85,7 +85,7 @@ public abstract class IHarvester
         {
             return harvesterData[index].Diamonds;
         }
-        set { Diamonds = value; }
+        set { harvesterData[index].Diamonds = value; }
     }
 
     private string mPrice;
@@ -95,7 +95,7 @@ public abstract class IHarvester
         {
             return harvesterData[index].Price;
         }
-        set { Price = value; }
+        set { harvesterData[index].Price = value; }
     }
     #endregion
 

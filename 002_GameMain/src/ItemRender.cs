@@ -138,6 +138,7 @@ public class ItemRender : DynamicInfinityItem
             if (id == ArchiveManager.CarCurrentMaxLv - 1 + GameControl.Instance.shopInfo.AdBuy1 && discount.activeSelf)
             {
                 discount.SetActive(false);
+                m_coin = car.Coin * (1 - GameControl.Instance.shopInfo.Discount);
                 coin = Unit2String.UnitToString(m_coin, Unit2String.UType(car.CoinUnit));
             }
             else
@@ -213,14 +214,19 @@ public class ItemRender : DynamicInfinityItem
             BoxControl.Instance.CreatBox(Boxtype.Buy, car.Lv);
             ArchiveManager.Diamonds -= (int)price;
             MainUIForm.Current.UpdateMoney();
-
+            // The discount is used up by the purchase.
+            m_useDiscount = false;
         }
-        else
+        else if (ArchiveManager.Diamonds < price)
         {
             MainUIForm.Current.OpenVip();
         }
-        // The discount is used up on every press, including a failed purchase.
-        m_useDiscount = false;
+        else
+        {
+            // Enough diamonds but no free slot, as in CoinBuy.
+            GameTipUIForm.Instance.ShowTip(Singleton<BaseSystem>.Instance.TipSettingList[2].type,
+                Singleton<BaseSystem>.Instance.TipSettingList[2].display);
+        }
         UpdateDiamondText();
 
     }

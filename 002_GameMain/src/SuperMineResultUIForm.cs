@@ -150,14 +150,13 @@ public class SuperMineResultUIForm : MonoBehaviour
         }
 
         // The masks go up at once, but the 0.5 s scale starts only after this wait, measured from
-        // startTime.
+        // its end.
         yield return new WaitForSeconds(0.5f);
+        startTime = Time.time;
 
         while (percent <= 1)
         {
             percent = (Time.time - startTime) / 0.5f;
-            // Because startTime is set before the wait, percent is already about 1 on the first
-            // loop, so the scale mostly jumps instead of easing.
             m_tfPanel.localScale = Vector3.Lerp(open ? Vector3.zero : Vector3.one, open ? Vector3.one : Vector3.zero, percent);
 
             yield return 0;

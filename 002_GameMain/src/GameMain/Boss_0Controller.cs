@@ -302,8 +302,8 @@ namespace GameMain
         public void ApplyDamage(int damage)
         {
             // Damage is ignored once time is over, so a late hit cannot turn a lost fight into a
-            // win.
-            if (BossBattleUIForm.TimeOver) { return; }
+            // win, and once the boss is dead, so its death runs once.
+            if (BossBattleUIForm.TimeOver || m_currentHP <= 0f) { return; }
 
             if ((m_currentHP -= damage) <= 0f)
             {

@@ -699,8 +699,9 @@ namespace GameMain
                     m_asFire.Play();
                 }
             }
-            else if (CurrentBulletCount <= 0)
+            else if (CurrentBulletCount <= 0 && !BattleEnd)
             {
+                BattleEnd = true;
                 StartDelayExcuteBattleResult();
                 Debug.LogError("玩家炮弹打光了！");
             }

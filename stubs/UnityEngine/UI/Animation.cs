@@ -66,6 +66,12 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>A copy of the clip's events, as Unity returns it.</summary>
+        public AnimationEvent[] events
+        {
+            get { return m_Events.ToArray(); }
+        }
+
         internal List<AnimationEvent> EventList
         {
             get { return m_Events; }
