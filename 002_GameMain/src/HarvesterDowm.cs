@@ -42,7 +42,7 @@ public class HarvesterDowm : MonoBehaviour {
         // is disabled cannot add a duplicate.
         Canvas temp = this.gameObject.AddComponent<Canvas>();
         //设置排序
-        temp.overrideSorting = false;   
+        temp.overrideSorting = true;   
         temp.sortingOrder = 1;
         //助手缩小
         this.transform.GetComponent<RectTransform>().sizeDelta = new Vector2(100, 100);

@@ -264,6 +264,11 @@ public class TaskItemRender : DynamicInfinityItem
                 barText.text = "<color=#ffe65a>" + task.condition1 + "</color>" + "/" + task.condition1;
                 ret = true;
             }
+            else
+            {
+                bar.fillAmount = 0;
+                barText.text = "<color=#ffe65a>0</color>" + "/" + task.condition1;
+            }
         }
         //-------合成
         else if (task.type.Contains("0_2"))
