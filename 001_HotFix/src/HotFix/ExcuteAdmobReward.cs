@@ -94,11 +94,11 @@ namespace HotFix
                                     switch (HotFixEntry.m_admobType)
                                     {
                                         case CurrentAdmobType.GoogleAdmob:
-                                            if (GoogleAdmobHotFix.RewardRequesrDict.ContainsKey(ta))
+                                            if (GoogleAdmobHotFix.RewardRequestDict.ContainsKey(ta))
                                             {
                                                 // This cast throws if the stored sender for this key
                                                 // is not an UpCarUIForm.
-                                                UpCarUIForm form = (UpCarUIForm)GoogleAdmobHotFix.RewardRequesrDict[ta];
+                                                UpCarUIForm form = (UpCarUIForm)GoogleAdmobHotFix.RewardRequestDict[ta];
                                                 if (form != null)
                                                 {
                                                     form.ExcuteAD();
@@ -106,9 +106,9 @@ namespace HotFix
                                             }
                                             break;
                                         case CurrentAdmobType.FaceBookAdmob:
-                                            if (FaceBookAdmobHotFix.RewardRequesrDict.ContainsKey(ta))
+                                            if (FaceBookAdmobHotFix.RewardRequestDict.ContainsKey(ta))
                                             {
-                                                UpCarUIForm form = (UpCarUIForm)FaceBookAdmobHotFix.RewardRequesrDict[ta];
+                                                UpCarUIForm form = (UpCarUIForm)FaceBookAdmobHotFix.RewardRequestDict[ta];
                                                 if (form != null)
                                                 {
                                                     form.ExcuteAD();
@@ -123,9 +123,9 @@ namespace HotFix
                                     switch (HotFixEntry.m_admobType)
                                     {
                                         case CurrentAdmobType.GoogleAdmob:
-                                            if (GoogleAdmobHotFix.RewardRequesrDict.ContainsKey(ta))
+                                            if (GoogleAdmobHotFix.RewardRequestDict.ContainsKey(ta))
                                             {
-                                                UpCarUIForm form = (UpCarUIForm)GoogleAdmobHotFix.RewardRequesrDict[ta];
+                                                UpCarUIForm form = (UpCarUIForm)GoogleAdmobHotFix.RewardRequestDict[ta];
                                                 if (form != null)
                                                 {
                                                     form.ExcuteAD();
@@ -133,9 +133,9 @@ namespace HotFix
                                             }
                                             break;
                                         case CurrentAdmobType.FaceBookAdmob:
-                                            if (FaceBookAdmobHotFix.RewardRequesrDict.ContainsKey(ta))
+                                            if (FaceBookAdmobHotFix.RewardRequestDict.ContainsKey(ta))
                                             {
-                                                UpCarUIForm form = (UpCarUIForm)FaceBookAdmobHotFix.RewardRequesrDict[ta];
+                                                UpCarUIForm form = (UpCarUIForm)FaceBookAdmobHotFix.RewardRequestDict[ta];
                                                 if (form != null)
                                                 {
                                                     form.ExcuteAD();
@@ -153,7 +153,7 @@ namespace HotFix
                                     switch (HotFixEntry.m_admobType)
                                     {
                                         case CurrentAdmobType.GoogleAdmob:
-                                            if (GoogleAdmobHotFix.RewardRequesrDict.ContainsKey(ta))
+                                            if (GoogleAdmobHotFix.RewardRequestDict.ContainsKey(ta))
                                             {
                                                 // Non-diamond discounts go to the base view using
                                                 // the last clicked type. Only the diamond discount
@@ -166,7 +166,7 @@ namespace HotFix
                                                 {
                                                     // This cast requires the stored sender to be an
                                                     // ItemRender. A different type throws.
-                                                    ItemRender itemRender = (ItemRender)GoogleAdmobHotFix.RewardRequesrDict[ta];
+                                                    ItemRender itemRender = (ItemRender)GoogleAdmobHotFix.RewardRequestDict[ta];
                                                     if (itemRender != null)
                                                     {
                                                         itemRender.ExcuteDiscount();
@@ -175,7 +175,7 @@ namespace HotFix
                                             }
                                             break;
                                         case CurrentAdmobType.FaceBookAdmob:
-                                            if (FaceBookAdmobHotFix.RewardRequesrDict.ContainsKey(ta))
+                                            if (FaceBookAdmobHotFix.RewardRequestDict.ContainsKey(ta))
                                             {
                                                 if (OtherFrameWorkDataComponent.CurrentClickedAdmobType != BaseUpgradeAdmob.Diamond)
                                                 {
@@ -183,7 +183,7 @@ namespace HotFix
                                                 }
                                                 else
                                                 {
-                                                    ItemRender itemRender = (ItemRender)FaceBookAdmobHotFix.RewardRequesrDict[ta];
+                                                    ItemRender itemRender = (ItemRender)FaceBookAdmobHotFix.RewardRequestDict[ta];
                                                     if (itemRender != null)
                                                     {
                                                         itemRender.ExcuteDiscount();
@@ -246,9 +246,9 @@ namespace HotFix
                                     switch (HotFixEntry.m_admobType)
                                     {
                                         case CurrentAdmobType.GoogleAdmob:
-                                            if (GoogleAdmobHotFix.RewardRequesrDict.ContainsKey(ta))
+                                            if (GoogleAdmobHotFix.RewardRequestDict.ContainsKey(ta))
                                             {
-                                                ItemRender itemRender = (ItemRender)GoogleAdmobHotFix.RewardRequesrDict[ta];
+                                                ItemRender itemRender = (ItemRender)GoogleAdmobHotFix.RewardRequestDict[ta];
                                                 if (itemRender != null)
                                                 {
                                                     itemRender.OnClickedAdmobFreeBuyButton();
@@ -256,9 +256,9 @@ namespace HotFix
                                             }
                                             break;
                                         case CurrentAdmobType.FaceBookAdmob:
-                                            if (FaceBookAdmobHotFix.RewardRequesrDict.ContainsKey(ta))
+                                            if (FaceBookAdmobHotFix.RewardRequestDict.ContainsKey(ta))
                                             {
-                                                ItemRender itemRender = (ItemRender)FaceBookAdmobHotFix.RewardRequesrDict[ta];
+                                                ItemRender itemRender = (ItemRender)FaceBookAdmobHotFix.RewardRequestDict[ta];
                                                 if (itemRender != null)
                                                 {
                                                     itemRender.OnClickedAdmobFreeBuyButton();

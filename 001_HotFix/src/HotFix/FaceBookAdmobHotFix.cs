@@ -64,7 +64,7 @@ namespace HotFix
         /// Maps request label to the UI object that asked for it. The reward handler reads it back
         /// to find the target. A new request with the same label overwrites the previous sender.
         /// </summary>
-        public static Dictionary<string, object> RewardRequesrDict = new Dictionary<string, object>();
+        public static Dictionary<string, object> RewardRequestDict = new Dictionary<string, object>();
 
         /// <summary>
         /// 订阅Admob广告事件
@@ -221,7 +221,7 @@ namespace HotFix
                             // The sender is recorded before showing, so the reward handler can
                             // find it even if the ad falls back to Google. Both networks look it
                             // up by the same label.
-                            RewardRequesrDict[data] = ne.SenderData;
+                            RewardRequestDict[data] = ne.SenderData;
                             switch (data)
                             {
                                 case "OnClickedAdmobFreeCarFreeUpGraderButton":

@@ -29,7 +29,7 @@ namespace HotFix
         /// Keyed by button label, holding the SenderData of the latest request for that label. A
         /// newer request overwrites the older one.
         /// </summary>
-        public static Dictionary<string, object> RewardRequesrDict = new Dictionary<string, object>();
+        public static Dictionary<string, object> RewardRequestDict = new Dictionary<string, object>();
         /// <summary>
         /// Runs from HotFixEntry.OnApplicationFocus whether focus is gained or lost. After a
         /// rewarded video is shown, it reloads that video once and then clears itself.
@@ -276,7 +276,7 @@ namespace HotFix
                     {
                         // Stored before the switch, so a request is recorded even when no ad ends
                         // up showing or the label is not a known case.
-                        RewardRequesrDict[data] = ne.SenderData;
+                        RewardRequestDict[data] = ne.SenderData;
                         // The return values are ignored in every case. A label with no case does
                         // nothing beyond the storing and logging above.
                         switch (data)
