@@ -57,7 +57,7 @@ namespace HotFix
             // Set before subscribing so callbacks triggered during preload can already reach
             // Instance.
             Instance = this;
-            SubscribeGoogleAdmobEvent();
+            SubscribeFaceBookAdmobEvent();
         }
 
         /// <summary>
@@ -70,12 +70,12 @@ namespace HotFix
         /// 订阅Admob广告事件
         /// </summary>
         /// <returns></returns>
-        public bool SubscribeGoogleAdmobEvent()
+        public bool SubscribeFaceBookAdmobEvent()
         {
             if (!IsRegistedEvent)
             {
-                GameEntry.Event.Subscribe(FaceBookInterstitialAdmobEvent.EventId, OnGoogleAdmobInterstitialEvent);
-                GameEntry.Event.Subscribe(FaceBookRewardVideoAdmobEvent.EventId, OnGoogleAdmobRewardBasedVideoEvent);
+                GameEntry.Event.Subscribe(FaceBookInterstitialAdmobEvent.EventId, OnFaceBookInterstitialAdmobEvent);
+                GameEntry.Event.Subscribe(FaceBookRewardVideoAdmobEvent.EventId, OnFaceBookRewardVideoAdmobEvent);
                 GameEntry.Event.Subscribe(FaceBookAdmobCustomEvent.EventId, OnAdmobCustomEvent);
                 IsRegistedEvent = true;
 
@@ -97,8 +97,8 @@ namespace HotFix
         {
             if (IsRegistedEvent)
             {
-                GameEntry.Event.Unsubscribe(FaceBookInterstitialAdmobEvent.EventId, OnGoogleAdmobInterstitialEvent);
-                GameEntry.Event.Unsubscribe(FaceBookRewardVideoAdmobEvent.EventId, OnGoogleAdmobRewardBasedVideoEvent);
+                GameEntry.Event.Unsubscribe(FaceBookInterstitialAdmobEvent.EventId, OnFaceBookInterstitialAdmobEvent);
+                GameEntry.Event.Unsubscribe(FaceBookRewardVideoAdmobEvent.EventId, OnFaceBookRewardVideoAdmobEvent);
                 GameEntry.Event.Unsubscribe(FaceBookAdmobCustomEvent.EventId, OnAdmobCustomEvent);
             }
         }
@@ -109,7 +109,7 @@ namespace HotFix
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        public void OnGoogleAdmobInterstitialEvent(object sender, GameEventArgs e)
+        public void OnFaceBookInterstitialAdmobEvent(object sender, GameEventArgs e)
         {
             FaceBookInterstitialAdmobEvent ne = e as FaceBookInterstitialAdmobEvent;
             if (ne != null)
@@ -123,7 +123,7 @@ namespace HotFix
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        public void OnGoogleAdmobRewardBasedVideoEvent(object sender, GameEventArgs e)
+        public void OnFaceBookRewardVideoAdmobEvent(object sender, GameEventArgs e)
         {
             FaceBookRewardVideoAdmobEvent ne = (FaceBookRewardVideoAdmobEvent)e;
             if (ne != null)
