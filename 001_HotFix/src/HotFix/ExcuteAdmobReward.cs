@@ -29,14 +29,14 @@ namespace HotFix
         {
             // Subscribes at construction so rewards are handled as soon as the object exists. The
             // guard in the subscribe method makes a later explicit call harmless.
-            SubscribeGoogleAdmobEvent();
+            SubscribeExcuteAdmobRewardEvent();
         }
 
         /// <summary>
         /// 订阅Admob广告事件
         /// </summary>
         /// <returns></returns>
-        public bool SubscribeGoogleAdmobEvent()
+        public bool SubscribeExcuteAdmobRewardEvent()
         {
             if (!IsRegistedEvent)
             {
@@ -75,15 +75,15 @@ namespace HotFix
             ExcuteAdmobRewardEvent ne = (ExcuteAdmobRewardEvent)e;
             if (ne != null)
             {
-                string ta = (string)ne.UserData;
+                string request = (string)ne.UserData;
                 // Only completion grants a reward. Other labels from the same event, such as load
                 // or close, are ignored.
                 if (!string.IsNullOrEmpty(ne.Label) && ne.Label == "OnRewardBasedVideoOnAdCompleted")
                 {
-                    if (!string.IsNullOrEmpty(ta))
+                    if (!string.IsNullOrEmpty(request))
                     {
-                        Debug.LogError("观看广告成功后获取奖励：" + ta);
-                        switch (ta)
+                        Debug.LogError("观看广告成功后获取奖励：" + request);
+                        switch (request)
                         {
                             case "OnClickedAdmobFreeCarFreeUpGraderButton":
                                 {
@@ -94,11 +94,11 @@ namespace HotFix
                                     switch (HotFixEntry.m_admobType)
                                     {
                                         case CurrentAdmobType.GoogleAdmob:
-                                            if (GoogleAdmobHotFix.RewardRequestDict.ContainsKey(ta))
+                                            if (GoogleAdmobHotFix.RewardRequestDict.ContainsKey(request))
                                             {
                                                 // This cast throws if the stored sender for this key
                                                 // is not an UpCarUIForm.
-                                                UpCarUIForm form = (UpCarUIForm)GoogleAdmobHotFix.RewardRequestDict[ta];
+                                                UpCarUIForm form = (UpCarUIForm)GoogleAdmobHotFix.RewardRequestDict[request];
                                                 if (form != null)
                                                 {
                                                     form.ExcuteAD();
@@ -106,9 +106,9 @@ namespace HotFix
                                             }
                                             break;
                                         case CurrentAdmobType.FaceBookAdmob:
-                                            if (FaceBookAdmobHotFix.RewardRequestDict.ContainsKey(ta))
+                                            if (FaceBookAdmobHotFix.RewardRequestDict.ContainsKey(request))
                                             {
-                                                UpCarUIForm form = (UpCarUIForm)FaceBookAdmobHotFix.RewardRequestDict[ta];
+                                                UpCarUIForm form = (UpCarUIForm)FaceBookAdmobHotFix.RewardRequestDict[request];
                                                 if (form != null)
                                                 {
                                                     form.ExcuteAD();
@@ -123,9 +123,9 @@ namespace HotFix
                                     switch (HotFixEntry.m_admobType)
                                     {
                                         case CurrentAdmobType.GoogleAdmob:
-                                            if (GoogleAdmobHotFix.RewardRequestDict.ContainsKey(ta))
+                                            if (GoogleAdmobHotFix.RewardRequestDict.ContainsKey(request))
                                             {
-                                                UpCarUIForm form = (UpCarUIForm)GoogleAdmobHotFix.RewardRequestDict[ta];
+                                                UpCarUIForm form = (UpCarUIForm)GoogleAdmobHotFix.RewardRequestDict[request];
                                                 if (form != null)
                                                 {
                                                     form.ExcuteAD();
@@ -133,9 +133,9 @@ namespace HotFix
                                             }
                                             break;
                                         case CurrentAdmobType.FaceBookAdmob:
-                                            if (FaceBookAdmobHotFix.RewardRequestDict.ContainsKey(ta))
+                                            if (FaceBookAdmobHotFix.RewardRequestDict.ContainsKey(request))
                                             {
-                                                UpCarUIForm form = (UpCarUIForm)FaceBookAdmobHotFix.RewardRequestDict[ta];
+                                                UpCarUIForm form = (UpCarUIForm)FaceBookAdmobHotFix.RewardRequestDict[request];
                                                 if (form != null)
                                                 {
                                                     form.ExcuteAD();
@@ -153,7 +153,7 @@ namespace HotFix
                                     switch (HotFixEntry.m_admobType)
                                     {
                                         case CurrentAdmobType.GoogleAdmob:
-                                            if (GoogleAdmobHotFix.RewardRequestDict.ContainsKey(ta))
+                                            if (GoogleAdmobHotFix.RewardRequestDict.ContainsKey(request))
                                             {
                                                 // Non-diamond discounts go to the base view using
                                                 // the last clicked type. Only the diamond discount
@@ -166,7 +166,7 @@ namespace HotFix
                                                 {
                                                     // This cast requires the stored sender to be an
                                                     // ItemRender. A different type throws.
-                                                    ItemRender itemRender = (ItemRender)GoogleAdmobHotFix.RewardRequestDict[ta];
+                                                    ItemRender itemRender = (ItemRender)GoogleAdmobHotFix.RewardRequestDict[request];
                                                     if (itemRender != null)
                                                     {
                                                         itemRender.ExcuteDiscount();
@@ -175,7 +175,7 @@ namespace HotFix
                                             }
                                             break;
                                         case CurrentAdmobType.FaceBookAdmob:
-                                            if (FaceBookAdmobHotFix.RewardRequestDict.ContainsKey(ta))
+                                            if (FaceBookAdmobHotFix.RewardRequestDict.ContainsKey(request))
                                             {
                                                 if (OtherFrameWorkDataComponent.CurrentClickedAdmobType != BaseUpgradeAdmob.Diamond)
                                                 {
@@ -183,7 +183,7 @@ namespace HotFix
                                                 }
                                                 else
                                                 {
-                                                    ItemRender itemRender = (ItemRender)FaceBookAdmobHotFix.RewardRequestDict[ta];
+                                                    ItemRender itemRender = (ItemRender)FaceBookAdmobHotFix.RewardRequestDict[request];
                                                     if (itemRender != null)
                                                     {
                                                         itemRender.ExcuteDiscount();
@@ -246,9 +246,9 @@ namespace HotFix
                                     switch (HotFixEntry.m_admobType)
                                     {
                                         case CurrentAdmobType.GoogleAdmob:
-                                            if (GoogleAdmobHotFix.RewardRequestDict.ContainsKey(ta))
+                                            if (GoogleAdmobHotFix.RewardRequestDict.ContainsKey(request))
                                             {
-                                                ItemRender itemRender = (ItemRender)GoogleAdmobHotFix.RewardRequestDict[ta];
+                                                ItemRender itemRender = (ItemRender)GoogleAdmobHotFix.RewardRequestDict[request];
                                                 if (itemRender != null)
                                                 {
                                                     itemRender.OnClickedAdmobFreeBuyButton();
@@ -256,9 +256,9 @@ namespace HotFix
                                             }
                                             break;
                                         case CurrentAdmobType.FaceBookAdmob:
-                                            if (FaceBookAdmobHotFix.RewardRequestDict.ContainsKey(ta))
+                                            if (FaceBookAdmobHotFix.RewardRequestDict.ContainsKey(request))
                                             {
-                                                ItemRender itemRender = (ItemRender)FaceBookAdmobHotFix.RewardRequestDict[ta];
+                                                ItemRender itemRender = (ItemRender)FaceBookAdmobHotFix.RewardRequestDict[request];
                                                 if (itemRender != null)
                                                 {
                                                     itemRender.OnClickedAdmobFreeBuyButton();
