@@ -472,13 +472,13 @@ namespace HotFix
 
                         // The wait data carries the loading ad, so the wait loop shows it once it
                         // is valid, or reloads it on timeout.
-                        FaceBookInterstitialAdAdmobData dt = new FaceBookInterstitialAdAdmobData()
+                        FaceBookInterstitialAdAdmobData waitData = new FaceBookInterstitialAdAdmobData()
                         {
                             Admob = interstitialAd,
                             ID = GameEntry.MyFaceBookComponent.InterstitialAdAdDict[data].PlacementId,
                             Label = data
                         };
-                        CurrentInterstitialAdCoroutine = GameEntry.MyHotFixComponent.DoStartCoroutine(WaitInterstitialAdmob(dt));
+                        CurrentInterstitialAdCoroutine = GameEntry.MyHotFixComponent.DoStartCoroutine(WaitInterstitialAdmob(waitData));
 
                         if (fromOtherAdmob)
                         {
