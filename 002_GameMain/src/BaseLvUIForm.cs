@@ -52,9 +52,9 @@ public class BaseLvUIForm : BaseUIForm
 
     void Start()
     {
-        // Event 1002 refreshes the panel from the live base state after an upgrade. The listener
+        // EID_BasesystemUpgrade refreshes the panel from the live base state after an upgrade. The listener
         // is removed in OnDestroy.
-        EventMgr.Ins.AddEventListener(1002, UpdateBaseInfo);
+        EventMgr.Ins.AddEventListener(EventID.EID_BasesystemUpgrade, UpdateBaseInfo);
         UtilsUGUI.SetOnClick(closeBtn.gameObject, Cloce);
         closeEvent = Cloce;
     }
@@ -165,7 +165,7 @@ public class BaseLvUIForm : BaseUIForm
 
     private void OnDestroy()
     {
-        EventMgr.Ins.RemoveEventListener(1002, UpdateBaseInfo);
+        EventMgr.Ins.RemoveEventListener(EventID.EID_BasesystemUpgrade, UpdateBaseInfo);
     }
 
 

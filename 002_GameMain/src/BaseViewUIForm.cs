@@ -414,7 +414,7 @@ public class BaseViewUIForm : BaseUIForm
     private void UpGrade()
     {
         Debug.LogError("升级基地");
-        EventMgr.Ins.DispatchCoreEvent(1002, new object[] { BaseSystem.Instance.currentBaseLv });
+        EventMgr.Ins.DispatchCoreEvent(EventID.EID_BasesystemUpgrade, new object[] { BaseSystem.Instance.currentBaseLv });
         MainUIForm.Current?.UpdateMoney();
     }
 
@@ -487,7 +487,7 @@ public class BaseViewUIForm : BaseUIForm
     private void OnLanding()
     {
         BaseSystem.Instance.IsClickedLandingButton = true;
-        EventMgr.Ins.DispatchCoreEvent(1008, new object[] { BaseSystem.Instance.currentBaseLv });
+        EventMgr.Ins.DispatchCoreEvent(EventID.EID_BasesystemUpgradeSucceed, new object[] { BaseSystem.Instance.currentBaseLv });
         state = VIewState.Skill;
         Init();
         BaseEffectController.Instance?.ShowBaseUpgrade();
@@ -504,7 +504,7 @@ public class BaseViewUIForm : BaseUIForm
     private IEnumerator DelayBroadcast()
     {
         yield return new WaitForSeconds(0.08f);
-        EventMgr.Ins.DispatchCoreEvent(3001, new object[] { 10009 });
+        EventMgr.Ins.DispatchCoreEvent(EventID.EID_UISound, new object[] { 10009 });
     }
 
     public void ShowLandingButton(bool value)
@@ -693,10 +693,10 @@ public class BaseViewUIForm : BaseUIForm
     private void NotificationToSystemCenter(int id)
     {
         // Sends the tech type and its level as they were before the upgrade; the system handles
-        // event 1001.
+        // EID_TechnologyUpgrade.
         int level = (int)TechnologySystem.Instance.TechnologySets[(TechnologyType)(id + 1)].techNodeData.Level;
         object[] objs = new object[] { (TechnologyType)(id + 1), level };
-        EventMgr.Ins.DispatchCoreEvent(1001, objs);
+        EventMgr.Ins.DispatchCoreEvent(EventID.EID_TechnologyUpgrade, objs);
         MainUIForm.Current?.UpdateMoney();
     }
 
@@ -765,7 +765,7 @@ public class BaseViewUIForm : BaseUIForm
 
     public void CountDowmTime()
     {
-        EventMgr.Ins.DispatchCoreEvent(1008, new object[] { BaseSystem.Instance.currentBaseLv });
+        EventMgr.Ins.DispatchCoreEvent(EventID.EID_BasesystemUpgradeSucceed, new object[] { BaseSystem.Instance.currentBaseLv });
     }
 
     private void TopMove()
@@ -975,22 +975,22 @@ public class BaseViewUIForm : BaseUIForm
 
     private void AddEventListener()
     {
-        EventMgr.Ins.AddEventListener(1008, LaterUpgradeReNewBar);
-        EventMgr.Ins.AddEventListener(1007, OnCountDown);
-        // Both 1008 handlers are removed in OnDestroy, so the form must be destroyed to stop
+        EventMgr.Ins.AddEventListener(EventID.EID_BasesystemUpgradeSucceed, LaterUpgradeReNewBar);
+        EventMgr.Ins.AddEventListener(EventID.EID_BasesystemUpgradeCountdown, OnCountDown);
+        // Both EID_BasesystemUpgradeSucceed handlers are removed in OnDestroy, so the form must be destroyed to stop
         // receiving them.
-        EventMgr.Ins.AddEventListener(1008, ShowLoadingState);
+        EventMgr.Ins.AddEventListener(EventID.EID_BasesystemUpgradeSucceed, ShowLoadingState);
     }
 
     private void OnDestroy()
     {
-        EventMgr.Ins.RemoveEventListener(1008, LaterUpgradeReNewBar);
-        EventMgr.Ins.RemoveEventListener(1007, OnCountDown);
-        EventMgr.Ins.RemoveEventListener(1008, ShowLoadingState);
+        EventMgr.Ins.RemoveEventListener(EventID.EID_BasesystemUpgradeSucceed, LaterUpgradeReNewBar);
+        EventMgr.Ins.RemoveEventListener(EventID.EID_BasesystemUpgradeCountdown, OnCountDown);
+        EventMgr.Ins.RemoveEventListener(EventID.EID_BasesystemUpgradeSucceed, ShowLoadingState);
     }
 
     /// <summary>
-    /// Handler for event 1008 alongside LaterUpgradeReNewBar. It resets the viewed level to the
+    /// Handler for EID_BasesystemUpgradeSucceed alongside LaterUpgradeReNewBar. It resets the viewed level to the
     /// current base level.
     /// </summary>
     private void ShowLoadingState(CoreEvent coreEvent = null)

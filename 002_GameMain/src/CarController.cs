@@ -553,7 +553,7 @@ public class CarController : MonoBehaviour {
         string coin = ProductEfficiency(Unit2String.UType(GameControl.Instance.cars[lv - 1].IncomeUnit), countCoin);
         ArchiveManager.Coin = CalculatorUtil.Addtion(ArchiveManager.Coin, coin);
         //使用EventMgr事件分发统一接收事件
-        EventMgr.Ins.DispatchCoreEvent(2001, new object[] { coin, this.gameObject });
+        EventMgr.Ins.DispatchCoreEvent(EventID.EID_IncomeWindScore, new object[] { coin, this.gameObject });
         MainUIForm.Current.UpdateMoney();
     }
     //生产效率
