@@ -282,7 +282,7 @@ public class BaseSystem : Singleton<BaseSystem>
             if (node.techNodeData.Level != currentTechLevelLimit)
             {
                 //消耗判断
-                if (Helper.ConsumeMethod((double)node.techNodeData.Consume, node.techNodeData.IncomeUnit, false))
+                if (Helper.ConsumeMethod(node.techNodeData.Consume, node.techNodeData.IncomeUnit, false))
                 {
                     MainUIForm.Current.skillWarning.SetActive(true);
                     // Returns as soon as any technology is affordable, leaving the base condition
@@ -294,7 +294,7 @@ public class BaseSystem : Singleton<BaseSystem>
 
         // Zero cost, level 4, a running countdown or an upgrade waiting to land all suppress the
         // warning. Level 4 is treated as the last base level here.
-        if ((baseSysData.Consume != 0d) && (currentBaseLv != 4) && (CurrentBaseUpgradeCDTime <= 0) && (IsClickedLandingButton) && Helper.ConsumeMethod((double)baseSysData.Consume, baseSysData.CoinUnit, false))
+        if ((baseSysData.Consume != 0d) && (currentBaseLv != 4) && (CurrentBaseUpgradeCDTime <= 0) && (IsClickedLandingButton) && Helper.ConsumeMethod(baseSysData.Consume, baseSysData.CoinUnit, false))
         {
             MainUIForm.Current.skillWarning.SetActive(true);
         }
@@ -468,7 +468,7 @@ public class BaseSystem : Singleton<BaseSystem>
             {
                 // Slider moves from 1 down to 0 as the remaining fraction; a cdTime of zero would
                 // divide by zero.
-                BaseViewUIForm.Current.m_sliderCDTime.value = (float)CurrentBaseUpgradeCDTime / Singleton<BaseSystem>.Instance.cdTime;
+                BaseViewUIForm.Current.m_sliderCDTime.value = CurrentBaseUpgradeCDTime / Singleton<BaseSystem>.Instance.cdTime;
                 if (BaseViewUIForm.Current.gameObject.activeSelf)
                 {
                     BaseViewUIForm.Current.countDowm.gameObject.SetActive(true);
@@ -522,11 +522,11 @@ public class BaseSystem : Singleton<BaseSystem>
             if (PropUIForm.Current != null)
             {
 
-                PropUIForm.Current.speedBar.fillAmount = (float)GameMain.GameEntry.OtherData.DoubleSpeedCountDownTime / GameMain.GameEntry.OtherData.DoubleSpeedCountTotalDownTime;
+                PropUIForm.Current.speedBar.fillAmount = GameMain.GameEntry.OtherData.DoubleSpeedCountDownTime / GameMain.GameEntry.OtherData.DoubleSpeedCountTotalDownTime;
                 var currentTimeStr = GameMain.GameEntry.OtherData.GetHMSTime(GameMain.GameEntry.OtherData.DoubleSpeedCountDownTime);
                 PropUIForm.Current.speedTiemText.text = currentTimeStr;
             }
-            MainUIForm.Current._speedBar.fillAmount = (float)GameMain.GameEntry.OtherData.DoubleSpeedCountDownTime / GameMain.GameEntry.OtherData.DoubleSpeedCountTotalDownTime;
+            MainUIForm.Current._speedBar.fillAmount = GameMain.GameEntry.OtherData.DoubleSpeedCountDownTime / GameMain.GameEntry.OtherData.DoubleSpeedCountTotalDownTime;
 
             GameMain.GameEntry.OtherData.DoubleSpeedCountDownTime -= 0.5f;
             yield return new WaitForSeconds(0.5f);
@@ -571,11 +571,11 @@ public class BaseSystem : Singleton<BaseSystem>
             if (PropUIForm.Current != null)
             {
 
-                PropUIForm.Current.incomeBar.fillAmount = (float)GameMain.GameEntry.OtherData.DoubleIncomeCountDownTime / GameMain.GameEntry.OtherData.DoubleIncomeTotalCountDownTime;
+                PropUIForm.Current.incomeBar.fillAmount = GameMain.GameEntry.OtherData.DoubleIncomeCountDownTime / GameMain.GameEntry.OtherData.DoubleIncomeTotalCountDownTime;
                 var currentTimeStr = GameMain.GameEntry.OtherData.GetHMSTime(GameMain.GameEntry.OtherData.DoubleIncomeCountDownTime);
                 PropUIForm.Current.incomeTiemText.text = currentTimeStr;
             }
-            MainUIForm.Current._incomeBar.fillAmount = (float)GameMain.GameEntry.OtherData.DoubleIncomeCountDownTime / GameMain.GameEntry.OtherData.DoubleIncomeTotalCountDownTime;
+            MainUIForm.Current._incomeBar.fillAmount = GameMain.GameEntry.OtherData.DoubleIncomeCountDownTime / GameMain.GameEntry.OtherData.DoubleIncomeTotalCountDownTime;
 
             GameMain.GameEntry.OtherData.DoubleIncomeCountDownTime -= 0.5f;
             yield return new WaitForSeconds(0.5f);

@@ -49,7 +49,7 @@ public class BulletEffect : MonoBehaviour
         // position.
         if (!m_isTriggerWall)
         {
-            GameObject go = Instantiate(transform.GetChild(0).gameObject) as GameObject;
+            GameObject go = Instantiate(transform.GetChild(0).gameObject);
             go.transform.position = gameObject.transform.position;
             go.SetActive(true);
         }

@@ -31,7 +31,7 @@ public class CombineComponent : MonoBehaviour
         image.GetComponent<RectTransform>().localScale = Vector3.one;
         transform.SetParent(parent);
         transform.position = pos;
-        ((RectTransform)transform.GetComponent<RectTransform>()).localScale = Vector3.one;
+        transform.GetComponent<RectTransform>().localScale = Vector3.one;
         Sprite beforeSprite = null;
         Sprite afterSprite = null;
         string strAssetName = GameMain.GameEntry.OtherData.GetAssetFromPath("MyAtlas/Ui/harvester/" + before);
