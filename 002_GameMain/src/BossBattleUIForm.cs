@@ -195,14 +195,14 @@ public class BossBattleUIForm : BaseUIForm {
             // Places the marker at the boss bar's current fill point, using the screen position
             // between the bar's left and right ends. The marker moves only when the ray from there
             // hits a collider tagged "Plane".
-            Vector3 temp = Vector3.Lerp (m_rtfHPLeft.position, m_rtfHPRight.position, bar1.fillAmount);
+            Vector3 barPoint = Vector3.Lerp (m_rtfHPLeft.position, m_rtfHPRight.position, bar1.fillAmount);
             // Dividing by the screen size and then multiplying back gives the same point, so
-            // vec_test equals temp's x and y.
-            float x_new = temp.x / Screen.width;
-            float y_new = temp.y / Screen.height;
-            Vector2 vec_test = new Vector2 (Screen.width * x_new, Screen.height * y_new);
+            // screenPoint equals barPoint's x and y.
+            float x_new = barPoint.x / Screen.width;
+            float y_new = barPoint.y / Screen.height;
+            Vector2 screenPoint = new Vector2 (Screen.width * x_new, Screen.height * y_new);
             RaycastHit hitInfo;
-            if (Physics.Raycast (Camera.main.ScreenPointToRay (vec_test), out hitInfo) && hitInfo.collider.CompareTag ("Plane")) {
+            if (Physics.Raycast (Camera.main.ScreenPointToRay (screenPoint), out hitInfo) && hitInfo.collider.CompareTag ("Plane")) {
                 m_goTest.transform.position = hitInfo.point;
             }
         }

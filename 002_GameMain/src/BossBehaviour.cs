@@ -270,16 +270,16 @@ public class BossBehaviour : MonoBehaviour
 						m_animator.SetTrigger(m_attackData[i].AnimationName);
 						if (m_goKnifeEffect1 != null && m_goKnifeEffect0 != null)
 						{
-							var go = Instantiate(m_goKnifeEffect1);
-							go.transform.SetParent(m_goKnifeEffect1.transform.parent);
-							go.transform.localPosition = Vector3.zero;
-							go.transform.rotation = Quaternion.identity;
-							go.SetActive(true);
-							var go2 = Instantiate(m_goKnifeEffect0);
-							go2.transform.SetParent(m_goKnifeEffect0.transform.parent);
-							go2.transform.localPosition = Vector3.zero;
-							go2.transform.rotation = Quaternion.identity;
-							go2.SetActive(true);
+							var knifeEffect1 = Instantiate(m_goKnifeEffect1);
+							knifeEffect1.transform.SetParent(m_goKnifeEffect1.transform.parent);
+							knifeEffect1.transform.localPosition = Vector3.zero;
+							knifeEffect1.transform.rotation = Quaternion.identity;
+							knifeEffect1.SetActive(true);
+							var knifeEffect0 = Instantiate(m_goKnifeEffect0);
+							knifeEffect0.transform.SetParent(m_goKnifeEffect0.transform.parent);
+							knifeEffect0.transform.localPosition = Vector3.zero;
+							knifeEffect0.transform.rotation = Quaternion.identity;
+							knifeEffect0.SetActive(true);
 						}
 						if (ArchiveManager.Sound == 1)
 						{

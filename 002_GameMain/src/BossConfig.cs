@@ -46,10 +46,10 @@ public static class BossConfigs
 	public static void LoadBossConfig()
 	{
 		BossConfigList.Clear();
-		TextAsset ta = GameMain.GameEntry.OtherData["BossConfig"] as TextAsset;
-		if (ta != null)
+		TextAsset textAsset = GameMain.GameEntry.OtherData["BossConfig"] as TextAsset;
+		if (textAsset != null)
 		{
-			string[] lines = ta.text.Split('\n');
+			string[] lines = textAsset.text.Split('\n');
 			// Row 0 is the header row and is skipped.
 			for (int i = 1; i < lines.Length; i++)
 			{

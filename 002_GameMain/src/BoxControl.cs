@@ -6,7 +6,7 @@ using UnityEngine;
 public class BoxControl : MonoBehaviour
 {
     private static BoxControl _instance;
-    GameObject go1, go2, go3;
+    GameObject giveBoxPrefab, buyBoxPrefab, rareBoxPrefab;
     double timeTotal;
     double time;
     List<GameObject> boxesPool = new List<GameObject>();
@@ -42,11 +42,11 @@ public class BoxControl : MonoBehaviour
     public void Init()
     {
         string path = GameMain.GameEntry.OtherData.GetAssetFromPath("UIPrefabs/Box1");
-        go1 = GameMain.GameEntry.OtherData[path] as GameObject;
+        giveBoxPrefab = GameMain.GameEntry.OtherData[path] as GameObject;
         path = GameMain.GameEntry.OtherData.GetAssetFromPath("UIPrefabs/Box2");
-        go2 = GameMain.GameEntry.OtherData[path] as GameObject;
+        buyBoxPrefab = GameMain.GameEntry.OtherData[path] as GameObject;
         path = GameMain.GameEntry.OtherData.GetAssetFromPath("UIPrefabs/Box3");
-        go3 = GameMain.GameEntry.OtherData[path] as GameObject;
+        rareBoxPrefab = GameMain.GameEntry.OtherData[path] as GameObject;
         SetTimeTotal();
     }
 
@@ -178,13 +178,13 @@ public class BoxControl : MonoBehaviour
         switch (boxtype)
         {
             case Boxtype.Give:
-                go = Instantiate(go1, Vector3.zero, Quaternion.identity);
+                go = Instantiate(giveBoxPrefab, Vector3.zero, Quaternion.identity);
                 break;
             case Boxtype.Buy:
-                go = Instantiate(go2, Vector3.zero, Quaternion.identity);
+                go = Instantiate(buyBoxPrefab, Vector3.zero, Quaternion.identity);
                 break;
             case Boxtype.Rare:
-                go = Instantiate(go3, Vector3.zero, Quaternion.identity);
+                go = Instantiate(rareBoxPrefab, Vector3.zero, Quaternion.identity);
                 break;
         }
         return go;

@@ -48,29 +48,29 @@ public class CarIncomeUpdate : MonoBehaviour
         if (m_tfParent.childCount > 0)
         {
             // Children without HarvesterDowm, such as boxes, are skipped so they add nothing.
-            List<int> ls = new List<int>();
+            List<int> levels = new List<int>();
             for (int i = 0; i < m_tfParent.childCount; i++)
             {
                 if (m_tfParent.GetChild(i).GetComponent<HarvesterDowm>() != null)
                 {
-                    ls.Add(m_tfParent.GetChild(i).GetComponent<HarvesterDowm>().lv);
+                    levels.Add(m_tfParent.GetChild(i).GetComponent<HarvesterDowm>().lv);
                 }
             }
-            if(ls.Count>0)
+            if(levels.Count>0)
             {
-                string t="0";
-                for (int i = 0; i < ls.Count; i++)
+                string sum="0";
+                for (int i = 0; i < levels.Count; i++)
                 {
                     // lv is one-based, so level 1 reads cars[0]; a level of 0 or above the table
                     // size throws.
-                    string tttt = Unit2String.UnitToString(GameControl.Instance.cars[ls[i] - 1].Income, Unit2String.UType(GameControl.Instance.cars[ls[i] - 1].IncomeUnit));
-                    t = CalculatorUtil.Addtion(t, tttt);
+                    string income = Unit2String.UnitToString(GameControl.Instance.cars[levels[i] - 1].Income, Unit2String.UType(GameControl.Instance.cars[levels[i] - 1].IncomeUnit));
+                    sum = CalculatorUtil.Addtion(sum, income);
                 }
                 // Parsing with double throws if the summed text is not plain digits, before
                 // BigInteger sees it; unlike decimal, it holds the largest sums.
-                double f = double.Parse(t);
+                double f = double.Parse(sum);
                 BigInteger bi = new BigInteger();
-                bi = BigInteger.Parse(t);
+                bi = BigInteger.Parse(sum);
                 BigInteger bi1 = new BigInteger(Math.Round(GameMain.GameEntry.OtherData.CurrentIncomeCount * 100));
                 BigInteger bi2 = new BigInteger(GameMain.GameEntry.OtherData.DoubleSpeed ? 2 : 1);
                 // Base sum times the income count times 2 while double speed is on, e.g. 150 with
