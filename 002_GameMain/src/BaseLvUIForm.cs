@@ -123,8 +123,7 @@ public class BaseLvUIForm : BaseUIForm
         harLvCapRang.text = ToStringLevelCapRange();
         count.text = BaseSystem.Instance.baseSysData.BattleNumLimit.ToString();
         // Buff is stored scaled by 100, so 1500 displays as "15%".
-        string buffStr = (TechnologySystem.Instance.TechnologySets[TechnologyType.SuperMineProfitability].techNodeData.Buff / 100d).ToString("0") + "%";
-        result.text = buffStr;
+        result.text = (TechnologySystem.Instance.TechnologySets[TechnologyType.SuperMineProfitability].techNodeData.Buff / 100d).ToString("0") + "%";
         List<int> enemies = BaseSystem.Instance.EnemyBosses;
         ResetReveal();
         for (int i = 0; i < enemies.Count; i++)
@@ -133,8 +132,7 @@ public class BaseLvUIForm : BaseUIForm
             // entry value is used as the bossGos index.
             if (enemies[i] == 0) break;
             bossGos[0].SetActive(true);
-            int indexx = enemies[i];
-            bossGos[indexx].SetActive(true);
+            bossGos[enemies[i]].SetActive(true);
         }
     }
 
@@ -185,8 +183,7 @@ public class BaseLvUIForm : BaseUIForm
         count.text = BaseSystem.Instance.BaseDataConfigInfo[index].BattleNumLimit.ToString();
         // SuperMineProfits is a fraction here, so 0.15 displays as "15%". This differs from the
         // tech Buff scale above.
-        string buffStr = (BaseSystem.Instance.BaseDataConfigInfo[index].SuperMineProfits*100).ToString("0") + "%";
-        result.text = buffStr;
+        result.text = (BaseSystem.Instance.BaseDataConfigInfo[index].SuperMineProfits*100).ToString("0") + "%";
         // EnemyBoss is an underscore-separated list of bossGos indices, for example "1_3".
         // int.Parse throws on an empty or non-numeric part.
         string[] intArr = BaseSystem.Instance.BaseDataConfigInfo[index].EnemyBoss.Split('_');

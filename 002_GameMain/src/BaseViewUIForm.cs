@@ -708,8 +708,7 @@ public class BaseViewUIForm : BaseUIForm
         // Each base level spans five tech levels below the current limit. With limit 10 and tech
         // level 8 the ratio is 1 - 2/5 = 0.6; at level 10 it is exactly 1, which is what ShowBar
         // and Full treat as maxed. A tech more than five levels behind gives a negative fill.
-        float ratio = 1 - (H2 - H) / 5f;
-        return ratio;
+        return 1 - (H2 - H) / 5f;
     }
 
     private void Full()

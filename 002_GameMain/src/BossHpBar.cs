@@ -25,7 +25,6 @@ public class BossHpBar : MonoBehaviour
     {
         // Keeps the effect at the edge of the fill: with fillAmount 0.25 it sits a quarter of the
         // way from left to right.
-        Vector3 pos = Vector3.Lerp(m_tfLeft.position, m_tfRight.position, m_imageHpBar.fillAmount);
-        m_tfEffect.position = pos;
+        m_tfEffect.position = Vector3.Lerp(m_tfLeft.position, m_tfRight.position, m_imageHpBar.fillAmount);
     }
 }

@@ -559,8 +559,7 @@ public class CarController : MonoBehaviour {
     //生产效率
     private string ProductEfficiency(UnitType incomeUnit, double incomeSum)
     {
-        string resUnitString = Unit2String.UnitToString(incomeSum, incomeUnit); //产出金币
-        return resUnitString;
+        return Unit2String.UnitToString(incomeSum, incomeUnit); //产出金币
     }
 
 
