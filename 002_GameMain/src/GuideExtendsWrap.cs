@@ -22,10 +22,10 @@ public class GuideExtendsWrap
 
     private static string[] ss;
 
-    public static void Handle(GuideType.HandleType ty, GuideManager manager, TableGuide gStep)
+    public static void Handle(GuideType.HandleType handleType, GuideManager manager, TableGuide gStep)
     {
-        Debug.LogError(ty.ToString());
-        switch (ty)
+        Debug.LogError(handleType.ToString());
+        switch (handleType)
         {
             case GuideType.HandleType.GuideTxt:
                 break;

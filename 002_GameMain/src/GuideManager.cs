@@ -244,11 +244,11 @@ public class GuideManager : MonoBehaviour
         }
     }
 
-    public void CheckTriggerGuide(GuideType.TriggerType tt, string t1 = "", string t2 = "")
+    public void CheckTriggerGuide(GuideType.TriggerType triggerType, string trigger1 = "", string trigger2 = "")
     {
         if (this.trigger != null)
         {
-            this.trigger.CheckTriggerGuide(tt, t1, t2);
+            this.trigger.CheckTriggerGuide(triggerType, trigger1, trigger2);
         }
     }
 

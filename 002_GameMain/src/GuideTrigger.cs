@@ -16,7 +16,7 @@ public class GuideTrigger
 
     public void CheckTriggerGuide(GuideType.TriggerType triggerType, string trigger1 = "", string trigger2 = "")
     {
-        var tt = (int)triggerType;
+        var triggerTypeId = (int)triggerType;
         // While a guide runs, only the next step is matched, and all three trigger fields must be
         // equal as strings; an omitted value is "" and matches only "" in the row.
         if (manager.IsGuiding)
@@ -28,7 +28,7 @@ public class GuideTrigger
             {
                 return;
             }
-            else if (nexStep.trigger_type == tt && nexStep.trigger_value1 == trigger1 && nexStep.trigger_value2 == trigger2)
+            else if (nexStep.trigger_type == triggerTypeId && nexStep.trigger_value1 == trigger1 && nexStep.trigger_value2 == trigger2)
             {
                 manager.CheckToNext();
             }
@@ -41,7 +41,7 @@ public class GuideTrigger
             {
                 if (v != null
                 && v.steps.Count > 0
-                && v.steps[0].trigger_type == tt
+                && v.steps[0].trigger_type == triggerTypeId
                 && v.steps[0].trigger_value1 == trigger1
                 && v.steps[0].trigger_value2 == trigger2
                 && !manager.IsTrigged(k))
@@ -55,9 +55,9 @@ public class GuideTrigger
 
     }
 
-    public void HandleTrigger(GuideType.HandleType ht)
+    public void HandleTrigger(GuideType.HandleType handleType)
     {
-        switch (ht)
+        switch (handleType)
         {
             case GuideType.HandleType.Click:
                 manager.CheckToNext();
@@ -65,8 +65,8 @@ public class GuideTrigger
             case GuideType.HandleType.Talk:
                 // A talk click advances only when the next step is also a talk; otherwise the
                 // guide window closes and the guide waits for the next trigger event.
-                var ueStep = manager.GetNext();
-                if (ueStep != null && ueStep.handle_type == (int)GuideType.HandleType.Talk)
+                var nextStep = manager.GetNext();
+                if (nextStep != null && nextStep.handle_type == (int)GuideType.HandleType.Talk)
                 {
                     manager.CheckToNext();
                 }
