@@ -122,7 +122,7 @@ public class GameWinUIForm : BaseUIForm
     #region 宝箱随机奖励参数
     public int chooseItemIndex = -1;
 
-    List<int> intL = new List<int>();
+    List<int> rewardIndexes = new List<int>();
     #endregion
 
     //宝箱奖励集合
@@ -354,35 +354,35 @@ public class GameWinUIForm : BaseUIForm
     /// <summary>
     /// 随机查找1-6的随机不重复的数字
     /// </summary>
-    private void FindCB()
+    private void FindRewardIndexes()
     {
         int i = UnityEngine.Random.Range(1, 7);
-        if (intL.Count == 0)
+        if (rewardIndexes.Count == 0)
         {
-            intL.Add(i);
-            FindCB();
+            rewardIndexes.Add(i);
+            FindRewardIndexes();
             return;
         }
-        //intL内的数字数量
-        int tf = 0;
-        for (int j = 0; j < intL.Count; j++)
+        //rewardIndexes内的数字数量
+        int differentCount = 0;
+        for (int j = 0; j < rewardIndexes.Count; j++)
         {
-            //如果intL内的没有随机出来的数字，则加一，如果intL内有，则加零
-            if (intL[j] != i)
+            //如果rewardIndexes内的没有随机出来的数字，则加一，如果rewardIndexes内有，则加零
+            if (rewardIndexes[j] != i)
             {
-                tf += 1;
+                differentCount += 1;
             }
         }
-        //如果intL内 没有随机出来的数字则添加，否则不添加
-        if (tf == intL.Count)
+        //如果rewardIndexes内 没有随机出来的数字则添加，否则不添加
+        if (differentCount == rewardIndexes.Count)
         {
-            intL.Add(i);
+            rewardIndexes.Add(i);
         }
         // A duplicate draw adds nothing, so the recursion simply draws again until the count
         // reaches three.
-        if (intL.Count != 3)
+        if (rewardIndexes.Count != 3)
         {
-            FindCB();
+            FindRewardIndexes();
         }
     }
 
@@ -449,40 +449,40 @@ public class GameWinUIForm : BaseUIForm
     /// </summary>
     public void InitData(int bossType)
     {
-        intL.Clear();
-        FindCB();
+        rewardIndexes.Clear();
+        FindRewardIndexes();
         if (chooseItemIndex < 0)
         {
             return;
         }
         //从doc中分出来的一个宝箱数据
-        OneType = SetReward(intL[chooseItemIndex], bossType);
-        OneValue = SetValue(intL[chooseItemIndex], bossType);
-        int a = 0;
-        int b = 0;
+        OneType = SetReward(rewardIndexes[chooseItemIndex], bossType);
+        OneValue = SetValue(rewardIndexes[chooseItemIndex], bossType);
+        int twoIndex = 0;
+        int threeIndex = 0;
         //剩余2个宝箱，随机一个给1号宝箱，一个给3号宝箱
         if (chooseItemIndex == 0)
         {
-            //从intL的队列中找出 除了intL[0](就是1号宝箱数据)剩余两个数据，其余以此类推
-            a = 1;
-            b = 2;
+            //从rewardIndexes的队列中找出 除了rewardIndexes[0](就是1号宝箱数据)剩余两个数据，其余以此类推
+            twoIndex = 1;
+            threeIndex = 2;
         }
         else if (chooseItemIndex == 1)
         {
-            a = 0;
-            b = 2;
+            twoIndex = 0;
+            threeIndex = 2;
         }
         else
         {
-            a = 0;
-            b = 1;
+            twoIndex = 0;
+            threeIndex = 1;
         }
         //从doc中分出来的一个宝箱数据
-        TwoType = SetReward(intL[a], bossType);
-        TwoValue = SetValue(intL[a], bossType);
+        TwoType = SetReward(rewardIndexes[twoIndex], bossType);
+        TwoValue = SetValue(rewardIndexes[twoIndex], bossType);
         //从doc中分出来的一个宝箱数据
-        ThreeType = SetReward(intL[b], bossType);
-        ThreeValue = SetValue(intL[b], bossType);
+        ThreeType = SetReward(rewardIndexes[threeIndex], bossType);
+        ThreeValue = SetValue(rewardIndexes[threeIndex], bossType);
     }
 
     /// <summary>
@@ -689,13 +689,13 @@ public class GameWinUIForm : BaseUIForm
         Debug.LogError(string.Format("Type  3:{0}", ThreeType));
         // CurrentBossType is 1-based here too. None (0) would give index -1.
         int index = (int)PlayerController.Instance.CurrentBossType - 1;
-        List<int> DiamondL = new List<int>();
-        DiamondL.Add((int)bossRewards[index].value1);
-        DiamondL.Add((int)bossRewards[index].value2);
-        DiamondL.Add((int)bossRewards[index].value3);
-        DiamondL.Add((int)bossRewards[index].value4);
-        DiamondL.Add((int)bossRewards[index].value5);
-        DiamondL.Add((int)bossRewards[index].value6);
+        List<int> rewardValues = new List<int>();
+        rewardValues.Add((int)bossRewards[index].value1);
+        rewardValues.Add((int)bossRewards[index].value2);
+        rewardValues.Add((int)bossRewards[index].value3);
+        rewardValues.Add((int)bossRewards[index].value4);
+        rewardValues.Add((int)bossRewards[index].value5);
+        rewardValues.Add((int)bossRewards[index].value6);
         // Three distinct draws from 0..2 form a shuffle of value1..value3, used for type-1 boxes.
         // index2 below shuffles value4..value6 for type-2 boxes. Each box therefore takes a
         // different table column.
@@ -721,29 +721,29 @@ public class GameWinUIForm : BaseUIForm
         }
         if (OneType == 1)
         {
-            OneValue = DiamondL[index1[0]];
+            OneValue = rewardValues[index1[0]];
         }
         else if (OneType == 2)
         {
-            OneValue = DiamondL[index2[0]];
+            OneValue = rewardValues[index2[0]];
         }
 
         if (TwoType == 1)
         {
-            TwoValue = DiamondL[index1[1]];
+            TwoValue = rewardValues[index1[1]];
         }
         else if (TwoType == 2)
         {
-            TwoValue = DiamondL[index2[1]];
+            TwoValue = rewardValues[index2[1]];
         }
 
         if (ThreeType == 1)
         {
-            ThreeValue = DiamondL[index1[2]];
+            ThreeValue = rewardValues[index1[2]];
         }
         else if (ThreeType == 2)
         {
-            ThreeValue = DiamondL[index2[2]];
+            ThreeValue = rewardValues[index2[2]];
         }
 
         // The result form opens 1 s after the values are set.
@@ -841,10 +841,10 @@ public class GameWinUIForm : BaseUIForm
     /// </summary>
     public string GetTimeIncome(string icome, int time)
     {
-        var icomeStr = BigInteger.Parse(icome);
-        BigInteger timeStr = new BigInteger(time);
-        icomeStr = icomeStr * timeStr;
-        return icomeStr.ToString();
+        var incomeBig = BigInteger.Parse(icome);
+        BigInteger timeBig = new BigInteger(time);
+        incomeBig = incomeBig * timeBig;
+        return incomeBig.ToString();
     }
     /// <summary>
     /// CarCurrentMaxLv is 1-based; level 1 reads cars[0]. The income is expanded from its unit form
