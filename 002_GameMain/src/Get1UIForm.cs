@@ -96,7 +96,7 @@ public class Get1UIForm : BaseUIForm
         Debug.LogError("id:" + (int)type +"___count:"+count);
         // Hides all four value labels before the switch re-enables only the ones this prize uses,
         // since the popup is reused.
-        SetActive();
+        HideTexts();
         turntablrType = type;
         string language = "";
         switch (type)
@@ -191,7 +191,7 @@ public class Get1UIForm : BaseUIForm
     /// <summary>
     /// Returns "?" for any language not listed.
     /// </summary>
-    public string Get0()
+    public string GetCongratulations()
     {
         string language = "?";
         switch (GameMain.GameEntry.OtherData.m_language)
@@ -286,7 +286,7 @@ public class Get1UIForm : BaseUIForm
         }
         return language;
     }
-    void SetActive()
+    void HideTexts()
     {
         text1.gameObject.SetActive(false);
         text2.gameObject.SetActive(false);

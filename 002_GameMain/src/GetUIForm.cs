@@ -114,7 +114,7 @@ public class GetUIForm : BaseUIForm
         if (id == 0 || id == 2)
         {
             get.sprite = coinImage;
-            describeText.text = Get0() + Unit2String.UnitToString(count, unitType) + " " + GetGlod();
+            describeText.text = GetCongratulations() + Unit2String.UnitToString(count, unitType) + " " + GetGlod();
             // Coins are credited here when Init runs, not on close, so a popup that is never
             // closed has already paid out.
             ArchiveManager.Coin = CalculatorUtil.Addtion(ArchiveManager.Coin, Unit2String.UnitToString(count, unitType));
@@ -136,7 +136,7 @@ public class GetUIForm : BaseUIForm
             string path = GameMain.GameEntry.OtherData.GetAssetFromPath("MyAtlas/Ui/harvester/" + count);
             carImage = GameMain.GameEntry.OtherData.GetSpriteFromAsset(GameMain.GameEntry.OtherData[path]);
             get.sprite = carImage;
-            describeText.text = Get0() + count + "Lv " + GetCar();
+            describeText.text = GetCongratulations() + count + "Lv " + GetCar();
         }
 
 
@@ -150,19 +150,19 @@ public class GetUIForm : BaseUIForm
         }
         TransformUtils.SetAllComponentItem<Canvas>(transform, (canvas) =>
         {
-            int or = 0;
+            int order = 0;
             if (isfirst)
             {
-                or = canvas.sortingOrder;
-                orders.Add(or);
+                order = canvas.sortingOrder;
+                orders.Add(order);
                 // Each canvas is lifted by ten times orderInLayer, e.g. base order 2 with
                 // orderInLayer 3 becomes 32.
-                canvas.sortingOrder = or + orderInLayer * 10;
+                canvas.sortingOrder = order + orderInLayer * 10;
             }
             else
             {
-                or = orders[_index];
-                canvas.sortingOrder = or + orderInLayer * 10;
+                order = orders[_index];
+                canvas.sortingOrder = order + orderInLayer * 10;
                 // Relies on SetAllComponentItem visiting canvases in the same order and count
                 // every time. A canvas added later would index past the end of orders.
                 _index++;
@@ -193,7 +193,7 @@ public class GetUIForm : BaseUIForm
         }
     }
 
-    public string Get0()
+    public string GetCongratulations()
     {
         // "?" is shown for any language without a case.
         string str = "?";
@@ -339,17 +339,17 @@ public class GetUIForm : BaseUIForm
         if (id == 0 || id == 2)
         {
             get.sprite = coinImage;
-            describeText.text = Get0() + count + " " + GetGlod();
+            describeText.text = GetCongratulations() + count + " " + GetGlod();
         }
         else if (id == 1)
         {
             get.sprite = DImage;
-            describeText.text = Get0() + count + GetDiamond();
+            describeText.text = GetCongratulations() + count + GetDiamond();
         }
         else if (id == 3)
         {
             get.sprite = carImage;
-            describeText.text = Get0() + count + GetCar();
+            describeText.text = GetCongratulations() + count + GetCar();
         }
         bool isfirst = false;
         int _index = 0;
@@ -359,17 +359,17 @@ public class GetUIForm : BaseUIForm
         }
         TransformUtils.SetAllComponentItem<Canvas>(transform, (canvas) =>
         {
-            int or = 0;
+            int order = 0;
             if (isfirst)
             {
-                or = canvas.sortingOrder;
-                orders.Add(or);
-                canvas.sortingOrder = or + orderInLayer * 10;
+                order = canvas.sortingOrder;
+                orders.Add(order);
+                canvas.sortingOrder = order + orderInLayer * 10;
             }
             else
             {
-                or = orders[_index];
-                canvas.sortingOrder = or + orderInLayer * 10;
+                order = orders[_index];
+                canvas.sortingOrder = order + orderInLayer * 10;
                 _index++;
             }
         });
