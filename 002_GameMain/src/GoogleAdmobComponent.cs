@@ -202,14 +202,14 @@ public class GoogleAdmobComponent : GameFrameworkComponent
     {
         if (RewardBasedVideoADRequestLinked.Count > 0)
         {
-            string tempLabel = RewardBasedVideoADRequestLinked.Pop();
+            string label = RewardBasedVideoADRequestLinked.Pop();
             RewardBasedVideoADRequestLinked.Clear();
             // A label never loaded through LoadRewardBasedVideo is dropped silently, even though it
             // was already popped.
-            if (RewardBasedVideoAdDict.ContainsKey(tempLabel))
+            if (RewardBasedVideoAdDict.ContainsKey(label))
             {
                 GameEntry.Event.Fire(this,
-                    new ExcuteAdmobRewardEvent(tempLabel, this, "OnRewardBasedVideoOnAdCompleted"));
+                    new ExcuteAdmobRewardEvent(label, this, "OnRewardBasedVideoOnAdCompleted"));
             }
         }
         else

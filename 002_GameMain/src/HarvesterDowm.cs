@@ -40,10 +40,10 @@ public class HarvesterDowm : MonoBehaviour {
         GetComponent<Button>().enabled = false;
         // The Canvas is added here and removed again in UpTramcar; a second tap while the Button
         // is disabled cannot add a duplicate.
-        Canvas temp = this.gameObject.AddComponent<Canvas>();
+        Canvas canvas = this.gameObject.AddComponent<Canvas>();
         //设置排序
-        temp.overrideSorting = true;   
-        temp.sortingOrder = 1;
+        canvas.overrideSorting = true;   
+        canvas.sortingOrder = 1;
         //助手缩小
         this.transform.GetComponent<RectTransform>().sizeDelta = new Vector2(100, 100);
         // FindPos is called again and returns the same slot, since nothing changed in between.

@@ -32,13 +32,13 @@ namespace GameMain
 
                 IDataTable<DRAsteroid> dtAsteroid = GameEntry.DataTable.GetDataTable<DRAsteroid>();
                 // A point spread evenly across the boundary's X and Z extent; y is fixed at 0.
-                float minX = SceneBackground.EnemySpawnBoundary.bounds.min.x + (SceneBackground.EnemySpawnBoundary.bounds.size.x * (float)GameFramework.Utility.Random.GetRandomDouble());
-                float minZ = SceneBackground.EnemySpawnBoundary.bounds.min.z + (SceneBackground.EnemySpawnBoundary.bounds.size.z * (float)GameFramework.Utility.Random.GetRandomDouble());
+                float randomX = SceneBackground.EnemySpawnBoundary.bounds.min.x + (SceneBackground.EnemySpawnBoundary.bounds.size.x * (float)GameFramework.Utility.Random.GetRandomDouble());
+                float randomZ = SceneBackground.EnemySpawnBoundary.bounds.min.z + (SceneBackground.EnemySpawnBoundary.bounds.size.z * (float)GameFramework.Utility.Random.GetRandomDouble());
                 // GetRandom(Count) yields 0 to Count-1, so ids run from 60000 to 60000+Count-1;
                 // with four rows that is 60000 to 60003.
                 GameEntry.Entity.ShowAsteroid(new AsteroidData(GameEntry.Entity.GenerateSerialId(), 60000 + GameFramework.Utility.Random.GetRandom(dtAsteroid.Count))
                 {
-                    Position = new Vector3(minX, 0f, minZ),
+                    Position = new Vector3(randomX, 0f, randomZ),
                 });
             }
         }

@@ -68,11 +68,11 @@ namespace GameMain
         /// <summary>
         ///  设置文本
         /// </summary>
-        public void SetText(string str0, string str1, string str2)
+        public void SetText(string countText, string sizeText, string progressText)
         {
-            m_txtNeedUpdateCout.text = str0;
-            m_txtNeedUpdateSize.text = str1;
-            m_txtUpdatedSize.text = str2;
+            m_txtNeedUpdateCout.text = countText;
+            m_txtNeedUpdateSize.text = sizeText;
+            m_txtUpdatedSize.text = progressText;
         }
 
         private void OnUpdateResources(object sender, GameEventArgs e)
@@ -82,17 +82,17 @@ namespace GameMain
             UpdateResourcesProcessEventArgs ne = (UpdateResourcesProcessEventArgs)e;
             if (ne != null)
             {
-                string text0 = $"{ne.CurrentUpdatedResourcesTotalCount}/{ne.NeedUpdateResourcesTotalCount.ToString()}"; //需要更新的文件个数
+                string countText = $"{ne.CurrentUpdatedResourcesTotalCount}/{ne.NeedUpdateResourcesTotalCount.ToString()}"; //需要更新的文件个数
 
-                string text1 = GetFileSize(ne.CurrentUpdatedResourcesTotalSize, ne.NeedUpdateResourcesTotalSize);
+                string sizeText = GetFileSize(ne.CurrentUpdatedResourcesTotalSize, ne.NeedUpdateResourcesTotalSize);
 
                 // Float division: a total size of 0 gives NaN or infinity rather than an
                 // exception. For example, 512 of 2048 bytes gives 0.25, shown as "25.0 %".
                 float value = (float)ne.CurrentUpdatedResourcesTotalSize / (float)ne.NeedUpdateResourcesTotalSize;
-                string text2 = (value * 100f).ToString("0.0") + " %"; //用百分比来表示当前更新进度
+                string progressText = (value * 100f).ToString("0.0") + " %"; //用百分比来表示当前更新进度
 
 
-                SetText(text0, text1, text2);
+                SetText(countText, sizeText, progressText);
                 m_slider.value = value;
             }
         }
