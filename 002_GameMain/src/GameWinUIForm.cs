@@ -852,8 +852,7 @@ public class GameWinUIForm : BaseUIForm
     /// </summary>
     public string GetMaxCarIncom()
     {
-        var maxIncome = CalculatorUtil.Addtion("0", Unit2String.UnitToString(GameControl.Instance.cars[ArchiveManager.CarCurrentMaxLv - 1].Income, Unit2String.UType(GameControl.Instance.cars[ArchiveManager.CarCurrentMaxLv - 1].IncomeUnit)));
-        return maxIncome;
+        return CalculatorUtil.Addtion("0", Unit2String.UnitToString(GameControl.Instance.cars[ArchiveManager.CarCurrentMaxLv - 1].Income, Unit2String.UType(GameControl.Instance.cars[ArchiveManager.CarCurrentMaxLv - 1].IncomeUnit)));
     }
 
     /// <summary>

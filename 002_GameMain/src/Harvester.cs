@@ -24,8 +24,7 @@ public class Harvester : IHarvester
         // With no poolName set, Unlock leaves gameObject and Icon as they were.
         if (poolName != null)
         {
-            GameObject go = Singleton<ObjPool.ObjectPoolManager>.Instance.Get(poolName);
-            gameObject = go;
+            gameObject = Singleton<ObjPool.ObjectPoolManager>.Instance.Get(poolName);
             //资源管理
             string path = GameMain.GameEntry.OtherData.GetAssetFromPath("MyAtlas/UI/harvester/" + ID);
             // The icon comes from the atlas path built from ID.

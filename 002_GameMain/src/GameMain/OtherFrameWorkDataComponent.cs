@@ -1206,11 +1206,9 @@ namespace GameMain
 
             var nextTechnologySets = Singleton<TechnologySystem>.Instance.NextTechnologySets;
 
-            TechnologyType techtype = TechnologyType.ProductRatio;
-
             TechnologyNode techNode = technologySets[TechnologyType.ProductRatio];
 
-            TechnologyNode techNextNode = nextTechnologySets[techtype];
+            TechnologyNode techNextNode = nextTechnologySets[TechnologyType.ProductRatio];
 
             // The current and next ProductRatio buffs, in ten-thousandths converted to
             // multipliers. 20000 becomes 2.0.
@@ -1281,8 +1279,7 @@ namespace GameMain
 
         public string GetMaxCarIncome(int time)
         {
-            string icome = GetMaxCarIncome();
-            return GetTimeIncome(icome, time);
+            return GetTimeIncome(GetMaxCarIncome(), time);
         }
 
         public string GetTimeIncome(string icome,int time)
