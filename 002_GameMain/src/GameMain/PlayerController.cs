@@ -166,7 +166,7 @@ namespace GameMain
                     case BossType.Two:
                         return BossType.Two;
                     case BossType.Three:
-                        return BossType.Three; ;
+                        return BossType.Three;
                     default:
                         return BossType.None;
                 }
