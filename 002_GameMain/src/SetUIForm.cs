@@ -17,8 +17,8 @@ public class SetUIForm : BaseUIForm
 
     private SetUIForm() { }
 
-    string onTest = "ON";
-    string offTest = "OFF";
+    string onText = "ON";
+    string offText = "OFF";
 
     Color onColor = new Color32(174, 255, 254, 255);
     Color offColor = new Color32(48, 134, 255, 255);
@@ -105,26 +105,26 @@ public class SetUIForm : BaseUIForm
         if (ArchiveManager.Music == 0)
         {
             musicBg.sprite = offSprite;
-            musicText.text = offTest;
+            musicText.text = offText;
             musicText.color = offColor;
         }
         else
         {
             musicBg.sprite = onSprite;
-            musicText.text = onTest;
+            musicText.text = onText;
             musicText.color = onColor;
         }
 
         if (ArchiveManager.Sound == 0)
         {
             soundBg.sprite = offSprite;
-            soundText.text = offTest;
+            soundText.text = offText;
             soundText.color = offColor;
         }
         else
         {
             soundBg.sprite = onSprite;
-            soundText.text = onTest;
+            soundText.text = onText;
             soundText.color = onColor;
         }
 
