@@ -53,27 +53,27 @@ public class ObstacleDetection : MonoBehaviour{
             {
                 // The yaw is multiplied onto the current rotation, so a positive angle turns
                 // right, away from a left-side hit.
-                float pitch = RotateAngles(pos.y + 90);
-                m_transform.rotation = m_transform.rotation * Quaternion.Euler(0, pitch, 0);
+                float yaw = RotateAngles(pos.y + 90);
+                m_transform.rotation = m_transform.rotation * Quaternion.Euler(0, yaw, 0);
                 DebugUtil.Log("左边障碍物 向右转","red");
             }
             else if (!IsInLeft && IsInRight)
             {
-                float pitch = RotateAngles(pos.y - 90);
-                m_transform.rotation=  m_transform.rotation * Quaternion.Euler(0, pitch, 0);
+                float yaw = RotateAngles(pos.y - 90);
+                m_transform.rotation=  m_transform.rotation * Quaternion.Euler(0, yaw, 0);
                 DebugUtil.Log("右边障碍物 向左转","red");
             }
             else if (IsInLeft && IsInRight)
             {
-                float pitch = RotateAngles(pos.y + 180);
-                m_transform.rotation = m_transform.rotation * Quaternion.Euler(0, pitch, 0);
+                float yaw = RotateAngles(pos.y + 180);
+                m_transform.rotation = m_transform.rotation * Quaternion.Euler(0, yaw, 0);
                 DebugUtil.Log("左右都有障碍物 向后转","red");
             }
             else
             {
                 // Random_1_1 yields -1 or 1, so this is a 90 degree turn in a random direction.
-                float pitch = RotateAngles(pos.y + Random_1_1() * 90);
-                m_transform.rotation = m_transform.rotation * Quaternion.Euler(0, pitch, 0);
+                float yaw = RotateAngles(pos.y + Random_1_1() * 90);
+                m_transform.rotation = m_transform.rotation * Quaternion.Euler(0, yaw, 0);
                 DebugUtil.Log("只有前面有障碍物 随机转","red");
             }
         }
@@ -101,8 +101,8 @@ public class ObstacleDetection : MonoBehaviour{
     {
         bool IsObstacle = false;
         RaycastHit hit;
-        Vector3 temp = m_transform.TransformPoint(Vector3.forward) - m_transform.position;
-        if (Physics.Raycast(m_transform.position, temp, out hit, ColliderDistance/2))
+        Vector3 direction = m_transform.TransformPoint(Vector3.forward) - m_transform.position;
+        if (Physics.Raycast(m_transform.position, direction, out hit, ColliderDistance/2))
         {
             if (CompareTags(hit.transform.gameObject.tag))
             {
@@ -117,8 +117,8 @@ public class ObstacleDetection : MonoBehaviour{
     {
         bool IsObstacle = false;
         RaycastHit hit;
-        Vector3 temp = m_transform.TransformPoint(Vector3.right) - m_transform.position;
-        if (Physics.Raycast(m_transform.position, temp, out hit, ColliderDistance))
+        Vector3 direction = m_transform.TransformPoint(Vector3.right) - m_transform.position;
+        if (Physics.Raycast(m_transform.position, direction, out hit, ColliderDistance))
         {
             if (CompareTags(hit.transform.gameObject.tag))
             {
@@ -133,8 +133,8 @@ public class ObstacleDetection : MonoBehaviour{
     {
         bool IsObstacle = false;
         RaycastHit hit;
-        Vector3 temp = m_transform.TransformPoint(-Vector3.right) - m_transform.position;
-        if (Physics.Raycast(m_transform.position, temp, out hit, ColliderDistance))
+        Vector3 direction = m_transform.TransformPoint(-Vector3.right) - m_transform.position;
+        if (Physics.Raycast(m_transform.position, direction, out hit, ColliderDistance))
         {
             if (CompareTags(hit.transform.gameObject.tag))
             {
