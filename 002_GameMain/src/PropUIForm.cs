@@ -36,7 +36,7 @@ public class PropUIForm : BaseUIForm
     public SkeletonAnimation _spines;
     public GameObject carAnimation;
     public RawImage RawImage;
-    float index = 0;
+    float scrollOffset = 0;
     int speedDId;
     int incomeDId;
     /// <summary>
@@ -101,8 +101,8 @@ public class PropUIForm : BaseUIForm
         if (gameObject.activeInHierarchy)
         {
             // Scrolls the raw image texture left over time for a moving background.
-            index += Time.deltaTime;
-            RawImage.uvRect = new Rect(-index, 0, 1, 1); ;
+            scrollOffset += Time.deltaTime;
+            RawImage.uvRect = new Rect(-scrollOffset, 0, 1, 1); ;
         }
     }
 
