@@ -131,12 +131,12 @@ public class NewCarUIForm : BaseUIForm
         {
             // Speed is read from the end of the list, so lv must be between 1 and cars.Count or
             // this index is out of range.
-            float one = (float)GameControl.Instance.cars[GameControl.Instance.cars.Count - lv].Speed;
+            float mirroredSpeed = (float)GameControl.Instance.cars[GameControl.Instance.cars.Count - lv].Speed;
             float max = (float)GameControl.Instance.cars[59].Speed;
             // Maps the speed from the 6 to 1.6 range onto 1.6 to 6, so a smaller Speed gives a
             // fuller bar, then divides by car 59's Speed.
-            float down = Mathf.Lerp(1.6f, 6, Mathf.InverseLerp(6, 1.6f, one)) / max;
-            speedBar.fillAmount = down;
+            float speed = Mathf.Lerp(1.6f, 6, Mathf.InverseLerp(6, 1.6f, mirroredSpeed)) / max;
+            speedBar.fillAmount = speed;
         }
 
         // Resets every animated piece to its start state so the panel can be shown again for
@@ -160,10 +160,10 @@ public class NewCarUIForm : BaseUIForm
 
         // Lifts the merged car's canvas above this form's layer so it draws over the pop-up. The
         // authored order is kept from the first show, so a later show does not add onto it again.
-        var orderIn = transform.Find("car/car3").GetComponent<Canvas>();
-        if (car3Order == null) car3Order = orderIn.sortingOrder;
+        var car3Canvas = transform.Find("car/car3").GetComponent<Canvas>();
+        if (car3Order == null) car3Order = car3Canvas.sortingOrder;
         var prevOrderInLayer = car3Order.Value;
-        orderIn.sortingOrder = prevOrderInLayer + orderInLayer * 10;
+        car3Canvas.sortingOrder = prevOrderInLayer + orderInLayer * 10;
         Tween();
         m_txtLv.text = string.Format("Lv:{0}", lv + 1);
     }
