@@ -162,8 +162,7 @@ public class NewCarUIForm : BaseUIForm
         // authored order is kept from the first show, so a later show does not add onto it again.
         var car3Canvas = transform.Find("car/car3").GetComponent<Canvas>();
         if (car3Order == null) car3Order = car3Canvas.sortingOrder;
-        var prevOrderInLayer = car3Order.Value;
-        car3Canvas.sortingOrder = prevOrderInLayer + orderInLayer * 10;
+        car3Canvas.sortingOrder = car3Order.Value + orderInLayer * 10;
         Tween();
         m_txtLv.text = string.Format("Lv:{0}", lv + 1);
     }
