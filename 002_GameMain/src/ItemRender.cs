@@ -173,13 +173,13 @@ public class ItemRender : DynamicInfinityItem
          
             MainUIForm.Current.UpdateMoney();
             // lv is id + 1, so cars[lv - 1] is this row's car. The label is re-read after CoinUp
-            // and UpdateCarList so it shows the new price, and Test then rescales it.
+            // and UpdateCarList so it shows the new price, and RescaleCoin then rescales it.
             GameControl.Instance.CoinUp(id);
             GameControl.Instance.UpdateCarList();
-            var m_cs = GameControl.Instance.cars[lv - 1];
-            string m_toNextOpenUICoin = Unit2String.UnitToString(m_cs.Coin, Unit2String.UType(m_cs.CoinUnit));
+            var updatedCar = GameControl.Instance.cars[lv - 1];
+            string m_toNextOpenUICoin = Unit2String.UnitToString(updatedCar.Coin, Unit2String.UType(updatedCar.CoinUnit));
             mineralText.text = Unit2String.StringToUnit(m_toNextOpenUICoin, false);
-            Test(id);
+            RescaleCoin(id);
         }
         else
         {
@@ -359,9 +359,9 @@ public class ItemRender : DynamicInfinityItem
             // Speed is read from the mirrored index cars[Count - lv], then reflected within
             // 1.6..6. A speed of 2 maps to 5.6 and is then divided by cars[59].Speed, so at least
             // 60 cars are required.
-            float num1 = (float)GameControl.Instance.cars[GameControl.Instance.cars.Count - lv].Speed;
+            float mirroredSpeed = (float)GameControl.Instance.cars[GameControl.Instance.cars.Count - lv].Speed;
             float max = (float)GameControl.Instance.cars[59].Speed;
-            float speed =  Mathf.Lerp( 1.6f,6,Mathf.InverseLerp(6, 1.6f, num1))  / max;
+            float speed =  Mathf.Lerp( 1.6f,6,Mathf.InverseLerp(6, 1.6f, mirroredSpeed))  / max;
           
             speedBar.fillAmount = speed;
         }
@@ -387,7 +387,7 @@ public class ItemRender : DynamicInfinityItem
                         mineralBtn.gameObject.SetActive(true);
                         mineralText.text = GameControl.Instance.cars[id].Coin + GameControl.Instance.cars[id].CoinUnit;
 
-                        Test(id);
+                        RescaleCoin(id);
                     }
                     else
                     {
@@ -403,7 +403,7 @@ public class ItemRender : DynamicInfinityItem
                                 mineralBtn.gameObject.SetActive(true);
                                 mineralText.text = GameControl.Instance.cars[id].Coin + GameControl.Instance.cars[id].CoinUnit;
 
-                                Test(id);
+                                RescaleCoin(id);
                             }
                             else if (id < ArchiveManager.CarCurrentMaxLv)
                             {
@@ -428,7 +428,7 @@ public class ItemRender : DynamicInfinityItem
                                 mineralBtn.gameObject.SetActive(true);
                                 mineralText.text = GameControl.Instance.cars[id].Coin + GameControl.Instance.cars[id].CoinUnit;
 
-                                Test(id);
+                                RescaleCoin(id);
                             }
                             else if (id < ArchiveManager.CarCurrentMaxLv - 1)
                             {
@@ -488,7 +488,7 @@ public class ItemRender : DynamicInfinityItem
             if (id <= ArchiveManager.CarCurrentMaxLv - 1 + GameControl.Instance.shopInfo.CoinBuyLv)
             {
                 mineralBtn.gameObject.SetActive(true);
-                Test(id);
+                RescaleCoin(id);
                 mineralText.text = GameControl.Instance.cars[id].Coin + GameControl.Instance.cars[id].CoinUnit;
             }
             else if (id <= ArchiveManager.CarCurrentMaxLv - 1 + GameControl.Instance.shopInfo.DbuyLv)
@@ -548,10 +548,11 @@ public class ItemRender : DynamicInfinityItem
     }
 
     /// <summary>
-    /// 测试
+    /// Above 1000 the car's coin price moves up one unit (1500 becomes 1.5 Thousand), then it is
+    /// shown on the coin button.
     /// </summary>
     /// <param name="id"></param>
-    void Test(int id)
+    void RescaleCoin(int id)
     {
          var coinValue = GameControl.Instance.cars[id].Coin;
          bool reduced = false;
