@@ -208,7 +208,7 @@ public class MainUIForm : BaseUIForm
     /// 各个界面的顺序值
     /// </summary>
     private List<int> orders = new List<int>();
-    private LoadBossSceneEventSets E;
+    private LoadBossSceneEventSets bossSceneEvent;
     private int SceneIndex;
     public string SceneName;
 
@@ -548,12 +548,12 @@ public class MainUIForm : BaseUIForm
     /// </summary>
     public void OnLoadBossSceneEvent(object sender, GameEventArgs e)
     {
-        E = (LoadBossSceneEventSets)e;
-        if (E != null)
+        bossSceneEvent = (LoadBossSceneEventSets)e;
+        if (bossSceneEvent != null)
         {
-            Debug.Log(E.CurrentStatus);
-            SceneIndex = E.SceneIndex;
-            SceneName = E.SceneName;
+            Debug.Log(bossSceneEvent.CurrentStatus);
+            SceneIndex = bossSceneEvent.SceneIndex;
+            SceneName = bossSceneEvent.SceneName;
             // Stop every fade before starting a new one, so that two coroutines never write the
             // black overlay's alpha at once.
             StopCoroutine("ExcuteMask0");
@@ -561,7 +561,7 @@ public class MainUIForm : BaseUIForm
             StopCoroutine("ExcuteMask2");
             // Entering fades to black and loads the boss scene. Any other status only fades the
             // black overlay back out.
-            if (E.CurrentStatus == LoadSceneStatus.BeginLoad)
+            if (bossSceneEvent.CurrentStatus == LoadSceneStatus.BeginLoad)
             {
                 StartCoroutine("ExcuteMask0");
                 BlackUIForm.Instance.m_imageBlack.gameObject.SetActive(true);
