@@ -888,7 +888,7 @@ public class MainUIForm : BaseUIForm
             string count = "0";
             count = CalculatorUtil.Addtion(count,
                 Unit2String.UnitToString(
-                    (double)GameControl.Instance.cars[ArchiveManager.CarCurrentMaxLv - 1].Income,
+                    GameControl.Instance.cars[ArchiveManager.CarCurrentMaxLv - 1].Income,
                     Unit2String.UType(GameControl.Instance
                         .cars[ArchiveManager.CarCurrentMaxLv - 1].IncomeUnit)));
             Debug.LogError("获取最高等级矿车收益：" + count);
