@@ -135,12 +135,12 @@ public class MarModController : MonoBehaviour
         }
 
         HarvesterManager.Instance.harvesterLists.Remove((GameObject)coreEvent.EventParam[1]);
-        List<GameObject> ll = HarvesterManager.Instance.harvesterLists;
+        List<GameObject> harvesters = HarvesterManager.Instance.harvesterLists;
         // Renumbers the remaining entries as 1..n so locations stay contiguous. Example: removing
         // location 2 of 3 turns the old 3 into 2.
-        for (int i = 0; i < ll.Count; i++)
+        for (int i = 0; i < harvesters.Count; i++)
         {
-            ll[i].GetComponent<HarvesterDowm>().location = i + 1;
+            harvesters[i].GetComponent<HarvesterDowm>().location = i + 1;
         }
     }
 
