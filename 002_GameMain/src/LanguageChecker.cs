@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Picks the game language from the operating system setting; the result is kept in lt.
+/// Picks the game language from the operating system setting; the result is kept in languageType.
 /// </summary>
 public class LanguageChecker
 {
@@ -19,7 +19,7 @@ public class LanguageChecker
     /// <summary>
     /// Stays EN, the first enum value, until Init runs.
     /// </summary>
-    public LanguageManager.LanguageType lt;
+    public LanguageManager.LanguageType languageType;
     /// <summary>
     /// 自动根据操作系统设置调整游戏语言
     /// </summary>
@@ -37,37 +37,37 @@ public class LanguageChecker
             case SystemLanguage.Chinese:
                 {
 
-                    lt = LanguageManager.LanguageType.CN;
+                    languageType = LanguageManager.LanguageType.CN;
                     return;
                 }
             case SystemLanguage.French:
                 {
-                    lt = LanguageManager.LanguageType.FRAN;
+                    languageType = LanguageManager.LanguageType.FRAN;
                     return;
                 }
             case SystemLanguage.German:
                 {
-                    lt = LanguageManager.LanguageType.GER;
+                    languageType = LanguageManager.LanguageType.GER;
                     return;
                 }
             case SystemLanguage.Japanese:
                 {
-                    lt = LanguageManager.LanguageType.JAP;
+                    languageType = LanguageManager.LanguageType.JAP;
                     return;
                 }
             case SystemLanguage.Korean:
                 {
-                    lt = LanguageManager.LanguageType.KOR;
+                    languageType = LanguageManager.LanguageType.KOR;
                     return;
                 }
             case SystemLanguage.ChineseTraditional:
                 {
-                    lt = LanguageManager.LanguageType.HANT;
+                    languageType = LanguageManager.LanguageType.HANT;
                     return;
                 }
             // Every language without its own column, and Unknown, falls back to English.
             default:
-                lt = LanguageManager.LanguageType.EN;
+                languageType = LanguageManager.LanguageType.EN;
                 break;
         }
     }

@@ -64,7 +64,7 @@ public class LanguageManager
         {
             LanguageChecker.inst.Init();
             // Assigns the field, not the property, so nothing is saved or notified.
-            _languageType = LanguageChecker.inst.lt;
+            _languageType = LanguageChecker.inst.languageType;
         }
         languages = new Dictionary<string, Language>();
 
