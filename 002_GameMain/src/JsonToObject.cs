@@ -16,11 +16,11 @@ public static class JsonToObject
     public static List<T> JsonToObject_ByJsonContent<T>(string conntent)
     {
         // The JSON must be a top-level array. Each element maps to one T.
-        T[] _mapInfoLst = JsonMapper.ToObject<T[]>(conntent);
+        T[] items = JsonMapper.ToObject<T[]>(conntent);
         List<T> list = new List<T>();
-        for (int i = 0; i < _mapInfoLst.Length; i++)
+        for (int i = 0; i < items.Length; i++)
         {
-            list.Add(_mapInfoLst[i]);
+            list.Add(items[i]);
         }
         return list;
     }
