@@ -6,7 +6,7 @@ public class IllustrationItemRender : DynamicInfinityItem
 {
 
     private string path = "MyAtlas/Ui/harvester/";
-    private string path1 = "ui_shop_icon02";
+    private string lockedIcon = "ui_shop_icon02";
 
 
     public Image carImage;
@@ -41,13 +41,13 @@ public class IllustrationItemRender : DynamicInfinityItem
         // CarCurrentMaxLv. Otherwise a locked icon is shown and child 0 is turned on.
         if (id < ArchiveManager.CarCurrentMaxLv)
         {
-            string temp = GameMain.GameEntry.OtherData.GetAssetFromPath(path + lv);
-            carImage.sprite = carImage.sprite = GameMain.GameEntry.OtherData.GetSpriteFromAsset(GameMain.GameEntry.OtherData[temp]); ;
+            string assetName = GameMain.GameEntry.OtherData.GetAssetFromPath(path + lv);
+            carImage.sprite = carImage.sprite = GameMain.GameEntry.OtherData.GetSpriteFromAsset(GameMain.GameEntry.OtherData[assetName]); ;
             carImage.transform.GetChild(0).gameObject.SetActive(false);
         }
         else
         {
-            string temp = path1;
+            string temp = lockedIcon;
             carImage.sprite = GameMain.GameEntry.OtherData.GetSpriteFromAsset(GameMain.GameEntry.OtherData[temp]);
             carImage.transform.GetChild(0).gameObject.SetActive(true);
         }
