@@ -42,13 +42,12 @@ public class IllustrationItemRender : DynamicInfinityItem
         if (id < ArchiveManager.CarCurrentMaxLv)
         {
             string assetName = GameMain.GameEntry.OtherData.GetAssetFromPath(path + lv);
-            carImage.sprite = carImage.sprite = GameMain.GameEntry.OtherData.GetSpriteFromAsset(GameMain.GameEntry.OtherData[assetName]); ;
+            carImage.sprite = GameMain.GameEntry.OtherData.GetSpriteFromAsset(GameMain.GameEntry.OtherData[assetName]);
             carImage.transform.GetChild(0).gameObject.SetActive(false);
         }
         else
         {
-            string temp = lockedIcon;
-            carImage.sprite = GameMain.GameEntry.OtherData.GetSpriteFromAsset(GameMain.GameEntry.OtherData[temp]);
+            carImage.sprite = GameMain.GameEntry.OtherData.GetSpriteFromAsset(GameMain.GameEntry.OtherData[lockedIcon]);
             carImage.transform.GetChild(0).gameObject.SetActive(true);
         }
 
