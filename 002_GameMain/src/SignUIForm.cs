@@ -3,8 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using SUIFW;
-using System.Collections.Generic;
-using UnityEngine;
 /// <summary>
 /// Weekly check-in popup. Init must run before Display so that day, the reward icons and the
 /// slide-in positions are set.

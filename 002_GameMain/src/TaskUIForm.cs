@@ -6,10 +6,6 @@ using DG.Tweening;
 using SUIFW;
 using UnityEngine.EventSystems;
 using GameFramework;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
 /// <summary>
 /// Mission list popup. Rows are filled by DynamicInfinityListRenderer from
 /// TaskManager.Instance.tasks.
