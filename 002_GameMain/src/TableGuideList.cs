@@ -19,10 +19,10 @@ public class TableGuideList
                 // Loaded once with JsonUtility from the "TableGuide" text asset, which needs a
                 // top-level "list" array. A missing asset or empty text gives an empty list, so no
                 // guides exist.
-                var ta = GameEntry.OtherData["TableGuide"] as TextAsset;
-                if (ta != null && !string.IsNullOrEmpty(ta.text))
+                var textAsset = GameEntry.OtherData["TableGuide"] as TextAsset;
+                if (textAsset != null && !string.IsNullOrEmpty(textAsset.text))
                 {
-                    _inst = JsonUtility.FromJson<TableGuideList>(ta.text);
+                    _inst = JsonUtility.FromJson<TableGuideList>(textAsset.text);
                 }
                 else
                 {

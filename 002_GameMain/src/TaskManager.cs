@@ -152,9 +152,9 @@ public class TaskManager : MonoBehaviour
                 // front of them; none move when a marquee task is last.
                 for (int j = i; !tasks[tasks.Count - 1].type.Contains("1_0"); j++)
                 {
-                    Task task1_0a = tasks[tasks.Count - 1];
+                    Task lastTask = tasks[tasks.Count - 1];
                     tasks.RemoveAt(tasks.Count - 1);
-                    tasks.Insert(j, task1_0a);
+                    tasks.Insert(j, lastTask);
                 }
                 break;
             }

@@ -125,12 +125,12 @@ public class TechnologySystem : Singleton<TechnologySystem>
         }
 
         string outputContent = techNode.techNodeData.IncomeUnit;
-        double b = Singleton<BaseSystem>.Instance.baseSysData.OwnerTechologyLevelLimit;
+        double levelLimit = Singleton<BaseSystem>.Instance.baseSysData.OwnerTechologyLevelLimit;
         // An upgrade needs the base's technology limit to be strictly above the current level: a
         // limit of 5 allows levels 0–4 to upgrade.
-        if (b > (techNode.techNodeData.Level))
+        if (levelLimit > (techNode.techNodeData.Level))
         {
-            DebugUtil.Log("--->>>判断通过 在限制范围内" + b, "red");
+            DebugUtil.Log("--->>>判断通过 在限制范围内" + levelLimit, "red");
             if (Helper.ConsumeMethod(consume, outputContent, true))
             {
                 if (_TechnologySets[type] != null)
@@ -235,14 +235,14 @@ public class TechnologySystem : Singleton<TechnologySystem>
     public void UpdateNextLevelTechnologySysConfiguration()
     {
         string saveTechstr = "";
-        int temp = 0;
+        int nextLevel = 0;
         for (int i = 0; i < 3; i++)
         {
             TechnologyType type = (TechnologyType)(1 + i);
-            temp = (int)_TechnologySets[type].techNodeData.Level + 1;
+            nextLevel = (int)_TechnologySets[type].techNodeData.Level + 1;
             // The level is capped at 20, so at maximum the next node equals the current one.
-            temp = Mathf.Clamp(temp, 0, 20);
-            Next_TechnologySets[type] = ConfigureTechnologySys(type, temp);
+            nextLevel = Mathf.Clamp(nextLevel, 0, 20);
+            Next_TechnologySets[type] = ConfigureTechnologySys(type, nextLevel);
             TechnologyNodeData techNodeData = Next_TechnologySets[type].techNodeData;
             saveTechstr += JsonConvert.SerializeObject(techNodeData) + "\n";
         }

@@ -32,12 +32,12 @@ public class TipsUIForm : MonoBehaviour
         tips2.gameObject.SetActive(false);
         float time = (float)GameControl.Instance.gameInfo.TipsTime;
         RectTransform tips = transform.Find("Tips1").GetComponent<RectTransform>(); 
-        float temp1 = tips.sizeDelta.x;
-        float temp2 = GameObject.FindGameObjectWithTag("_TagCanvas").GetComponent<RectTransform>().sizeDelta.x;
+        float tipsWidth = tips.sizeDelta.x;
+        float canvasWidth = GameObject.FindGameObjectWithTag("_TagCanvas").GetComponent<RectTransform>().sizeDelta.x;
         // It starts fully off the left edge and ends flush inside it. For a canvas 1080 wide and a
         // banner 400 wide, x goes from -740 to -340.
-        Vector3 startPos = new Vector3(-(temp2 / 2 + temp1 / 2), tips.localPosition.y, 0);
-        Vector3 endPos = new Vector3(-(temp2 / 2 - temp1 / 2), tips.localPosition.y, 0);
+        Vector3 startPos = new Vector3(-(canvasWidth / 2 + tipsWidth / 2), tips.localPosition.y, 0);
+        Vector3 endPos = new Vector3(-(canvasWidth / 2 - tipsWidth / 2), tips.localPosition.y, 0);
         text.text = str;
         tips.localPosition = startPos;
         tips.DOLocalMove(endPos, 0.5f).OnComplete(delegate
@@ -70,10 +70,10 @@ public class TipsUIForm : MonoBehaviour
         tips2.gameObject.SetActive(true);
         float time = (float)GameControl.Instance.gameInfo.TipsTime;
         RectTransform tips = transform.Find("Tips2").GetComponent<RectTransform>();
-        float temp1 = tips.sizeDelta.y;
-        float temp2 = GameObject.FindGameObjectWithTag("_TagCanvas").GetComponent<RectTransform>().sizeDelta.y;
-        Vector3 startPos = new Vector3(tips.localPosition.x, temp2 / 2 + temp1 / 2, 0);
-        Vector3 endPos = new Vector3(tips.localPosition.x, temp2 / 2 - temp1 / 2, 0);
+        float tipsHeight = tips.sizeDelta.y;
+        float canvasHeight = GameObject.FindGameObjectWithTag("_TagCanvas").GetComponent<RectTransform>().sizeDelta.y;
+        Vector3 startPos = new Vector3(tips.localPosition.x, canvasHeight / 2 + tipsHeight / 2, 0);
+        Vector3 endPos = new Vector3(tips.localPosition.x, canvasHeight / 2 - tipsHeight / 2, 0);
         text1.text = str;
         tips.localPosition = startPos;
         tips.DOLocalMove(endPos, 0.5f).OnComplete(delegate

@@ -213,15 +213,15 @@ public class Unit2String
     /// </summary>
     public static UnitType UType(string unit)
     {
-        UnitType uipeName=UnitType.Default;
+        UnitType unitType=UnitType.Default;
         foreach (UnitType t in System.Enum.GetValues(typeof(UnitType)))
         {
             if (unit == t.ToString())
             {
-                uipeName = t;                     
-                return uipeName;
+                unitType = t;                     
+                return unitType;
             }
         }
-        return uipeName;
+        return unitType;
     }
 }
