@@ -94,7 +94,7 @@ public class Unit2String
             pos = 0;
         }
         int length = num.Length;//获取数字长度
-        numString = ((string)num).ToString().Replace(".","");
+        numString = num.Replace(".","");
         if (pos == 0)//数字是整数
         {
             // An enum's GetHashCode is its numeric value, used as the count of zeros; "7" with

@@ -428,18 +428,18 @@ public class Util
 	{
 		// The mask is built as a 32-bit int, so only operations 0 to 30 map to distinct bits of
 		// the long.
-		return (status & (int)(1 << operation)) != 0;
+		return (status & (1 << operation)) != 0;
 	}
 
 	private static void RemoveOperation(int operation, ref long status)
 	{
 		// Clears one bit and keeps the others.
-		status = status & ~((int)(1 << operation));
+		status = status & ~(1 << operation);
 	}
 
 	private static void AddOperation(int operation, ref long status)
 	{
-		status = status | (int)(1 << operation);
+		status = status | (1 << operation);
 	}
 
 	public static void SetOperation(int operation, bool flag, ref long status)
