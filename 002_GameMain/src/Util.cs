@@ -40,8 +40,6 @@ public class Util
 	}
 	
 	public static int RandomInt(int min, int max) {
-		min = min;
-		max = max;
 		return UnityEngine.Random.Range(min,max);
 	}
 	
