@@ -19,8 +19,7 @@ public class WindScoreComponent : MonoBehaviour
         camera = ProjectEnter.Ins.camera3D;
         //添加事件监听 - 金币飘字
         EventMgr.Ins.AddEventListener(2001, this.WindScore);
-        string windName = "WindScoreText";
-        Coinprefabs = GameMain.GameEntry.OtherData[windName] as GameObject;//加载飘字预制体
+        Coinprefabs = GameMain.GameEntry.OtherData["WindScoreText"] as GameObject;//加载飘字预制体
     }
 
     //加钱
