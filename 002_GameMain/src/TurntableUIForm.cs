@@ -47,13 +47,13 @@ public class TurntableUIForm : BaseUIForm
     /// Base sorting order for the inner canvas. Init adds orderInLayer * 10, so with orderInLayer 3
     /// the canvas sorts at 32.
     /// </summary>
-    private int so = 2;
+    private int baseSortingOrder = 2;
     private int DBtnId;
     /// <summary>
     /// Goes false while a spin runs and back to true when Run ends. The free and gem buttons do
     /// nothing while it is false, so two spins can never overlap.
     /// </summary>
-    private bool flag = true;
+    private bool canSpin = true;
     private bool m_isExcuteGuide;
 
     private TurntableUIForm()
@@ -152,7 +152,7 @@ public class TurntableUIForm : BaseUIForm
     private void ExcuteTurnTableGuide()
     {
         SetText();
-        flag = !flag;
+        canSpin = !canSpin;
         Turntable();
         freeText.gameObject.SetActive(true);
         SuperMineGuideTip.Instance.m_goTurnTableMasks[2].SetActive(false);
@@ -228,7 +228,7 @@ public class TurntableUIForm : BaseUIForm
 
         // Assumes a child "bg/GameObject" with a Canvas. Find returns null without it, and
         // GetComponent then throws.
-        transform.Find("bg/GameObject").GetComponent<Canvas>().sortingOrder = so + orderInLayer * 10;
+        transform.Find("bg/GameObject").GetComponent<Canvas>().sortingOrder = baseSortingOrder + orderInLayer * 10;
         Tween();
         Debug.LogError("更新语言");
         GameEntry.Event.FireNow(this, new LanguageEvent(this, true));
@@ -236,12 +236,12 @@ public class TurntableUIForm : BaseUIForm
 
     public void FreeOnClick()
     {
-        if (!flag) return;
+        if (!canSpin) return;
 
         // A free spin needs a stored count above zero. The gem and ad paths do not use this count.
         if (ArchiveManager.TurntableCount == 0) return;
 
-        flag = !flag;
+        canSpin = !canSpin;
         ArchiveManager.TurntableCount--;
         SetText();
         Turntable();
@@ -252,9 +252,9 @@ public class TurntableUIForm : BaseUIForm
     /// </summary>
     public void ExcuteAdmob()
     {
-        if (!flag) return;
+        if (!canSpin) return;
 
-        flag = !flag;
+        canSpin = !canSpin;
         Turntable();
     }
 
@@ -278,9 +278,9 @@ public class TurntableUIForm : BaseUIForm
         // VIP screen opens even while a spin is running.
         if (ArchiveManager.Diamonds >= GameControl.Instance.buttonInfos[DBtnId].diamonds)
         {
-            if (!flag) return;
+            if (!canSpin) return;
 
-            flag = !flag;
+            canSpin = !canSpin;
             ArchiveManager.Diamonds -= (int)GameControl.Instance.buttonInfos[DBtnId].diamonds;
             MainUIForm.Current.UpdateMoney();
             Turntable();
@@ -332,29 +332,29 @@ public class TurntableUIForm : BaseUIForm
             num = 5;
         }
         Debug.LogWarning("奖品" + num);
-        // num1 is how many steps forward from the current slot reach the target on a ring of six.
+        // steps is how many moves forward from the current slot reach the target on a ring of six.
         // If the target is the same slot, it takes a full lap of 6.
-        int num1 = num;
+        int steps = num;
         if (num > ArchiveManager.Kuang)
         {
-            num1 = num - ArchiveManager.Kuang;
+            steps = num - ArchiveManager.Kuang;
         }
         else if (num < ArchiveManager.Kuang)
         {
             // Example: from slot 4 to slot 1 is 6 + (1 - 4) = 3 steps.
-            num1 = 6 + (num - ArchiveManager.Kuang);
+            steps = 6 + (num - ArchiveManager.Kuang);
         }
         else
         {
-            num1 = 6;
+            steps = 6;
         }
         // The 6 extra steps add one full lap, so the wheel always makes at least one visible turn.
         // Each step takes 0.25 s.
-        StartCoroutine(Run(num, num1 + 6));
+        StartCoroutine(Run(num, steps + 6));
     }
-    private IEnumerator Run(int num,int num1)
+    private IEnumerator Run(int num,int steps)
     {
-        for (int i = 0; i < num1; i++)
+        for (int i = 0; i < steps; i++)
         {
             for(int j = 0; j < kuang.Count; j++)
             {
@@ -372,7 +372,7 @@ public class TurntableUIForm : BaseUIForm
         // The slot index is cast straight to TurntablrType, so slot order has to match that enum's
         // order.
         Get1UIForm.Current.Init((TurntablrType)num, turntables[num].count, UnitType.Default);
-        flag = !flag;
+        canSpin = !canSpin;
         
         switch((TurntablrType)num)
         {

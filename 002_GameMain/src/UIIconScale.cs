@@ -7,11 +7,11 @@ public class UIIconScale : MonoBehaviour
 {
     public float m_speed = 0.5f;
 
-    private bool m_value = false;
+    private bool m_growing = false;
 
     private void Update()
     {
-        if (m_value == true)
+        if (m_growing == true)
         {
             // Only the x axis is checked, so the object is assumed to keep uniform scale.
             if (transform.localScale.x < 1.2f)
@@ -20,7 +20,7 @@ public class UIIconScale : MonoBehaviour
             }
             else
             {
-                m_value = false;
+                m_growing = false;
             }
         }
         else
@@ -31,7 +31,7 @@ public class UIIconScale : MonoBehaviour
             }
             else
             {
-                m_value = true;
+                m_growing = true;
             }
         }
     }

@@ -9,7 +9,7 @@ public class WindScore : MonoBehaviour
     [Header("补间动画的时长")]
     public float lifespanTween = .25f;
 
-    private bool m_plugin = true;
+    private bool m_growing = true;
 
     void Start()
     {
@@ -22,7 +22,7 @@ public class WindScore : MonoBehaviour
     {
         transform.Translate(Vector3.up * Time.deltaTime * speed);
         // It grows at 1.5 per second up to 1.5, then shrinks at 3 per second and snaps to 1.
-        if (m_plugin)
+        if (m_growing)
         {
             if (transform.localScale.x < 1.5f)
             {
@@ -30,10 +30,10 @@ public class WindScore : MonoBehaviour
             }
             else
             {
-                m_plugin = false;
+                m_growing = false;
             }
         }
-        else if (!m_plugin)
+        else if (!m_growing)
         {
             if (transform.localScale.x>1f)
             {
