@@ -271,7 +271,7 @@ public class TaskManager : MonoBehaviour
     /// <summary>
     /// 看视频
     /// </summary>
-    public void Vdieo()
+    public void Video()
     {
         if (ArchiveManager.VideoCount != -1)
             ArchiveManager.VideoCount++;

@@ -361,7 +361,7 @@ namespace HotFix
 
                         // Task progress and analytics are counted when the ad is shown, not when
                         // it is completed.
-                        TaskManager.Instance.Vdieo();
+                        TaskManager.Instance.Video();
                         GameEntry.MyAppsFlyer.OnShowFaceBookAdmobRewardVideoAdmob();
                         Debug.LogError("FaceBook 播放激励视频广告：" + data);
                         return true;

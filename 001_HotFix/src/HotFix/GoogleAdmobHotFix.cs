@@ -424,7 +424,7 @@ namespace HotFix
                         rewardBasedVideoAd.Show();
                         // The task progress and AppsFlyer counts are taken as soon as Show is
                         // called, not when the reward is granted.
-                        TaskManager.Instance.Vdieo();
+                        TaskManager.Instance.Video();
                         GameMain.GameEntry.MyAppsFlyer.OnShowGoogleRewardVideoAdmob();
                         Debug.LogError("Google 播放激励视频广告：" + data);
                         return true;
