@@ -132,8 +132,8 @@ public class GameControl : MonoBehaviour {
         {
             GuideManager.instance.Init(true);
         }
-        EventMgr.Ins.DispatchCoreEvent(1005, new object[] { ArchiveManager.TechnologySysArchive }, 0);
-        EventMgr.Ins.DispatchCoreEvent(1006, new object[] { ArchiveManager.BaseSysArchive }, 0);
+        EventMgr.Ins.DispatchCoreEvent(EventID.EID_TechnologyRenew, new object[] { ArchiveManager.TechnologySysArchive }, 0);
+        EventMgr.Ins.DispatchCoreEvent(EventID.EID_BasesystemRenew, new object[] { ArchiveManager.BaseSysArchive }, 0);
         // The first-open flag is keyed by product name. It is set only when the guide is enabled
         // and this is the first launch.
         bool firstOpen = PlayerPrefs.GetInt(Application.productName + "_firstOpenGame", 0) == 0;
@@ -381,8 +381,8 @@ public class GameControl : MonoBehaviour {
 
         TimePropManager.Instance.Save();
         GuideManager.instance.Save();
-        EventMgr.Ins.DispatchCoreEvent(1004, new object[] { ArchiveManager.BaseSysArchive }, 0);
-        EventMgr.Ins.DispatchCoreEvent(1003, new object[] { ArchiveManager.TechnologySysArchive }, 0);
+        EventMgr.Ins.DispatchCoreEvent(EventID.EID_BasesystemArchive, new object[] { ArchiveManager.BaseSysArchive }, 0);
+        EventMgr.Ins.DispatchCoreEvent(EventID.EID_TechnologyArchive, new object[] { ArchiveManager.TechnologySysArchive }, 0);
     }
     private  PlayerInfo SavePlayerInfo()
     {

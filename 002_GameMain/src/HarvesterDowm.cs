@@ -53,7 +53,7 @@ public class HarvesterDowm : MonoBehaviour {
         MainUIForm.Current.UpdateTramcarCount();      
         // Core event 1 carries the old location and the object so listeners can free the deploy
         // slot.
-        EventMgr.Ins.DispatchCoreEvent(1, new object[] { location,transform.gameObject});
+        EventMgr.Ins.DispatchCoreEvent(EventID.EID_DestroyHarvester, new object[] { location,transform.gameObject});
 
         if (transform.Find("CarLevelLabel") != null)
             Destroy(transform.Find("CarLevelLabel").gameObject);

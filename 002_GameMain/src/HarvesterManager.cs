@@ -247,7 +247,7 @@ public class HarvesterManager : Singleton<HarvesterManager>
                     EventDispatcher.Dispatch("OnCombineThing", putLv + 1);
 
                     //买车成就
-                    EventMgr.Ins.DispatchCoreEvent(3001,
+                    EventMgr.Ins.DispatchCoreEvent(EventID.EID_UISound,
                         new object[] { 10003 });
 
                     fuseCtrl.IsEnable = false;

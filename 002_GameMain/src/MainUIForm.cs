@@ -577,7 +577,7 @@ public class MainUIForm : BaseUIForm
         StopCoroutine("ExcuteBossCommingTip");
         StartCoroutine("ExcuteBossCommingTip");
         // This also fires the core event with code 3001 and argument 10002, alongside the tip.
-        EventMgr.Ins.DispatchCoreEvent(3001, new object[] { 10002 }, 0);
+        EventMgr.Ins.DispatchCoreEvent(EventID.EID_UISound, new object[] { 10002 }, 0);
     }
     public void StartMoveFuse(bool down = true)
   {

@@ -198,7 +198,7 @@ public class NewCarUIForm : BaseUIForm
              });
          });
 
-        EventMgr.Ins.DispatchCoreEvent(3001, new object[] { 10006 }, 0);
+        EventMgr.Ins.DispatchCoreEvent(EventID.EID_UISound, new object[] { 10006 }, 0);
     }
 
     /// <summary>

@@ -71,7 +71,7 @@ public class UtilsUGUI{
                     if (callBack != null)
                     {
                         callBack(_go);
-                        EventMgr.Ins.DispatchCoreEvent(3001, new object[1] { 10001 }, 0);//事件向上抛出
+                        EventMgr.Ins.DispatchCoreEvent(EventID.EID_UISound, new object[1] { 10001 }, 0);//事件向上抛出
                     }
                     OnClickGo?.Invoke(_go);
 
@@ -81,7 +81,7 @@ public class UtilsUGUI{
                     if (callBack != null)
                     {
                         callBack(_go);
-                        EventMgr.Ins.DispatchCoreEvent(3001, new object[1] { 10001 }, 0);
+                        EventMgr.Ins.DispatchCoreEvent(EventID.EID_UISound, new object[1] { 10001 }, 0);
                     }
                     OnClickGo?.Invoke(_go);
                 }

@@ -18,7 +18,7 @@ public class WindScoreComponent : MonoBehaviour
         canvasTransform = GameObject.FindGameObjectWithTag("_TagCanvas").transform;
         camera = ProjectEnter.Ins.camera3D;
         //添加事件监听 - 金币飘字
-        EventMgr.Ins.AddEventListener(2001, this.WindScore);
+        EventMgr.Ins.AddEventListener(EventID.EID_IncomeWindScore, this.WindScore);
         Coinprefabs = GameMain.GameEntry.OtherData["WindScoreText"] as GameObject;//加载飘字预制体
     }
 
@@ -68,7 +68,7 @@ public class WindScoreComponent : MonoBehaviour
 
         //使用EventMgr事件分发统一通知矿车增加了资源
 
-        EventMgr.Ins.DispatchCoreEvent(3001, new object[] { 10004, true });
+        EventMgr.Ins.DispatchCoreEvent(EventID.EID_UISound, new object[] { 10004, true });
 
     }
 
@@ -85,6 +85,6 @@ public class WindScoreComponent : MonoBehaviour
     void OnDestroy()
     {
         //移除事件监听
-        EventMgr.Ins.RemoveEventListener(2001, this.WindScore);
+        EventMgr.Ins.RemoveEventListener(EventID.EID_IncomeWindScore, this.WindScore);
     }
 }
