@@ -53,7 +53,7 @@ namespace GameMain
 
             // Any mode below 1 becomes 1 and any above 2 becomes 2, so the switch always hits a
             // case. The clamped value is what gets stored.
-            mode = Mathf.Clamp(mode, 1, 2);
+            mode = Mathf.Clamp(mode, MessageBoxType.Confirm, MessageBoxType.ConfirmCancel);
 
             // Title and message are language keys only when useLocalLanguage is set; otherwise they
             // are the text to show as it is (a purchase failure reason has no key).
@@ -65,11 +65,11 @@ namespace GameMain
 
             switch (mode)
             {
-                case 1:
+                case MessageBoxType.Confirm:
                     m_goMode1.SetActive(true);
                     m_goMode2.SetActive(false);
                     break;
-                case 2:
+                case MessageBoxType.ConfirmCancel:
                     m_goMode1.SetActive(false);
                     m_goMode2.SetActive(true);
                     break;
@@ -114,11 +114,11 @@ namespace GameMain
 
                     switch (CurrentMessageData.Mode)
                     {
-                        case 1:
+                        case MessageBoxType.Confirm:
                             m_goMode1.SetActive(true);
                             m_goMode2.SetActive(false);
                             break;
-                        case 2:
+                        case MessageBoxType.ConfirmCancel:
                             m_goMode1.SetActive(false);
                             m_goMode2.SetActive(true);
                             break;
