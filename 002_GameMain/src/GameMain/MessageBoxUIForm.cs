@@ -26,7 +26,7 @@ namespace GameMain
         [SerializeField] private GameObject m_goMode1;
         [SerializeField] private GameObject m_goMode2;
 
-        private LinkedList<MeesageData> MessageBoxStack = new LinkedList<MeesageData>();
+        private LinkedList<MeesageData> MessageBoxQueue = new LinkedList<MeesageData>();
 
         private MeesageData CurrentMessageData;
 
@@ -87,9 +87,9 @@ namespace GameMain
             };
             // The entry goes to the back of the queue; the box shows the front entry, so an entry
             // added while older ones wait is shown when its turn comes.
-            MessageBoxStack.AddLast(CurrentMessageData);
+            MessageBoxQueue.AddLast(CurrentMessageData);
 
-            Debug.LogError($"添加消息盒子  {MessageBoxStack.Count}");
+            Debug.LogError($"添加消息盒子  {MessageBoxQueue.Count}");
 
             m_txtConfigButton1.text = CustomParseLanguage.GetLanguage("MessageBox.Config");
             m_txtConfigButton2.text = CustomParseLanguage.GetLanguage("MessageBox.Config");
@@ -101,11 +101,11 @@ namespace GameMain
 
         void ShowMessageBox()
         {
-            Debug.LogError($"显示消息盒子  {MessageBoxStack.Count}");
+            Debug.LogError($"显示消息盒子  {MessageBoxQueue.Count}");
             // When the queue is empty, the whole dialog layer is hidden.
-            if (MessageBoxStack.Count > 0)
+            if (MessageBoxQueue.Count > 0)
             {
-                CurrentMessageData = MessageBoxStack.First.Value;
+                CurrentMessageData = MessageBoxQueue.First.Value;
                 if (CurrentMessageData != null)
                 {
                     m_txtTitle.text = CurrentMessageData.Title;
@@ -125,7 +125,7 @@ namespace GameMain
                     }
                 }
             }
-            else if (MessageBoxStack.Count == 0)
+            else if (MessageBoxQueue.Count == 0)
             {
                 m_goMaskMaster.SetActive(false);
             }
@@ -138,11 +138,11 @@ namespace GameMain
         public void OnClickedConfig()
         {
             // Needs at least one queued entry, because First is null on an empty LinkedList.
-            CurrentMessageData = MessageBoxStack.First.Value;
+            CurrentMessageData = MessageBoxQueue.First.Value;
             // The callback runs before the entry is removed. A box added from inside the callback
             // therefore queues behind this one.
             CurrentMessageData?.Config?.Invoke(CurrentMessageData.ConfigUserData);
-            MessageBoxStack.RemoveFirst();
+            MessageBoxQueue.RemoveFirst();
             m_txtTitle.text = "";
             m_txtMesage.text = "";
             m_goMask.SetActive(false);
@@ -154,10 +154,10 @@ namespace GameMain
 
         public void OnClickedCancle()
         {
-            CurrentMessageData = MessageBoxStack.First.Value;
+            CurrentMessageData = MessageBoxQueue.First.Value;
             CurrentMessageData?.Cancle?.Invoke(CurrentMessageData.CancleUserData);
 
-            MessageBoxStack.RemoveFirst();
+            MessageBoxQueue.RemoveFirst();
             m_txtTitle.text = "";
             m_txtMesage.text = "";
             m_goMask.SetActive(false);
