@@ -37,15 +37,13 @@ public class CurrentBasePropertity : MonoBehaviour
     public void UpdateUIForm(int index)
     {
         baseLv.text = Singleton<BaseSystem>.Instance.BaseDataConfigInfo[index].BaseLevel.ToString();
-        List<int> list = new List<int>();
         // LevelCapRange is indexed one above the config list and must hold at least two entries.
-        list = Singleton<BaseSystem>.Instance.LevelCapRange[index + 1];
+        List<int> list = Singleton<BaseSystem>.Instance.LevelCapRange[index + 1];
         string rg = list[0] + "-" + list[1];
         count.text = Singleton<BaseSystem>.Instance.BaseDataConfigInfo[index].BattleNumLimit.ToString();
         maxCarLv.text = ArchiveManager.CarCurrentMaxLv.ToString();
         // The ratio is shown as a whole percent, so 0.25 becomes 25%.
-        string prl = (Singleton<BaseSystem>.Instance.BaseDataConfigInfo[index].SuperMineProfits * 100).ToString("0") + "%";
-        result.text = prl;
+        result.text = (Singleton<BaseSystem>.Instance.BaseDataConfigInfo[index].SuperMineProfits * 100).ToString("0") + "%";
         string[] strs = Singleton<BaseSystem>.Instance.BaseDataConfigInfo[index].EnemyBoss.Split('_');
         // Boss 1 always shows; the rest show only when listed in EnemyBoss.
         bossGos[0].SetActive(true);
