@@ -485,7 +485,7 @@ public class GameControl : MonoBehaviour {
     //存储当前所有蛋
     private List<Boxs> BoxList()
     {
-        List<Boxs> carsList = new List<Boxs>();
+        List<Boxs> boxList = new List<Boxs>();
 
         for (int i = 0; i < MainUIForm.Current.fuseList.Count; i++)
         {
@@ -496,15 +496,15 @@ public class GameControl : MonoBehaviour {
                 if (trans != null && trans.name.Contains("Box"))
                 {
                     Box box = trans.GetComponent<Box>();
-                    Boxs Box = new Boxs();
-                    Box.Pos = box.Pos;
-                    Box.carLv = box.carLv;
-                    Box.boxtype = box.boxtype;
-                    carsList.Add(Box);
+                    Boxs savedBox = new Boxs();
+                    savedBox.Pos = box.Pos;
+                    savedBox.carLv = box.carLv;
+                    savedBox.boxtype = box.boxtype;
+                    boxList.Add(savedBox);
                 }
             }
         }
-        return carsList;
+        return boxList;
     }
 
     public void RecoveryCountDowm()
