@@ -198,9 +198,9 @@ public class FuseCtrl : MonoBehaviour
 	                }
 	                else
 	                {
-	                    // Goes out only when dropped at or above local y and HarvesterManager
+	                    // Goes out only when dropped at or above sendOutHeight and HarvesterManager
 	                    // allows it.
-	                    if (!((harvester.transform.localPosition.y < y)||(!HarvesterManager.CanUp())))
+	                    if (!((harvester.transform.localPosition.y < sendOutHeight)||(!HarvesterManager.CanUp())))
 	                    {
 	                        // During a guide step other than DragToMine, sending out is refused.
 	                        if (GuideManager.instance.IsGuiding && GuideManager.instance.GetCurGuideType() != GuideType.HandleType.DragToMine)
@@ -275,7 +275,7 @@ public class FuseCtrl : MonoBehaviour
     /// <summary>
     /// Local height a drop must reach to send the vehicle out.
     /// </summary>
-    int y = 300;
+    int sendOutHeight = 300;
 
 
 
