@@ -77,7 +77,7 @@ public class CreateAssetsNameFile : MonoBehaviour
     {
         // Paths are relative to the process working directory, which is the project root in the
         // editor. Only direct subfolders are listed, not nested ones.
-        string[] arr1 = Directory.GetDirectories(Directory.GetCurrentDirectory() + "/" + m_uiSpritePath);
+        string[] folders = Directory.GetDirectories(Directory.GetCurrentDirectory() + "/" + m_uiSpritePath);
 
         if (File.Exists(Directory.GetCurrentDirectory() + "/Assets/GameMain/Configs/TotalUISpriteSets.txt"))
         {
@@ -87,36 +87,36 @@ public class CreateAssetsNameFile : MonoBehaviour
         // below use those same names.
         using (StreamWriter sw = new StreamWriter(Directory.GetCurrentDirectory() + "/Assets/GameMain/Configs/TotalUISpriteSets.txt"))
         {
-            for (int i = 0; i < arr1.Length; i++)
+            for (int i = 0; i < folders.Length; i++)
             {
-                sw.WriteLine(GameEntry.OtherData.GetOnlyAssetsName(arr1[i]));
+                sw.WriteLine(GameEntry.OtherData.GetOnlyAssetsName(folders[i]));
             }
             sw.Close();
             sw.Dispose();
         }
 
-        for (int i = 0; i < arr1.Length; i++)
+        for (int i = 0; i < folders.Length; i++)
         {
             // Only files directly inside each folder count, with no recursion. Directory.GetFiles
             // does not guarantee any order.
-            string[] arr2 = Directory.GetFiles(arr1[i]);
+            string[] files = Directory.GetFiles(folders[i]);
 
-            string _testPath = Directory.GetCurrentDirectory() + "/Assets/GameMain/Configs/UISpriteList/" + GameEntry.OtherData.GetOnlyAssetsName(arr1[i]) + ".txt";
+            string listPath = Directory.GetCurrentDirectory() + "/Assets/GameMain/Configs/UISpriteList/" + GameEntry.OtherData.GetOnlyAssetsName(folders[i]) + ".txt";
 
-            if (File.Exists(_testPath))
+            if (File.Exists(listPath))
             {
-                File.Delete(_testPath);
+                File.Delete(listPath);
             }
 
             // StreamWriter throws if the UISpriteList folder does not exist; it does not create
             // it.
-            using (StreamWriter sw = new StreamWriter(_testPath))
+            using (StreamWriter sw = new StreamWriter(listPath))
             {
-                for (int j = 0; j < arr2.Length; j++)
+                for (int j = 0; j < files.Length; j++)
                 {
-                    if (GameEntry.OtherData.GetAssetSuffix(arr2[j]) == "png")
+                    if (GameEntry.OtherData.GetAssetSuffix(files[j]) == "png")
                     {
-                        sw.WriteLine(GameEntry.OtherData.GetOnlyAssetsName(arr2[j]));
+                        sw.WriteLine(GameEntry.OtherData.GetOnlyAssetsName(files[j]));
                     }
                 }
                 sw.Close();
