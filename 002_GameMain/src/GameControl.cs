@@ -132,8 +132,8 @@ public class GameControl : MonoBehaviour {
         {
             GuideManager.instance.Init(true);
         }
-        EventMgr.Ins.DispatchCoreEvent(1005, new object[] { ArchiveManager.TechnologySysArchive }, 0);
-        EventMgr.Ins.DispatchCoreEvent(1006, new object[] { ArchiveManager.BaseSysArchive }, 0);
+        EventMgr.Ins.DispatchCoreEvent(EventID.EID_TechnologyRenew, new object[] { ArchiveManager.TechnologySysArchive }, 0);
+        EventMgr.Ins.DispatchCoreEvent(EventID.EID_BasesystemRenew, new object[] { ArchiveManager.BaseSysArchive }, 0);
         // The first-open flag is keyed by product name. It is set only when the guide is enabled
         // and this is the first launch.
         bool firstOpen = PlayerPrefs.GetInt(Application.productName + "_firstOpenGame", 0) == 0;
@@ -381,8 +381,8 @@ public class GameControl : MonoBehaviour {
 
         TimePropManager.Instance.Save();
         GuideManager.instance.Save();
-        EventMgr.Ins.DispatchCoreEvent(1004, new object[] { ArchiveManager.BaseSysArchive }, 0);
-        EventMgr.Ins.DispatchCoreEvent(1003, new object[] { ArchiveManager.TechnologySysArchive }, 0);
+        EventMgr.Ins.DispatchCoreEvent(EventID.EID_BasesystemArchive, new object[] { ArchiveManager.BaseSysArchive }, 0);
+        EventMgr.Ins.DispatchCoreEvent(EventID.EID_TechnologyArchive, new object[] { ArchiveManager.TechnologySysArchive }, 0);
     }
     private  PlayerInfo SavePlayerInfo()
     {
@@ -485,7 +485,7 @@ public class GameControl : MonoBehaviour {
     //存储当前所有蛋
     private List<Boxs> BoxList()
     {
-        List<Boxs> carsList = new List<Boxs>();
+        List<Boxs> boxList = new List<Boxs>();
 
         for (int i = 0; i < MainUIForm.Current.fuseList.Count; i++)
         {
@@ -496,15 +496,15 @@ public class GameControl : MonoBehaviour {
                 if (trans != null && trans.name.Contains("Box"))
                 {
                     Box box = trans.GetComponent<Box>();
-                    Boxs Box = new Boxs();
-                    Box.Pos = box.Pos;
-                    Box.carLv = box.carLv;
-                    Box.boxtype = box.boxtype;
-                    carsList.Add(Box);
+                    Boxs savedBox = new Boxs();
+                    savedBox.Pos = box.Pos;
+                    savedBox.carLv = box.carLv;
+                    savedBox.boxtype = box.boxtype;
+                    boxList.Add(savedBox);
                 }
             }
         }
-        return carsList;
+        return boxList;
     }
 
     public void RecoveryCountDowm()
