@@ -4,12 +4,6 @@
 /// </summary>
 public class CoreEvent
 {
-    /// <summary>
-    /// Event id sent by GetAnimationManager each time it shows a gem effect. Its one parameter
-    /// (10007) is a UI sound id, so it shares the UI sound event id and the gem sound plays.
-    /// </summary>
-    public const int RefreshTask = global::EventID.EID_UISound;
-
     protected int m_iEventId;
     protected int m_iEventCode;
     protected object[] m_EventParam;

@@ -54,9 +54,9 @@ public class GetAnimationManager
             if (GameMain.GameEntry.OtherData["GetDiamonds"] != null)
             {
                 getDiamond = GameObject.Instantiate(GameMain.GameEntry.OtherData["GetDiamonds"] as GameObject).GetComponent<GetDiamonds>();
-                // The task refresh is sent when a new gem effect is built, and below when a pooled
-                // one is reused.
-                EventMgr.Ins.DispatchCoreEvent(CoreEvent.RefreshTask, new object[] { 10007 });
+                // The gem sound (UI sound 10007) is sent when a new gem effect is built, and below
+                // when a pooled one is reused.
+                EventMgr.Ins.DispatchCoreEvent(EventID.EID_UISound, new object[] { 10007 });
             }
                
         }
@@ -65,7 +65,7 @@ public class GetAnimationManager
             getDiamond = getDiamondList[getDiamondList.Count - 1];
             getDiamond.gameObject.SetActive(true);
             getDiamondList.Remove(getDiamond);
-            EventMgr.Ins.DispatchCoreEvent(CoreEvent.RefreshTask, new object[] { 10007 });
+            EventMgr.Ins.DispatchCoreEvent(EventID.EID_UISound, new object[] { 10007 });
         }
         if (getDiamond != null)
         {
