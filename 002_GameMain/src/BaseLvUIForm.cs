@@ -52,8 +52,8 @@ public class BaseLvUIForm : BaseUIForm
 
     void Start()
     {
-        // EID_BasesystemUpgrade refreshes the panel from the live base state after an upgrade. The listener
-        // is removed in OnDestroy.
+        // EID_BasesystemUpgrade refreshes the panel from the live base state after an upgrade. The
+        // listener is removed in OnDestroy.
         EventMgr.Ins.AddEventListener(EventID.EID_BasesystemUpgrade, UpdateBaseInfo);
         UtilsUGUI.SetOnClick(closeBtn.gameObject, Cloce);
         closeEvent = Cloce;

@@ -976,8 +976,8 @@ public class BaseViewUIForm : BaseUIForm
     {
         EventMgr.Ins.AddEventListener(EventID.EID_BasesystemUpgradeSucceed, LaterUpgradeReNewBar);
         EventMgr.Ins.AddEventListener(EventID.EID_BasesystemUpgradeCountdown, OnCountDown);
-        // Both EID_BasesystemUpgradeSucceed handlers are removed in OnDestroy, so the form must be destroyed to stop
-        // receiving them.
+        // Both EID_BasesystemUpgradeSucceed handlers are removed in OnDestroy, so the form must be
+        // destroyed to stop receiving them.
         EventMgr.Ins.AddEventListener(EventID.EID_BasesystemUpgradeSucceed, ShowLoadingState);
     }
 
@@ -989,8 +989,8 @@ public class BaseViewUIForm : BaseUIForm
     }
 
     /// <summary>
-    /// Handler for EID_BasesystemUpgradeSucceed alongside LaterUpgradeReNewBar. It resets the viewed level to the
-    /// current base level.
+    /// Handler for EID_BasesystemUpgradeSucceed alongside LaterUpgradeReNewBar. It resets the viewed
+    /// level to the current base level.
     /// </summary>
     private void ShowLoadingState(CoreEvent coreEvent = null)
     {
